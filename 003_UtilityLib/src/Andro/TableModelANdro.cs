@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using Android.App;
+using Android.Widget;
+using Android.Graphics.Drawables;
+using Android.Graphics;
+using UtilityLib.ViewModel;
+using UtilityLib.Interfaces;
+
+namespace UtilityLib.Andro
+{
+    /// <summary>
+    /// Keeps the rows for a ListView. Setting the dataset only passes it to CallbackSetDataset, and
+    /// building the adapter is left to that callback.
+    /// </summary>
+    public class TableModelAndro<T> : BaseModelAndro, ITableViewModel<T>
+    {
+       
+        public List<T> _dataset;
+
+        TableModelMethod<T> _tableModelMethod = null;
+        TableRowSelected<T> _clickAction = null;
+
+        public TableModelAndro(ListView iTable, Activity iContext, TableModelMethod<T> aTableModelMethod)
+        {
+            this.objView = iTable;
+            _tableModelMethod = aTableModelMethod;
+
+            ((ListView)this.objView).ItemClick += (sender, e) =>
+            {
+                if (_tableModelMethod != null && _tableModelMethod.CallbackSelected != null)
+                {
+                    _tableModelMethod.CallbackSelected(e.Position, this._dataset[e.Position]);
+                }
+            };
+
+        }
+
+
+        #region ITableViewModel
+
+        public void SetDataset(List<T> iDataset)
+        {
+            _dataset = iDataset;
+
+            if (_tableModelMethod != null && _tableModelMethod.CallbackSetDataset != null)
+            {
+                _tableModelMethod.CallbackSetDataset(_dataset);
+            }
+
+        }
+
+        /// <summary>
+        /// Adds a further ItemClick handler on each call, alongside the constructor's
+        /// CallbackSelected handler; both fire on a click.
+        /// </summary>
+        public void SetClickAction(TableRowSelected<T> iClickAction)
+        {
+            _clickAction = iClickAction;
+
+            ((ListView)this.objView).ItemClick += (sender, e) =>
+            {
+                this._clickAction(e.Position, this._dataset[e.Position]);
+            };
+        }
+
+        public void refreshDataset()
+        {
+
+        }
+
+        #endregion
+    }
+
+}

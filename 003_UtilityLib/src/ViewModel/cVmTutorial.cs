@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Threading;
+using UtilityLib.General;
+
+namespace UtilityLib.ViewModel
+{
+    public class cTutorialItem
+    {
+        public string Titolo;
+        public string Sottotitolo;
+        public string ImmagineOriginale;
+        public string Immagine;
+    }
+    /// <summary>
+    /// Drives a tutorial made of pages, each holding one or more images. Images are numbered
+    /// globally across all pages in order.
+    /// </summary>
+    public class cVmTutorial
+    {
+        public int TotalImagesCount = 0;
+        public int IdxCurrentImage = 0;
+        public int IdxCurrentPage = 0;
+        private Action _endTutorialCallback;
+        private bool _animated;
+        private goToPage _goToPage;
+        private addDetailImage _addDetailImage;
+        private IDispatchOnUIThread _dispacher;
+        private List<List<cTutorialItem>> _lstImages;
+
+        public cVmTutorial(goToPage aGoToPage, addDetailImage aAddDetailImage, List<List<cTutorialItem>> aLstImages, Action aEndTutorialCallback, IDispatchOnUIThread aDispacher, bool aAnimated)
+        {
+            _dispacher = aDispacher;
+            _animated = aAnimated;
+            _goToPage = aGoToPage;
+            _addDetailImage = aAddDetailImage;
+            _lstImages = aLstImages;
+            _endTutorialCallback = aEndTutorialCallback;
+            foreach (List<cTutorialItem> page in _lstImages)
+            {
+                foreach (cTutorialItem detail in page)
+                {
+                    TotalImagesCount++;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A swipe on the last page does nothing. The button ends the tutorial there in animated
+        /// mode, or on the last image otherwise.
+        /// </summary>
+        public void Avanti(bool aFromSwipe = false)
+        {
+            if (aFromSwipe && IdxCurrentPage == _lstImages.Count - 1) return;
+            if (_animated)
+            {
+                // In animated mode, moving forward always jumps to the first image of the next
+                // page; the rest of that page's images are shown by the timed sequence in
+                // SetCurrentImage.
+                if (IdxCurrentPage == _lstImages.Count - 1)
+                {
+                    _endTutorialCallback();
+                    return;
+                }
+
+                SetCurrentImage(findFirstImageOfPage(IdxCurrentPage + 1));
+                return;
+            }
+            if (IdxCurrentImage == TotalImagesCount - 1)
+            {
+                _endTutorialCallback();
+                return;
+            }
+
+            SetCurrentImage(IdxCurrentImage + 1);
+        }
+
+        public void Indietro()
+        {
+            // Backward moves are blocked on page 0 even in non-animated mode, so the first page's
+            // later images cannot be stepped back through.
+            if (IdxCurrentPage == 0) return;
+
+            if (_animated)
+            {
+                SetCurrentImage(findFirstImageOfPage(IdxCurrentPage - 1));
+                return;
+            }
+            SetCurrentImage(IdxCurrentImage - 1);
+        }
+
+        public delegate void addDetailImage(int aIdxImage, bool aFirstImage);
+        public delegate void goToPage(int aPage, int aPrevPage);
+        public void SetCurrentPage(int aPageIndex)
+        {
+            int newPage = findFirstImageOfPage(aPageIndex);
+            if (IdxCurrentImage != newPage || aPageIndex != IdxCurrentPage)
+            {
+                SetCurrentImage(newPage);
+            }
+        }
+
+        /// <summary>
+        /// Finds the page holding aImageIndex and collects the global indexes of the images after
+        /// it on the same page. For example, with pages of 2 and 3 images, index 2 gives page 1 and
+        /// follow-ups [3, 4].
+        /// </summary>
+        public void SetCurrentImage(int aImageIndex, bool aAnimation = true)
+        {
+            List<int> lLstImmaginiPagina = new List<int>();
+            bool trovato = false;
+            int i = 0;
+            int imageIdx = 0;
+            foreach (List<cTutorialItem> page in _lstImages)
+            {
+                foreach (cTutorialItem detail in page)
+                {
+                    if (aImageIndex == imageIdx)
+                    {
+                        trovato = true;
+                    }
+                    else if (trovato)
+                    {
+                        lLstImmaginiPagina.Add(imageIdx);
+                    }
+                    imageIdx++;
+                }
+                if (trovato) break;
+                i++;
+            }
+            int firstImageIdx = findFirstImageOfPage(i);
+            // On a page change, the current image is reset to the page's first image rather than
+            // aImageIndex, and the goToPage callback receives both the new and the previous page.
+            if (IdxCurrentPage != i)
+            {
+
+                //cambio pagina
+                int oldIdxPage = IdxCurrentPage;
+                IdxCurrentPage = i;
+                IdxCurrentImage = firstImageIdx;
+                _goToPage(IdxCurrentPage, oldIdxPage);
+            }
+            else
+            {
+                //cambio immagine nella pagina
+                IdxCurrentImage = aImageIndex;
+                _addDetailImage(IdxCurrentImage, firstImageIdx == IdxCurrentImage);
+            }
+            // Only the top-level call starts the sequence. Each follow-up image is shown 1.5 s
+            // apart on the UI thread with aAnimation false, so the steps do not chain new
+            // sequences.
+            if (aAnimation && _animated)
+            {
+                Task.Factory.StartNew(() =>
+                {
+                    foreach (var lImageIdx in lLstImmaginiPagina)
+                    {
+                        Thread.Sleep(1500);
+
+                        _dispacher.Invoke(new Action(() =>
+                        {
+                            SetCurrentImage(lImageIdx, false);
+
+                        }));
+                    }
+                });
+            }
+        }
+        /// <summary>
+        /// Returns the global index of the first image on the given page, or 0 when the page is
+        /// past the end, or when it is empty and the last page.
+        /// </summary>
+        private int findFirstImageOfPage(int aIdxPage)
+        {
+            int i = 0;
+            int imageIdx = 0;
+            foreach (List<cTutorialItem> page in _lstImages)
+            {
+                foreach (cTutorialItem detail in page)
+                {
+                    if (i == aIdxPage)
+                    {
+                        return imageIdx;
+                    }
+                    imageIdx++;
+                }
+                i++;
+            }
+            return 0;
+        }
+
+    }
+}
