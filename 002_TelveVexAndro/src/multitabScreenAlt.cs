@@ -178,7 +178,7 @@ namespace TelveVex.Andro
             // the cached list stays.
             if (_dataset == null || cWelnofenViewModel.Instance.vmSettings.GetSettingBool("forceRefresh"))
             {
-                _dataset = cWelnofenViewModel.Instance.getCalendario("", ref otaIndisponibili);
+                _dataset = cWelnofenViewModel.Instance.getCalendario("", out otaIndisponibili);
             }
         }
     }
@@ -394,7 +394,7 @@ namespace TelveVex.Andro
                     {
                         // The map is given its pins only once, when it is first created; later
                         // updates go through reloadView with index 3.
-                        _mappa = new UtilityLib.Andro.vBaseMapSherlock(true, true, aAnnotationClick: _annotationClick.Invoke);
+                        _mappa = new UtilityLib.Andro.vBaseMapSherlock(true, true, _annotationClick.Invoke, null, 0);
 
                         cWelnofenViewModel.Instance.getAllPinItems(out List<UtilityLib.General.cPinGroupItem> poliList, out List<UtilityLib.General.cPinItem> pinList);
                         _mappa.SetPins(poliList, pinList);

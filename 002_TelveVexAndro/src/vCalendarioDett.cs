@@ -53,7 +53,7 @@ namespace TelveVex.Andro
 			String lError = "";
 			// The click lambda captures the variable lError, not its current value. getCalendario
 			// below also writes to lError by ref, so the click shows whatever error was set last.
-			_msgConferimento = cWelnofenViewModel.Instance.getModalita(_rifiutoCode, ref lError);
+			_msgConferimento = cWelnofenViewModel.Instance.getModalita(_rifiutoCode, out lError);
 			btnModalita.Click += (sender, e) =>
 			{
 				if (lError != "")
@@ -68,7 +68,7 @@ namespace TelveVex.Andro
 				}
 			};
 
-			List<cCalendario> lstCalend = cWelnofenViewModel.Instance.getCalendario(_rifiutoCode, ref lError);
+			List<cCalendario> lstCalend = cWelnofenViewModel.Instance.getCalendario(_rifiutoCode, out lError);
 			lstCalendario.Adapter = new calendarioAdapter(this, lstCalend);
 		}
 

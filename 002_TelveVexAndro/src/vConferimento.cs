@@ -95,7 +95,7 @@ namespace TelveVex.Andro
             if (_dataset == null || cWelnofenViewModel.Instance.vmSettings.GetSettingBool("forceRefresh"))
             {
                 // The message filled in by getAllModalita is not used here.
-                _dataset = cWelnofenViewModel.Instance.getAllModalita(ref msg);
+                _dataset = cWelnofenViewModel.Instance.getAllModalita(out msg);
             }
         }
 

@@ -40,7 +40,7 @@ namespace TelveVex.Andro
 
 			// All four values are filled in by reference. _listaRifiuti must come back non-null
 			// for the loop below.
-			cWelnofenViewModel.Instance.getMessaggiProssimoRitiro(ref _data, ref _rifiuti, ref _messaggio, ref _listaRifiuti);
+			cWelnofenViewModel.Instance.getMessaggiProssimoRitiro(out _data, out _rifiuti, out _messaggio, out _listaRifiuti);
 
 			lblData.Text = _data;
 			lblRifiuti.Text = _rifiuti;

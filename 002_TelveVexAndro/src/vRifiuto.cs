@@ -121,7 +121,7 @@ namespace TelveVex.Andro
 				else
 				{
 					drawblLoc1SingleIn.SetColor(Color.Rgb(infoLoc1.colore.r, infoLoc1.colore.g, infoLoc1.colore.b));
-					List<String> lstModConferimento1 = cWelnofenViewModel.Instance.getModalita(rifiuto.loc1_name, ref error);
+					List<String> lstModConferimento1 = cWelnofenViewModel.Instance.getModalita(rifiuto.loc1_name, out error);
 					if (lstModConferimento1 != null)
 					{
 						if (lstModConferimento1.Count > 0)
@@ -155,7 +155,7 @@ namespace TelveVex.Andro
 				else
 				{
 					drawblLoc2ColorIn.SetColor(Color.Rgb(infoLoc1.colore.r, infoLoc1.colore.g, infoLoc1.colore.b));
-					List<String> lstModConferimento1 = cWelnofenViewModel.Instance.getModalita(rifiuto.loc1_name, ref error);
+					List<String> lstModConferimento1 = cWelnofenViewModel.Instance.getModalita(rifiuto.loc1_name, out error);
 					if (lstModConferimento1 != null)
 					{
 						if (lstModConferimento1.Count > 0)
@@ -184,7 +184,7 @@ namespace TelveVex.Andro
 				else
 				{
 					drawblLoc2McRisIn.SetColor(Color.Rgb(infoLoc2.colore.r, infoLoc2.colore.g, infoLoc2.colore.b));
-					List<String> lstModConferimento2 = cWelnofenViewModel.Instance.getModalita(rifiuto.loc2_name, ref error);
+					List<String> lstModConferimento2 = cWelnofenViewModel.Instance.getModalita(rifiuto.loc2_name, out error);
 					if (lstModConferimento2 != null)
 					{
 						if (lstModConferimento2.Count > 0)

@@ -8,8 +8,6 @@ using System.Threading.Tasks;
 using UtilityLib.Database;
 using BaseLib.ViewModel;
 using UtilityLib;
-using UtilityLib.Native.Andro;
-using BaseLib.Native;
 
 namespace BaseLib.Database
 {
@@ -937,7 +935,7 @@ namespace BaseLib.Database
 
             String lWhereString = " COMUNE='" + aUtente.comune.Replace("'", "''") + "'";
 
-            Zone_Comuni lZone_Comuni = getTableRecord<Zone_Comuni>(null, "ZONE_COMUNI", lWhereString);
+            Zone_Comuni lZone_Comuni = getTableRecord<Zone_Comuni>(null, "ZONE_COMUNI", lWhereString, null);
             if (lZone_Comuni != null)
             {
                 if (lZone_Comuni.ELIMINATO == 1)
@@ -966,7 +964,7 @@ namespace BaseLib.Database
                         string[] lZona2Str = aUtente.zona2.Split('=');
                         lWhereString += " and (ZONA2 like '%" + lZona2Str[1].Replace("'", "''") + "%')";
                     }
-                    lZone_Comuni = getTableRecord<Zone_Comuni>(null, "ZONE_COMUNI", lWhereString);
+                    lZone_Comuni = getTableRecord<Zone_Comuni>(null, "ZONE_COMUNI", lWhereString, null);
                 }
             }
 

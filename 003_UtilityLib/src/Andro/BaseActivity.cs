@@ -20,7 +20,6 @@ using Newtonsoft.Json;
 using UtilityLib.ViewModel;
 using Android.Widget;
 using AndroidX.Fragment.App;
-using UtilityLib.ViewModel.IntestazioneVM;
 
 namespace UtilityLib.Andro
 {

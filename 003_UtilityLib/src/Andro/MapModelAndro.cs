@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UtilityLib.General;
-using UtilityLib.Interfaces;
 using UtilityLib.ViewModel;
 
 namespace UtilityLib.Andro

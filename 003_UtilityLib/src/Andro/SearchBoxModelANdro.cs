@@ -3,12 +3,10 @@ using Android.App;
 using Android.Widget;
 using Android.Content;
 using UtilityLib.ViewModel;
-using UtilityLib.Permessions;
 using Android.Text;
 using Android.Views;
 using Android.Views.InputMethods;
 using UtilityLib.General;
-using UtilityLib.Interfaces;
 
 namespace UtilityLib.Andro
 {

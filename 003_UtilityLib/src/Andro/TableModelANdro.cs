@@ -5,7 +5,6 @@ using Android.Widget;
 using Android.Graphics.Drawables;
 using Android.Graphics;
 using UtilityLib.ViewModel;
-using UtilityLib.Interfaces;
 
 namespace UtilityLib.Andro
 {
