@@ -95,7 +95,10 @@ namespace TelveVex.Andro
                     _edtNomeProfilo.Text, () => { chiamaWelnofen(); }, false
                     ))
                 {
-                    Registra(_privacy, _marketing);
+                    if (!_privacy)
+                        StartActivityForResult(new Intent(this, typeof(vPrivacy)), 1);
+                    else
+                        Registra(_privacy, _marketing);
                 }
 
             };

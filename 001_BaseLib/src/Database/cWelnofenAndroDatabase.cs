@@ -629,6 +629,7 @@ namespace BaseLib.Database
             try
             {
                 string lSql = setNotiziaSql(aNotizia);
+                _currentConnection.Execute(lSql, aNotizia.titolo, aNotizia.testo, aNotizia.dataNotizia, aNotizia.dataCreazione);
             }
             catch (Exception e)
             {

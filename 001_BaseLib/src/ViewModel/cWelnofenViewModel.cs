@@ -1377,6 +1377,8 @@ namespace BaseLib.ViewModel
             try
             {
                 List<cRssItem> lst = cBaseNetwork.getRssFeedList(_newsRssUrl);
+                if (lst == null)
+                    throw new Exception("Feed RSS non disponibile");
                 if (lst != null && lst.Count > 0)
                 {
                     string lLastNews = "";

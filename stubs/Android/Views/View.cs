@@ -1,0 +1,164 @@
+// Stand-in for the Android platform (Android.Views): not the real SDK; see README.
+using System;
+using System.Text;
+using Android.Content;
+using Android.Graphics.Drawables;
+
+namespace Android.Views
+{
+    public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
+
+    public partial class View : Java.Lang.Object
+    {
+        public const int NoId = -1;
+
+        public View(Context context) { Context = context; }
+        public View(Context context, Android.Util.IAttributeSet attrs) : this(context) { }
+        public View(Context context, Android.Util.IAttributeSet attrs, int defStyle) : this(context) { }
+
+        public Context Context { get; private set; }
+        public virtual int Id { get; set; } = NoId;
+        public Java.Lang.Object Tag { get; set; }
+        public virtual ViewStates Visibility { get; set; } = ViewStates.Visible;
+        public virtual bool Enabled { get; set; } = true;
+        public bool Clickable { get; set; }
+        public bool Focusable { get; set; }
+        public bool FocusableInTouchMode { get; set; }
+        public IViewParent Parent { get; internal set; }
+        public ViewGroup.LayoutParams LayoutParameters { get; set; }
+        public Drawable Background { get; set; }
+        public int Width { get; protected set; }
+        public int Height { get; protected set; }
+        public int MinimumWidth { get; private set; }
+        public int MinimumHeight { get; private set; }
+        public int PaddingLeft { get; private set; }
+        public int PaddingTop { get; private set; }
+        public int PaddingRight { get; private set; }
+        public int PaddingBottom { get; private set; }
+        public float Alpha { get; set; } = 1f;
+        public Android.Views.Animations.Animation Animation { get; private set; }
+        public Android.OS.IBinder WindowToken => null;
+        public Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Current;
+
+        // Name of the drawable resource shown as background (for the screen text).
+        internal string BackgroundName { get; set; }
+
+        public event EventHandler Click;
+        public event EventHandler<TouchEventArgs> Touch;
+
+        IOnTouchListener _touchListener;
+        IOnClickListener _clickListener;
+
+        public virtual bool PerformClick()
+        {
+            bool lDone = false;
+            if (_clickListener != null) { _clickListener.OnClick(this); lDone = true; }
+            if (Click != null) { Click(this, EventArgs.Empty); lDone = true; }
+            return lDone;
+        }
+
+        internal bool HasClickHandler => Click != null || _clickListener != null;
+
+        public void SetOnClickListener(IOnClickListener l) => _clickListener = l;
+        public void SetOnTouchListener(IOnTouchListener l) => _touchListener = l;
+
+        // A touch on this view: the touch listener or Touch handlers first, then OnTouchEvent.
+        public virtual bool DispatchTouchEvent(MotionEvent e)
+        {
+            if (_touchListener != null && _touchListener.OnTouch(this, e)) return true;
+            if (Touch != null)
+            {
+                var lArgs = new TouchEventArgs(true, e);
+                Touch(this, lArgs);
+                if (lArgs.Handled) return true;
+            }
+            return OnTouchEvent(e);
+        }
+
+        public virtual bool OnTouchEvent(MotionEvent e) => false;
+
+        public View FindViewById(int id) => FindViewTraversal(id);
+        public T FindViewById<T>(int id) where T : View => (T)FindViewTraversal(id);
+
+        protected internal virtual View FindViewTraversal(int id) => Id == id ? this : null;
+
+        public View FindViewWithTag(Java.Lang.Object tag) => FindViewWithTagTraversal(tag);
+        protected internal virtual View FindViewWithTagTraversal(Java.Lang.Object tag) =>
+            Tag != null && Tag.Equals(tag) ? this : null;
+
+        public virtual View RootView
+        {
+            get
+            {
+                View lView = this;
+                while (lView.Parent is View lParent) lView = lParent;
+                return lView;
+            }
+        }
+
+        public virtual void SetBackgroundColor(Android.Graphics.Color color)
+        {
+            Background = new ColorDrawable(color);
+            BackgroundName = null;
+        }
+
+        public virtual void SetBackgroundResource(int resid)
+        {
+            Background = resid == 0 ? null : Android.Content.Res.Resources.Current.GetDrawable(resid);
+            BackgroundName = resid == 0 ? null : Android.Content.Res.Resources.Current.GetResourceEntryName(resid);
+        }
+
+        public void SetBackgroundDrawable(Drawable d) { Background = d; BackgroundName = null; }
+
+        public void SetPadding(int left, int top, int right, int bottom)
+        {
+            PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom;
+        }
+
+        public void SetMinimumWidth(int w) => MinimumWidth = w;
+        public void SetMinimumHeight(int h) => MinimumHeight = h;
+
+        public void StartAnimation(Android.Views.Animations.Animation animation) => Animation = animation;
+        public void ClearAnimation() => Animation = null;
+
+        public virtual void Invalidate() { }
+        public virtual void RequestLayout() { }
+        public virtual bool RequestFocus() => true;
+
+        public bool Post(Action action)
+        {
+            Android.Host.Device.Current.Post(action);
+            return true;
+        }
+
+        protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
+        protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
+        protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
+        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
+
+        // Lines the screen renderer adds below this view (lists, pagers, maps...).
+        public virtual void RenderExtra(StringBuilder sb, string indent) { }
+
+        // Text shown for this view on the screen line (after type and id).
+        protected internal virtual string RenderText() => null;
+
+        public partial interface IOnClickListener
+        {
+            void OnClick(View v);
+        }
+
+        public partial interface IOnTouchListener
+        {
+            bool OnTouch(View v, MotionEvent e);
+        }
+
+        public partial class TouchEventArgs : EventArgs
+        {
+            public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; }
+            public bool Handled { get; set; }
+            public MotionEvent Event { get; private set; }
+        }
+    }
+
+    public partial interface IViewParent { }
+}
