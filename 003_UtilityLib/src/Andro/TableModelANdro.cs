@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Diagnostics;
 using Android.App;
 using Android.Widget;
 using Android.Graphics.Drawables;

@@ -5,29 +5,22 @@ namespace Android.Runtime
 {
     public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
 
+    // What the Java-side interfaces (listeners, callbacks) extend.
     public partial interface IJavaObject : IDisposable
     {
-        IntPtr Handle { get; }
     }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-    public partial class RegisterAttribute : Attribute
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public partial class ResourceDesignerAttribute : Attribute
     {
-        public RegisterAttribute(string name) { Name = name; }
-        public RegisterAttribute(string name, string signature, string connector) { Name = name; }
-        public string Name { get; }
-        public bool DoNotGenerateAcw { get; set; }
+        public ResourceDesignerAttribute(string fullName) { FullName = fullName; }
+        public string FullName { get; }
+        public bool IsApplication { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-    public partial class PreserveAttribute : Attribute
+    public static partial class ResourceIdManager
     {
-        public bool AllMembers { get; set; }
-        public bool Conditional { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
-    public partial class GeneratedEnumAttribute : Attribute
-    {
+        // The ids are the committed Resource.Designer.cs values; nothing to update.
+        public static void UpdateIdValues() { }
     }
 }

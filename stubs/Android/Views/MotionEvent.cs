@@ -5,13 +5,12 @@ namespace Android.Views
 
     public partial class MotionEvent : Java.Lang.Object
     {
+        readonly float _x, _y;
+
         public MotionEvent(MotionEventActions action, float x, float y) { Action = action; _x = x; _y = y; }
 
-        readonly float _x, _y;
         public MotionEventActions Action { get; private set; }
         public float GetX() => _x;
         public float GetY() => _y;
-        public float RawX => _x;
-        public float RawY => _y;
     }
 }

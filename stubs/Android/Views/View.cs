@@ -29,16 +29,9 @@ namespace Android.Views
         public Drawable Background { get; set; }
         public int Width { get; protected set; }
         public int Height { get; protected set; }
-        public int MinimumWidth { get; private set; }
-        public int MinimumHeight { get; private set; }
-        public int PaddingLeft { get; private set; }
-        public int PaddingTop { get; private set; }
-        public int PaddingRight { get; private set; }
-        public int PaddingBottom { get; private set; }
-        public float Alpha { get; set; } = 1f;
         public Android.Views.Animations.Animation Animation { get; private set; }
         public Android.OS.IBinder WindowToken => null;
-        public Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Current;
+        public Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Shared;
 
         // Name of the drawable resource shown as background (for the screen text).
         internal string BackgroundName { get; set; }
@@ -47,19 +40,16 @@ namespace Android.Views
         public event EventHandler<TouchEventArgs> Touch;
 
         IOnTouchListener _touchListener;
-        IOnClickListener _clickListener;
 
         public virtual bool PerformClick()
         {
-            bool lDone = false;
-            if (_clickListener != null) { _clickListener.OnClick(this); lDone = true; }
-            if (Click != null) { Click(this, EventArgs.Empty); lDone = true; }
-            return lDone;
+            if (Click == null) return false;
+            Click(this, EventArgs.Empty);
+            return true;
         }
 
-        internal bool HasClickHandler => Click != null || _clickListener != null;
+        internal bool HasClickHandler => Click != null;
 
-        public void SetOnClickListener(IOnClickListener l) => _clickListener = l;
         public void SetOnTouchListener(IOnTouchListener l) => _touchListener = l;
 
         // A touch on this view: the touch listener or Touch handlers first, then OnTouchEvent.
@@ -82,20 +72,6 @@ namespace Android.Views
 
         protected internal virtual View FindViewTraversal(int id) => Id == id ? this : null;
 
-        public View FindViewWithTag(Java.Lang.Object tag) => FindViewWithTagTraversal(tag);
-        protected internal virtual View FindViewWithTagTraversal(Java.Lang.Object tag) =>
-            Tag != null && Tag.Equals(tag) ? this : null;
-
-        public virtual View RootView
-        {
-            get
-            {
-                View lView = this;
-                while (lView.Parent is View lParent) lView = lParent;
-                return lView;
-            }
-        }
-
         public virtual void SetBackgroundColor(Android.Graphics.Color color)
         {
             Background = new ColorDrawable(color);
@@ -104,48 +80,53 @@ namespace Android.Views
 
         public virtual void SetBackgroundResource(int resid)
         {
-            Background = resid == 0 ? null : Android.Content.Res.Resources.Current.GetDrawable(resid);
-            BackgroundName = resid == 0 ? null : Android.Content.Res.Resources.Current.GetResourceEntryName(resid);
+            Background = resid == 0 ? null : Android.Content.Res.Resources.Shared.GetDrawable(resid);
+            BackgroundName = resid == 0 ? null : Android.Content.Res.Resources.Shared.GetResourceEntryName(resid);
         }
 
         public void SetBackgroundDrawable(Drawable d) { Background = d; BackgroundName = null; }
 
-        public void SetPadding(int left, int top, int right, int bottom)
-        {
-            PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom;
-        }
+        // Sizes are accepted and not used: nothing is laid out in pixels here.
+        public void SetPadding(int left, int top, int right, int bottom) { }
 
-        public void SetMinimumWidth(int w) => MinimumWidth = w;
-        public void SetMinimumHeight(int h) => MinimumHeight = h;
+        static int _nextGeneratedId = 1;
+
+        public static int GenerateViewId() => _nextGeneratedId++;
+
+        public void SetMinimumWidth(int w) { }
+        public void SetMinimumHeight(int h) { }
 
         public void StartAnimation(Android.Views.Animations.Animation animation) => Animation = animation;
-        public void ClearAnimation() => Animation = null;
 
-        public virtual void Invalidate() { }
-        public virtual void RequestLayout() { }
-        public virtual bool RequestFocus() => true;
-
-        public bool Post(Action action)
+        // Runs the action from the UI queue after the delay.
+        public bool PostDelayed(Action action, long delayMillis)
         {
-            Android.Host.Device.Current.Post(action);
+            Android.Host.Device.Current.PostDelayed(action, delayMillis);
             return true;
         }
 
+        public int ScrollX { get; private set; }
+        public int ScrollY { get; private set; }
+
+        internal void SetScroll(int x, int y)
+        {
+            int lOldX = ScrollX, lOldY = ScrollY;
+            if (x == lOldX && y == lOldY) return;
+            ScrollX = x;
+            ScrollY = y;
+            OnScrollChanged(x, y, lOldX, lOldY);
+        }
+
+        protected virtual void OnScrollChanged(int l, int t, int oldl, int oldt) { }
+
         protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
         protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
-        protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
-        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
 
         // Lines the screen renderer adds below this view (lists, pagers, maps...).
         public virtual void RenderExtra(StringBuilder sb, string indent) { }
 
         // Text shown for this view on the screen line (after type and id).
         protected internal virtual string RenderText() => null;
-
-        public partial interface IOnClickListener
-        {
-            void OnClick(View v);
-        }
 
         public partial interface IOnTouchListener
         {
@@ -161,4 +142,10 @@ namespace Android.Views
     }
 
     public partial interface IViewParent { }
+}
+
+namespace Android.OS
+{
+    // A window token (views hand it to the keyboard manager).
+    public partial interface IBinder { }
 }

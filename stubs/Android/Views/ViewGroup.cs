@@ -16,11 +16,11 @@ namespace Android.Views
         public int ChildCount => _children.Count;
         public View GetChildAt(int index) => index >= 0 && index < _children.Count ? _children[index] : null;
         public int IndexOfChild(View child) => _children.IndexOf(child);
+        internal IReadOnlyList<View> Children => _children;
 
         public virtual void AddView(View child) => AddView(child, -1, child.LayoutParameters);
         public virtual void AddView(View child, int index) => AddView(child, index, child.LayoutParameters);
         public virtual void AddView(View child, LayoutParams lp) => AddView(child, -1, lp);
-        public virtual void AddView(View child, int width, int height) => AddView(child, -1, new LayoutParams(width, height));
         public virtual void AddView(View child, int index, LayoutParams lp)
         {
             if (child.Parent != null)
@@ -33,6 +33,14 @@ namespace Android.Views
         }
 
         protected virtual void OnChildAdded(View child) { }
+
+        public DescendantFocusability DescendantFocusability { get; set; } = DescendantFocusability.BeforeDescendants;
+
+        // The layout params a child read from layout XML gets inside this group.
+        protected internal virtual LayoutParams CreateLayoutParams(int width, int height) => new MarginLayoutParams(width, height);
+
+        // The children a person sees and can touch (all, unless a group shows only some).
+        protected internal virtual IEnumerable<View> VisibleChildren() => _children;
 
         public virtual void RemoveView(View child)
         {
@@ -63,26 +71,12 @@ namespace Android.Views
             return null;
         }
 
-        protected internal override View FindViewWithTagTraversal(Java.Lang.Object tag)
-        {
-            var lSelf = base.FindViewWithTagTraversal(tag);
-            if (lSelf != null) return lSelf;
-            foreach (var lChild in _children)
-            {
-                var lFound = lChild.FindViewWithTagTraversal(tag);
-                if (lFound != null) return lFound;
-            }
-            return null;
-        }
-
         public partial class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
 
             public LayoutParams(int width, int height) { Width = width; Height = height; }
-            public LayoutParams(LayoutParams source) { Width = source.Width; Height = source.Height; }
 
             public int Width { get; set; }
             public int Height { get; set; }
@@ -91,17 +85,12 @@ namespace Android.Views
         public partial class MarginLayoutParams : LayoutParams
         {
             public MarginLayoutParams(int width, int height) : base(width, height) { }
-            public MarginLayoutParams(LayoutParams source) : base(source) { }
 
             public int LeftMargin { get; set; }
             public int TopMargin { get; set; }
             public int RightMargin { get; set; }
             public int BottomMargin { get; set; }
 
-            public void SetMargins(int left, int top, int right, int bottom)
-            {
-                LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom;
-            }
         }
     }
 }

@@ -50,7 +50,7 @@ namespace Android.Gms.Analytics
             if (sent["&t"] == "event")
                 line = "analytics event: " + Get(sent, "&ec") + " / " + Get(sent, "&ea") + " / " + Get(sent, "&el") + " / " + Get(sent, "&ev");
             else
-                line = "analytics " + sent["&t"] + ": " + Get(sent, "&cd");
+                line = "analytics screen: " + Get(sent, "&cd");
             Android.Host.Device.Current?.Report(line);
         }
 

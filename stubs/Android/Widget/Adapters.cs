@@ -1,0 +1,73 @@
+// Stand-in for the Android platform (Android.Widget): not the real SDK; see README.
+using System;
+using System.Collections.Generic;
+using Android.Views;
+
+namespace Android.Database
+{
+    public partial class DataSetObserver : Java.Lang.Object
+    {
+        public virtual void OnChanged() { }
+    }
+}
+
+namespace Android.Widget
+{
+    public partial interface IAdapter
+    {
+        int Count { get; }
+        Java.Lang.Object GetItem(int position);
+        long GetItemId(int position);
+        View GetView(int position, View convertView, ViewGroup parent);
+        void RegisterDataSetObserver(Android.Database.DataSetObserver observer);
+        void UnregisterDataSetObserver(Android.Database.DataSetObserver observer);
+    }
+
+    public partial interface IListAdapter : IAdapter { }
+
+    public partial interface ISpinnerAdapter : IAdapter
+    {
+        View GetDropDownView(int position, View convertView, ViewGroup parent);
+    }
+
+    public abstract partial class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
+    {
+        readonly List<Android.Database.DataSetObserver> _observers = new List<Android.Database.DataSetObserver>();
+
+        protected BaseAdapter() { }
+
+        public abstract int Count { get; }
+        public abstract Java.Lang.Object GetItem(int position);
+        public abstract long GetItemId(int position);
+        public abstract View GetView(int position, View convertView, ViewGroup parent);
+
+        public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) =>
+            GetView(position, convertView, parent);
+
+        public void RegisterDataSetObserver(Android.Database.DataSetObserver observer) => _observers.Add(observer);
+        public void UnregisterDataSetObserver(Android.Database.DataSetObserver observer) => _observers.Remove(observer);
+
+        public virtual void NotifyDataSetChanged()
+        {
+            foreach (var lObserver in _observers.ToArray()) lObserver.OnChanged();
+        }
+    }
+
+    public abstract partial class BaseAdapter<T> : BaseAdapter
+    {
+        public abstract T this[int position] { get; }
+
+        // The item as a Java object: strings become Java strings, other values are wrapped.
+        public override Java.Lang.Object GetItem(int position)
+        {
+            object lItem = this[position];
+            switch (lItem)
+            {
+                case null: return null;
+                case Java.Lang.Object lJava: return lJava;
+                case string lString: return new Java.Lang.String(lString);
+                default: return new Java.Lang.Object.Boxed(lItem);
+            }
+        }
+    }
+}
