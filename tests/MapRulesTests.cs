@@ -11,10 +11,6 @@ using UtilityLib.Andro;
 using UtilityLib.General;
 using Xunit;
 
-// A Device sets HOME, the culture and Device.Current for the whole process, so test classes must
-// not run side by side.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Tests
 {
     // The map rules behind job 8, through vBaseMapObj as vBaseMapSherlock drives it.

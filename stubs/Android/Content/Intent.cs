@@ -10,7 +10,6 @@ namespace Android.Content
     public enum ActivityFlags
     {
         NewTask = 0x10000000,
-        NoHistory = 0x40000000,
     }
 
     public partial class Intent : Java.Lang.Object

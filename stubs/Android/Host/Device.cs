@@ -33,7 +33,7 @@ namespace Android.Host
         readonly List<string> _reports = new List<string>();
         readonly DeviceTaskScheduler _scheduler;
         readonly int _uiThreadId;
-        readonly Dictionary<string, Java.Lang.Object> _services = new Dictionary<string, Java.Lang.Object>();
+        Android.Views.InputMethods.InputMethodManager _inputMethods;
         OptionsMenu _openMenu;
 
         public static Device Current { get; private set; }
@@ -48,7 +48,6 @@ namespace Android.Host
         internal string ManifestPath => Path.Combine(Path.GetDirectoryName(AppAssembly.Location), "Properties", "AndroidManifest.xml");
 
         public Activity TopActivity => _stack.LastOrDefault(a => a.State >= 0);
-        public IReadOnlyList<Activity> Activities => _stack.ToList();
         // The dialog in front (of the top activity), or null.
         public Dialog ShownDialog
         {
@@ -66,7 +65,6 @@ namespace Android.Host
             Directory.CreateDirectory(StorageDir);
             // Environment.SpecialFolder.Personal / MyDocuments point at the device's storage.
             Environment.SetEnvironmentVariable("HOME", StorageDir);
-            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", StorageDir);
             var lCulture = new CultureInfo("it-IT");
             CultureInfo.DefaultThreadCurrentCulture = lCulture;
             CultureInfo.DefaultThreadCurrentUICulture = lCulture;
@@ -120,9 +118,13 @@ namespace Android.Host
 
         internal void PostDelayed(Action action, long delayMillis)
         {
-            Timer lTimer = null;
+            // Counted as background work, so the drain after a touch waits for it.
             _scheduler.Begin();
-            lTimer = new Timer(_ => { lTimer.Dispose(); Post(action); _scheduler.End(); }, null, Math.Max(0, delayMillis), Timeout.Infinite);
+            Task.Delay(TimeSpan.FromMilliseconds(Math.Max(0, delayMillis))).ContinueWith(_ =>
+            {
+                Post(action);
+                _scheduler.End();
+            }, TaskScheduler.Default);
         }
 
         // Runs the queue until it has been idle (no UI work and no background task) for a short while.
@@ -175,7 +177,7 @@ namespace Android.Host
 
         // ---- activities ----
 
-        internal void StartActivity(Context from, Intent intent, int requestCode, Fragment fromFragment = null)
+        internal void StartActivity(Context from, Intent intent, int requestCode)
         {
             if (intent.ComponentType == null)
             {
@@ -186,24 +188,22 @@ namespace Android.Host
                 throw new ActivityNotFoundException("Unable to find explicit activity class " + intent.ComponentType.FullName);
             var lCaller = from as Activity ?? TopActivity;
             var lIntent = new Intent(intent);
-            Post(() => Launch(lCaller, lIntent, requestCode, fromFragment));
+            Post(() => Launch(lCaller, lIntent, requestCode));
         }
 
-        void Launch(Activity caller, Intent intent, int requestCode, Fragment fromFragment)
+        void Launch(Activity caller, Intent intent, int requestCode)
         {
             var lPrevious = TopActivity;
             var lActivity = (Activity)Activator.CreateInstance(intent.ComponentType);
             lActivity.Intent = intent;
-            lActivity.Application = Application;
             if (requestCode >= 0)
             {
                 lActivity.ResultTo = caller;
                 lActivity.RequestCode = requestCode;
-                lActivity.ResultFragment = fromFragment;
             }
             if (lPrevious != null && lPrevious.State == 3) Pause(lPrevious);
             _stack.Add(lActivity);
-            lActivity.PerformCreate(null);
+            lActivity.PerformCreate();
             Callbacks(c => c.OnActivityCreated(lActivity, null));
             if (lActivity.IsFinishing) return;
             lActivity.PerformStart();
@@ -217,8 +217,7 @@ namespace Android.Host
         }
 
         static bool IsNoHistory(Activity activity) =>
-            activity.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true
-            || (activity.Intent != null && (activity.Intent.Flags & ActivityFlags.NoHistory) != 0);
+            activity.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true;
 
         internal void FinishActivity(Activity activity)
         {
@@ -240,7 +239,6 @@ namespace Android.Host
                 {
                     if (lTop.State == 1)
                     {
-                        lTop.PerformRestart();
                         lTop.PerformStart();
                         Callbacks(c => c.OnActivityStarted(lTop));
                     }
@@ -255,9 +253,7 @@ namespace Android.Host
             foreach (var lFinished in activity.PendingResults.ToList())
             {
                 activity.PendingResults.Remove(lFinished);
-                var lFragment = lFinished.ResultFragment;
-                if (lFragment != null) lFragment.OnActivityResult(lFinished.RequestCode, (int)lFinished.ResultCode, lFinished.ResultData);
-                else activity.PerformActivityResult(lFinished.RequestCode, lFinished.ResultCode, lFinished.ResultData);
+                activity.PerformActivityResult(lFinished.RequestCode, lFinished.ResultCode, lFinished.ResultData);
             }
             activity.PerformResume();
             Callbacks(c => c.OnActivityResumed(activity));
@@ -308,23 +304,13 @@ namespace Android.Host
             });
         }
 
+        // The alarm, notification and location services live with the peripherals; the input method here.
         internal Java.Lang.Object GetSystemService(Context context, string name)
         {
             var lPeripheral = PeripheralService(name);
             if (lPeripheral != null) return lPeripheral;
-            lock (_services)
-            {
-                if (_services.TryGetValue(name, out var lService)) return lService;
-                switch (name)
-                {
-                    case Context.InputMethodService: lService = new Android.Views.InputMethods.InputMethodManager(); break;
-                    case Context.WindowService: lService = new WindowManager(); break;
-                    case Context.LayoutInflaterService: return LayoutInflater.From(context);
-                    default: return null;
-                }
-                _services[name] = lService;
-                return lService;
-            }
+            if (name == Context.InputMethodService) return _inputMethods ??= new Android.Views.InputMethods.InputMethodManager();
+            return null;
         }
 
         // ---- dialogs ----
@@ -413,24 +399,21 @@ namespace Android.Host
             else throw new ArgumentException("the dialog has no " + which.ToString().ToLowerInvariant() + " button");
         }
 
+        // The options menu: the items of the fragments that have one (HasOptionsMenu), as Android gathers them.
         void Menu(string[] args)
         {
             var lTop = TopActivity ?? throw new ArgumentException("no activity is shown");
-            var lMenu = BuildMenu(lTop);
-            if (lMenu == null) throw new ArgumentException("the screen has no options menu");
+            var lMenu = BuildMenu(lTop) ?? throw new ArgumentException("the screen has no options menu");
             if (args.Length == 0)
             {
                 _openMenu = lMenu;
                 return;
             }
             if (!int.TryParse(args[0], out int n)) throw new ArgumentException("menu <n>");
-            var lItems = lMenu.VisibleItems;
+            var lItems = lMenu.Items;
             if (n < 0 || n >= lItems.Count) throw new ArgumentException("the menu has no item " + n);
             _openMenu = null;
-            var lItem = lItems[n];
-            if (!lItem.IsEnabled) return;
-            if (!lTop.OnOptionsItemSelected(lItem) && lTop is FragmentActivity lHost)
-                lHost.SupportFragmentManagerOrNull?.DispatchMenuItem(lItem);
+            ((FragmentActivity)lTop).SupportFragmentManagerOrNull.DispatchMenuItem(lItems[n]);
         }
 
         internal void OpenOptionsMenu(Activity activity)
@@ -440,11 +423,11 @@ namespace Android.Host
 
         static OptionsMenu BuildMenu(Activity activity)
         {
+            var lFragments = (activity as FragmentActivity)?.SupportFragmentManagerOrNull;
+            if (lFragments == null) return null;
             var lMenu = new OptionsMenu();
-            bool lShow = activity.OnCreateOptionsMenu(lMenu);
-            if (activity is FragmentActivity lHost) lHost.SupportFragmentManagerOrNull?.GatherMenu(lMenu, activity.MenuInflater);
-            lShow &= activity.OnPrepareOptionsMenu(lMenu);
-            return lShow && lMenu.HasVisibleItems ? lMenu : null;
+            lFragments.GatherMenu(lMenu, activity.MenuInflater);
+            return lMenu.Items.Count > 0 ? lMenu : null;
         }
 
         // ---- screen ----
@@ -478,14 +461,14 @@ namespace Android.Host
             if (_openMenu != null)
             {
                 lSb.AppendLine("-- menu");
-                var lItems = _openMenu.VisibleItems;
+                var lItems = _openMenu.Items;
                 for (int i = 0; i < lItems.Count; i++)
                 {
                     var lItem = lItems[i];
                     lSb.Append("  ").Append(i).Append(": ");
                     if (lItem.IsCheckable) lSb.Append(lItem.IsChecked ? "[x] " : "[ ] ");
-                    lSb.Append(lItem.Title);
-                    if (!lItem.IsEnabled) lSb.Append(" (disabled)");
+                    lSb.Append(lItem.Title?.Trim());
+                    if (lItem.IconId != 0) lSb.Append(" [").Append(DrawableName(lItem.IconId)).Append(']');
                     lSb.AppendLine();
                 }
             }

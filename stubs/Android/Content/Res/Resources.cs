@@ -140,7 +140,6 @@ namespace Android.Content.Res
 
         public partial class NotFoundException : Java.Lang.Exception
         {
-            public NotFoundException() { }
             public NotFoundException(string message) : base(message) { }
         }
     }
