@@ -14,7 +14,7 @@ namespace Launcher
             string lStorage = args.Length > 0 ? args[0] : Path.Combine(Environment.CurrentDirectory, ".device");
             var lApp = Assembly.Load("TelveVexAndro");
             var lDevice = new Device(lApp, lStorage);
-            lDevice.Start();
+            Console.Write(lDevice.Start());
             string lLine;
             while ((lLine = Console.ReadLine()) != null)
             {

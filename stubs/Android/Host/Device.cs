@@ -84,8 +84,10 @@ namespace Android.Host
         }
 
         // Creates the [Application] class, calls OnCreate, starts the MainLauncher activity and drains.
-        public void Start()
+        // Returns the launcher activity's screen as it first shows, then the screen once the queue is idle.
+        public string Start()
         {
+            string lFirst = null;
             RunUi(() =>
             {
                 var lAppType = AppAssembly.GetTypes().FirstOrDefault(t =>
@@ -98,7 +100,10 @@ namespace Android.Host
                 var lIntent = new Intent(Application, lMain) { Action = Intent.ActionMain };
                 StartActivity(Application, lIntent, -1);
             });
+            if (_queue.TryTake(out var lLaunch)) RunUi(lLaunch);
+            lFirst = Screen();
             Drain();
+            return lFirst + Screen();
         }
 
         static Application CreateApplication(Type type)
@@ -441,6 +446,7 @@ namespace Android.Host
             {
                 lSb.Append("== ").AppendLine(lTop.GetType().Name);
                 if (lTop.ContentRoot != null) lSb.Append(RenderView(lTop.ContentRoot));
+                else if (lTop.GetType().GetCustomAttribute<ActivityAttribute>()?.Theme is string lTheme) lSb.AppendLine("(window " + lTheme + ")");
             }
             var lDialog = ShownDialog;
             if (lDialog != null)
