@@ -56,6 +56,7 @@ namespace TelveVex.Andro
 			lGruppi.Add(new cPinGroupItem { Title = lTitolo, Code = lTipo, Selected = true });
 
 			vBaseMapSherlock lMappa = new vBaseMapSherlock(false, lShowUserLocation, ClickAnnotation, lPosizione, 15);
+			lMappa.setZoomWithNearestPin = lShowUserLocation;
 			lMappa.SetPins(lGruppi, lPins);
 
 			SupportFragmentManager.BeginTransaction()

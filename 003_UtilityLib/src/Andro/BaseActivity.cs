@@ -279,6 +279,7 @@ namespace UtilityLib.Andro
                 {
                     btnStore.Click += (object sender, EventArgs e) =>
                     {
+                        StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(aUrlStore)));
                     };
                 }
                 else

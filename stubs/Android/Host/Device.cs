@@ -65,6 +65,7 @@ namespace Android.Host
             Directory.CreateDirectory(StorageDir);
             // Environment.SpecialFolder.Personal / MyDocuments point at the device's storage.
             Environment.SetEnvironmentVariable("HOME", StorageDir);
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", StorageDir);
             var lCulture = new CultureInfo("it-IT");
             CultureInfo.DefaultThreadCurrentCulture = lCulture;
             CultureInfo.DefaultThreadCurrentUICulture = lCulture;

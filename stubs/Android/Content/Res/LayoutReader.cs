@@ -38,11 +38,11 @@ namespace Android.Content.Res
             if (element.Name.LocalName == "include")
             {
                 string lLayout = Attr(element, "layout", false);
-                int lId = ResourceTable.IdOf("Layout", lLayout?.Substring(lLayout.IndexOf('/') + 1) ?? "");
+                int lId = ResourceTable.IdOf("Layout", lLayout?.Substring(lLayout.IndexOf('/') + 1) ?? "", false, assembly);
                 if (lId == 0) throw new InflateException(Where(layoutName, element) + "You must specify a valid layout reference.");
                 var lIncluded = Read(context, lId, parent);
                 string lIncludeId = Attr(element, "id");
-                if (lIncludeId != null) lIncluded.Id = ResolveId(lIncludeId, layoutName, element);
+                if (lIncludeId != null) lIncluded.Id = ResolveId(lIncludeId, assembly, layoutName, element);
                 return lIncluded;
             }
 
@@ -133,7 +133,7 @@ namespace Android.Content.Res
         static void ApplyAttributes(View view, Assembly assembly, string layoutName, XElement element)
         {
             string lValue;
-            if ((lValue = Attr(element, "id")) != null) view.Id = ResolveId(lValue, layoutName, element);
+            if ((lValue = Attr(element, "id")) != null) view.Id = ResolveId(lValue, assembly, layoutName, element);
             if ((lValue = Attr(element, "visibility")) != null)
                 view.Visibility = lValue == "gone" ? ViewStates.Gone : lValue == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
             if ((lValue = Attr(element, "enabled")) != null) view.Enabled = lValue != "false";
@@ -186,13 +186,13 @@ namespace Android.Content.Res
             return ImeAction.Unspecified;
         }
 
-        // "@+id/x" or "@id/x": Resource.Id.x of an assembly that has it (an error when none has,
-        // as aapt makes it); "@android:id/x": the platform's id.
-        static int ResolveId(string value, string layoutName, XElement element)
+        // "@+id/x" or "@id/x": Resource.Id.x of the layout's own assembly, else of another that has
+        // it (an error when none has, as aapt makes it); "@android:id/x": the platform's id.
+        static int ResolveId(string value, Assembly assembly, string layoutName, XElement element)
         {
             bool lPlatform = value.StartsWith("@android:id/");
             string lName = value.Substring(value.IndexOf('/') + 1);
-            int lId = ResourceTable.IdOf("Id", lName, lPlatform);
+            int lId = ResourceTable.IdOf("Id", lName, lPlatform, assembly);
             if (lId == 0)
                 throw new InflateException(Where(layoutName, element) + "No resource found that matches the given name (at 'id' with value '" + value + "'): Resource.Id." + lName + " is missing.");
             return lId;

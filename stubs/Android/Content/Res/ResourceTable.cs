@@ -106,8 +106,9 @@ namespace Android.Content.Res
             }
         }
 
-        // Entries of that type and name: the app's first, then the libraries', then the platform's.
-        public static List<Entry> FindByName(string type, string name, bool platform)
+        // Entries of that type and name: the owner's (the assembly asking) first, then the app's,
+        // then the other libraries'.
+        public static List<Entry> FindByName(string type, string name, bool platform, Assembly owner = null)
         {
             string lClass = ClassName(type);
             for (int lPass = 0; lPass < 2; lPass++)
@@ -122,16 +123,16 @@ namespace Android.Content.Res
                 if (lFound.Count > 0)
                 {
                     var lApp = Android.Host.Device.Current?.AppAssembly;
-                    return lFound.OrderBy(e => e.Assembly == lApp ? 0 : 1).ToList();
+                    return lFound.OrderBy(e => e.Assembly == owner ? 0 : e.Assembly == lApp ? 1 : 2).ToList();
                 }
                 if (lPass == 0) Scan();
             }
             return new List<Entry>();
         }
 
-        public static int IdOf(string type, string name, bool platform = false)
+        public static int IdOf(string type, string name, bool platform = false, Assembly owner = null)
         {
-            var lFound = FindByName(type, name, platform);
+            var lFound = FindByName(type, name, platform, owner);
             return lFound.Count > 0 ? lFound[0].Id : 0;
         }
 
