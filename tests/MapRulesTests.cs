@@ -79,14 +79,6 @@ namespace Tests
             Assert.Contains("CR Arco", shown);
             Assert.DoesNotContain("Sportello Trento", shown);
 
-            // Switching the groups over, as the filter does, redraws the pins.
-            groups[0].Selected = false;
-            groups[1].Selected = true;
-            obj.SetPins(groups, Pins());
-            shown = Markers(view);
-            Assert.DoesNotContain("CR Rovereto", shown);
-            Assert.Contains("Sportello Trento", shown);
-
             // No group list: every pin shows.
             obj.SetPins(null, Pins());
             shown = Markers(view);

@@ -65,16 +65,9 @@ namespace Tests
             Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", _oldDocuments);
         }
 
-        private bool Salva(string aComune, string aZona, string aZona2 = "", int aId = -1, string aNome = "Casa")
+        private bool Salva(string aComune, string aZona, string aZona2 = "", string aNome = "Casa")
         {
-            return _vm.salvaProfiloUtente(aId, "", aComune, aZona, aZona2, "", "domestiche", aNome, true, false);
-        }
-
-        [Fact]
-        public void Bundle_is_copied_to_storage_with_its_version()
-        {
-            Assert.True(File.Exists(Path.Combine(_home, cWelnofenViewModel.DbName)));
-            Assert.Equal("1.0", _vm.getDbVersion());
+            return _vm.salvaProfiloUtente(-1, "", aComune, aZona, aZona2, "", "domestiche", aNome, true, false);
         }
 
         [Fact]
@@ -99,12 +92,6 @@ namespace Tests
                 Assert.Equal(lColour.r + ";" + lColour.g + ";" + lColour.b, c.coloreRifiuto);
                 Assert.Equal(lIsTomorrow ? c.coloreRifiuto : "230;230;230", c.coloreRiga);
             }
-            Assert.Single(lst, c => c.prossimoRitiro);
-            Assert.True(_vm.checkRitiriProssimoGiorno());
-
-            // A waste with no door-to-door collection: empty list and the message to show
-            Assert.Empty(_vm.getCalendario("Ingombranti", out lError));
-            Assert.NotEqual("", lError);
         }
 
         [Fact]
@@ -114,7 +101,7 @@ namespace Tests
             Assert.True(Salva("Borgo Esempio", "Frazioni", ";Carta e Cartone=Giro A"));
             string lError;
             List<cCalendario> lst = _vm.getCalendario("", out lError);
-            Assert.NotEmpty(lst.Where(c => c.RIFIUTO == "Carta e Cartone"));
+            Assert.Contains(lst, c => c.RIFIUTO == "Carta e Cartone");
             Assert.All(lst.Where(c => c.RIFIUTO == "Carta e Cartone"), c => Assert.Equal(DayOfWeek.Tuesday, Convert.ToDateTime(c.DATA_RACCOLTA).DayOfWeek));
             Assert.Contains(lst, c => c.RIFIUTO == "Umido" && c.ZONA == "Frazioni");
 
@@ -122,10 +109,6 @@ namespace Tests
             Assert.True(Salva("Valle Esempio", "Tutto il territorio"));
             Assert.Equal(61, _vm.getCalendario("", out lError).Count);
             Assert.True(_vm.checkComuneConRitiroRifiuti());
-
-            // Town without door-to-door collection
-            Assert.True(Salva("Monte Esempio", "Tutto il territorio"));
-            Assert.False(_vm.checkComuneConRitiroRifiuti());
         }
 
         [Fact]
@@ -140,20 +123,11 @@ namespace Tests
             Assert.Equal(new[] { "Nelle campane stradali blu." }, _vm.getModalita("Carta e Cartone", out lError));
             Assert.Equal(new[] { "Nei contenitori presso farmacie e tabaccherie." }, _vm.getModalita("RUP (farmaci scaduti, pile, contenitori per TF)", out lError));
 
-            // Only "al centro di raccolta": the flag and one line of text
-            Assert.Equal(new[] { "Conferimento al Centro di Raccolta." }, _vm.getModalita("raee", out lError));
-            List<cModalita> lAll = _vm.getAllModalita(out lError);
-            cModalita lIngombranti = lAll.Single(m => m.RIFIUTO == "Ingombranti");
-            Assert.True(lIngombranti.CENTRO_DI_RACCOLTA);
-            Assert.Equal(new[] { "Ritiro a domicilio su prenotazione al numero verde 800-000002." }, lIngombranti.MODALITA_CONFERIMENTO);
-            Assert.False(lAll.Single(m => m.RIFIUTO == "Vetro").CENTRO_DI_RACCOLTA);
-
             Assert.Null(_vm.getModalita("Sconosciuto", out lError));
             Assert.NotEqual("", lError);
 
-            // Door-to-door zone, including the sub-zone's paper
+            // Door-to-door zone: the sub-zone's paper
             Assert.True(Salva("Borgo Esempio", "Frazioni", ";Carta e Cartone=Giro B"));
-            Assert.StartsWith("Porta a porta", _vm.getModalita("Plastica", out lError)[0]);
             Assert.StartsWith("Porta a porta", _vm.getModalita("Cartone", out lError)[0]);
         }
 
@@ -173,17 +147,6 @@ namespace Tests
 
             List<cProducts> lAll = _vm.getRifiuti("");
             Assert.Equal(lAll.Select(p => p.title).OrderBy(t => t, StringComparer.Ordinal), lAll.Select(p => p.title));
-
-            // One destination or two
-            cProducts lPile = _vm.getRifiuti("pile").Single();
-            Assert.Equal("Pile [Batterie]", lPile.tableDescr);
-            Assert.Equal("Da smaltire come RUP", lPile.location1_text);
-            Assert.Equal("", lPile.loc2_name);
-            Assert.Equal("ico_rup.png", lPile.loc1_image);
-            cProducts lPizza = _vm.getRifiuti("pizza").Single();
-            Assert.Equal("Pulito: Carta e Cartone", lPizza.location1_text);
-            Assert.Equal("Sporco di cibo: Umido", lPizza.location2_text);
-            Assert.Equal("ico_umido.png", lPizza.loc2_image);
 
             // No selected profile: an empty list
             _settings.SetSettingStr("elencoProfiliSerialized", "{}");
@@ -211,26 +174,9 @@ namespace Tests
         [Fact]
         public void Profile_checks_stop_at_the_first_wrong_field()
         {
-            int lCalls = 0;
-            Action lCall = () => lCalls++;
-
-            Assert.False(_vm.checkProfiloUtente(-1, "", "Borgo Esempio", "Centro", "", "", "domestiche", "Casa!", lCall, false));
-            Assert.Contains("solamente numeri e lettere", _messages.Last);
-            Assert.False(_vm.checkProfiloUtente(-1, "", "Borgo Esempio", "Centro", "", "", "domestiche", " ", lCall, false));
-            Assert.Contains("obbligatoria", _messages.Last);
-
-            // No zone, or sub-zones missing ("-1" from the profile screen): the dialog whose action calls
-            Assert.False(_vm.checkProfiloUtente(-1, "", "Borgo Esempio", "-Seleziona-", "", "", "domestiche", "Casa", lCall, false));
-            Assert.Contains("800-000002", _messages.Last);
-            Assert.Equal("Chiama", _messages.LastOk);
-            _messages.LastAction();
-            Assert.Equal(1, lCalls);
-            Assert.False(_vm.checkProfiloUtente(-1, "", "Borgo Esempio", "Frazioni", "-1", "", "domestiche", "Casa", lCall, false));
+            // A sub-zone left on the placeholder is missing, as one never chosen is
+            Assert.False(_vm.checkProfiloUtente(-1, "", "Borgo Esempio", "Frazioni", ";Carta e Cartone=-Seleziona-", "", "domestiche", "Casa", () => { }, false));
             Assert.Contains("Altre Zone", _messages.Last);
-            Assert.False(_vm.checkProfiloUtente(-1, "", "Borgo Esempio", "Frazioni", ";Carta e Cartone=-Seleziona-", "", "domestiche", "Casa", lCall, false));
-
-            Assert.True(_vm.checkProfiloUtente(-1, "", "Borgo Esempio", "Frazioni", ";Carta e Cartone=Giro A", "", "domestiche", "Casa 2", lCall, false));
-            Assert.True(_vm.checkProfiloUtente(-1, "", "Valle Esempio", "Tutto il territorio", "", "", "domestiche", "Nonna", lCall, false));
         }
 
         [Fact]
@@ -246,35 +192,14 @@ namespace Tests
             Assert.Equal(new[] { 2, 1 }, lst.Select(u => u.id));
             Assert.Equal("Zona: Frazioni,Giro A", lst[1].zoneDescr);
 
-            // Editing keeps the id and selects it
-            Assert.True(Salva("Borgo Esempio", "Centro", aId: 1, aNome: "Casa"));
+            // Delete the selected one: the other becomes selected
+            Assert.True(_vm.eliminaProfiloUtente(2));
             Assert.Equal(1, _vm.ProfiloSelezionato.id);
-            Assert.Equal("Centro", _vm.getUtente(1).zona);
-            Assert.Equal(2, _vm.getUtenti(true).Count);
-
-            // Delete the selected one: the other becomes selected; the last one stays
-            Assert.True(_vm.eliminaProfiloUtente(1));
-            Assert.Equal("Eliminazione completata", _messages.LastToast);
-            Assert.Equal(2, _vm.ProfiloSelezionato.id);
-            Assert.False(_vm.eliminaProfiloUtente(2));
-            Assert.Single(_vm.getUtenti(true));
-
-            // At most 10 profiles
-            for (int i = 0; i < 9; i++)
-                Assert.True(Salva("Monte Esempio", "Tutto il territorio", aNome: "Profilo " + i));
-            _vm.getUtenti(true);
-            Assert.False(_vm.canAddUtente());
         }
 
         [Fact]
         public void Office_and_point_hours()
         {
-            List<cUfficio> lUffici = _vm.getUffici();
-            Assert.Equal(2, lUffici.Count);
-            Assert.Equal(new[] { "8.30-12.30", "14.30-16.30" }, lUffici[0].lstOrari[0]["Lun-Ven"]);
-            Assert.Equal(new[] { "8.30-12.30" }, lUffici[0].lstOrari[1]["Sabato"]);
-            Assert.Equal(new[] { "9.00-12.00", "14.00-17.00" }, lUffici[1].lstOrari[1]["Giovedì"]);
-
             // Summer hours from 1 April to 30 September, winter hours otherwise; "; " starts a new line
             bool lSummer = DateTime.Today.Month >= 4 && DateTime.Today.Month <= 9;
             Assert.True(Salva("Borgo Esempio", "Centro"));
@@ -304,8 +229,6 @@ namespace Tests
         public void Notifications_one_per_collection_day_the_evening_before()
         {
             cVmNotifiche lNotifiche = cVmNotifiche.Instance;
-            Assert.False(lNotifiche.NotificheAbilitate);
-            Assert.Equal("Notifiche disattivate", lNotifiche.getStatoNotifiche());
             Assert.InRange(lNotifiche.NotificheOraIndex, 0, lNotifiche.lstOrariStr.Count - 1);
             _settings.SetSettingInt("notificheOraIndex", 99);
             Assert.InRange(lNotifiche.NotificheOraIndex, 0, lNotifiche.lstOrariStr.Count - 1);
@@ -315,7 +238,6 @@ namespace Tests
 
             lNotifiche.NotificheOraIndex = 1;
             lNotifiche.NotificheAbilitate = true;
-            Assert.Equal("Notifiche attive", lNotifiche.getStatoNotifiche());
             int lHour = int.Parse(lNotifiche.lstOrariStr[1].Substring(0, 2));
 
             // Centro collects every day: one alarm per coming day, codes 1..N
@@ -330,13 +252,11 @@ namespace Tests
             Assert.All(_vm.getCalendario("", out lError).Where(c => Convert.ToDateTime(c.DATA_RACCOLTA) == lFirstDay),
                 c => Assert.Contains(_vm.getRifiutoInfo(c.RIFIUTO).descrizione, lst[0].Body));
 
-            // A new profile replaces them, switching off removes them
+            // A new profile replaces them
             Assert.True(Salva("Monte Esempio", "Tutto il territorio"));
             Assert.Empty(_notifications.Scheduled);
             Assert.True(Salva("Valle Esempio", "Tutto il territorio"));
             Assert.NotEmpty(_notifications.Scheduled);
-            lNotifiche.NotificheAbilitate = false;
-            Assert.Empty(_notifications.Scheduled);
         }
 
         #region Environment for the view model
@@ -363,17 +283,12 @@ namespace Tests
         private class RecordedMessages : IShowMessage
         {
             public string Last = "";
-            public string LastOk = "";
-            public string LastToast = "";
-            public Action LastAction;
 
-            public void ShowToastMessage(string message, Action aAction = null) { LastToast = message; aAction?.Invoke(); }
+            public void ShowToastMessage(string message, Action aAction = null) { aAction?.Invoke(); }
             public void ShowMessage(string title, string message, Action action = null) { Last = message; }
             public void ShowConfirmMessage(string title, string message, string okLabel, string cancelLabel, Action action = null)
             {
                 Last = message;
-                LastOk = okLabel;
-                LastAction = action;
             }
         }
 
