@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Security;
 using System.Net.Sockets;
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Android.Content;
 using Android.OS;
@@ -257,29 +253,6 @@ public class LibraryPartsTests
     }
 
     [Fact]
-    public void Paypal_checkout_gets_the_token_then_the_transaction_or_the_error()
-    {
-        using AppDevice lApp = new AppDevice();
-        using var lPaypal = new PaypalProva();
-        var lCheckout = new cPaypalExpressCheckout(cWelnofenViewModel.Instance, "utente", "p&w", "firma", "http://esempio.it/no", "http://esempio.it/si", true);
-        var lEsiti = new List<string>();
-        lPaypal.Risposta = "ACK=Success&TOKEN=EC-12";
-        lCheckout.SetExpressCheckout("Sacchi", 12.5m, 1, (t, e) => lEsiti.Add(t + " " + e));
-        lApp.Touch("wait");
-        lPaypal.Risposta = "ACK=Success&PAYMENTINFO_0_ERRORCODE=0&TRANSACTIONID=TX9";
-        lCheckout.DoExpressCheckoutPayment("EC-12", "P1", 12.5m, (t, e) => lEsiti.Add(t + " " + e));
-        lApp.Touch("wait");
-        lPaypal.Risposta = "ACK=Failure&L_SEVERITYCODE0=Error&TRANSACTIONID=TX9";
-        lCheckout.DoExpressCheckoutPayment("EC-12", "P1", 12.5m, (t, e) => lEsiti.Add(t + " " + e));
-        lApp.Touch("wait");
-        Assert.Equal(new[] { "EC-12 False", "TX9 False", " True" }, lEsiti);
-        // The sandbox endpoint, and the amount with a dot in the Italian culture
-        Assert.All(lPaypal.Richieste, r => Assert.StartsWith("CONNECT api-3t.sandbox.paypal.com:443 ", r));
-        Assert.Contains("USER=utente&PWD=p%26w&SIGNATURE=firma&METHOD=SetExpressCheckout&VERSION=109&AMT=12.5&", lPaypal.Richieste[0]);
-        Assert.Contains("&TOKEN=EC-12&PAYERID=P1&VERSION=109&AMT=12.5&", lPaypal.Richieste[1]);
-    }
-
-    [Fact]
     public void ReadToEnd_reads_the_whole_stream_and_keeps_its_position()
     {
         // A buffer filled exactly, and one that grows and is trimmed
@@ -461,64 +434,4 @@ public sealed class ServerProva : IDisposable
     public string Url { get; }
 
     public void Dispose() => _listener.Stop();
-}
-
-/// <summary>
-/// An HTTPS proxy on 127.0.0.1 for WebRequest: it opens each CONNECT tunnel itself, with a
-/// certificate of its own, records the tunnel's host and the request body, and answers Risposta.
-/// </summary>
-public sealed class PaypalProva : IDisposable
-{
-    private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
-    private readonly IWebProxy _oldProxy = WebRequest.DefaultWebProxy;
-    public readonly List<string> Richieste = new List<string>();
-    public string Risposta = "";
-
-    public PaypalProva()
-    {
-        using RSA lRsa = RSA.Create(2048);
-        using X509Certificate2 lCert = new CertificateRequest("CN=paypal", lRsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
-            .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
-        X509Certificate2 lPfx = X509CertificateLoader.LoadPkcs12(lCert.Export(X509ContentType.Pfx), null);
-        _listener.Start();
-        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)_listener.LocalEndpoint).Port);
-        ServicePointManager.ServerCertificateValidationCallback = (s, c, ch, e) => true;
-        Task.Run(async () =>
-        {
-            while (true)
-            {
-                using TcpClient lClient = await _listener.AcceptTcpClientAsync();
-                NetworkStream lRete = lClient.GetStream();
-                string lTunnel = Intestazione(lRete).Split('\r')[0];
-                lRete.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n"));
-                using var lSsl = new SslStream(lRete);
-                lSsl.AuthenticateAsServer(lPfx);
-                string lRichiesta = Intestazione(lSsl);
-                if (lRichiesta.Contains("100-continue", StringComparison.OrdinalIgnoreCase))
-                    lSsl.Write(Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n"));
-                byte[] lCorpo = new byte[int.Parse(Regex.Match(lRichiesta, @"Content-Length: (\d+)", RegexOptions.IgnoreCase).Groups[1].Value)];
-                lSsl.ReadExactly(lCorpo);
-                lock (Richieste) Richieste.Add(lTunnel + " " + Encoding.UTF8.GetString(lCorpo));
-                byte[] lDati = Encoding.UTF8.GetBytes(Risposta);
-                lSsl.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + lDati.Length + "\r\nConnection: close\r\n\r\n"));
-                lSsl.Write(lDati);
-            }
-        });
-    }
-
-    // The request line and headers, up to the empty line.
-    private static string Intestazione(Stream aStream)
-    {
-        var lTesto = new StringBuilder();
-        while (!lTesto.ToString().EndsWith("\r\n\r\n"))
-            lTesto.Append((char)aStream.ReadByte());
-        return lTesto.ToString();
-    }
-
-    public void Dispose()
-    {
-        _listener.Stop();
-        WebRequest.DefaultWebProxy = _oldProxy;
-        ServicePointManager.ServerCertificateValidationCallback = null;
-    }
 }

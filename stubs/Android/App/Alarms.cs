@@ -6,16 +6,14 @@ using Android.Host;
 
 namespace Android.App
 {
-    public enum AlarmType { RtcWakeup = 0, Rtc = 1, ElapsedRealtimeWakeup = 2, ElapsedRealtime = 3 }
+    public enum AlarmType { Rtc = 1 }
 
     [Flags]
     public enum PendingIntentFlags
     {
-        OneShot = 0x40000000,
         NoCreate = 0x20000000,
         CancelCurrent = 0x10000000,
         UpdateCurrent = 0x08000000,
-        Immutable = 0x04000000,
     }
 
     // A broadcast that the system sends later for the app. The same request code and an intent

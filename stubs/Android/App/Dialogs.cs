@@ -8,16 +8,13 @@ namespace Android.Content
 {
     public partial interface IDialogInterface
     {
-        void Cancel();
-        void Dismiss();
     }
 
     public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
 
     public partial class DialogClickEventArgs : EventArgs
     {
-        internal DialogClickEventArgs(int which) { Which = which; }
-        public int Which { get; }
+        internal DialogClickEventArgs(int which) { }
     }
 }
 
@@ -83,10 +80,7 @@ namespace Android.App
 
         protected AlertDialog(Context context, int themeResId) : base(context, themeResId) { }
 
-        internal int IconId { get; private set; }
-
         public void SetMessage(string message) => _message = message;
-        internal void SetIcon(int resId) => IconId = resId;
 
         internal void SetButton(DialogButtonType which, string text, EventHandler<DialogClickEventArgs> handler)
         {
@@ -112,7 +106,6 @@ namespace Android.App
             readonly Context _context;
             readonly int _theme;
             string _title, _message;
-            int _icon;
             bool _cancelable = true;
             readonly string[] _texts = new string[3];
             readonly EventHandler<DialogClickEventArgs>[] _handlers = new EventHandler<DialogClickEventArgs>[3];
@@ -122,7 +115,7 @@ namespace Android.App
 
             public Builder SetTitle(string title) { _title = title; return this; }
             public Builder SetMessage(string message) { _message = message; return this; }
-            public Builder SetIcon(int iconId) { _icon = iconId; return this; }
+            public Builder SetIcon(int iconId) => this;
             public Builder SetCancelable(bool cancelable) { _cancelable = cancelable; return this; }
 
             Builder Button(DialogButtonType which, string text, EventHandler<DialogClickEventArgs> handler)
@@ -141,7 +134,6 @@ namespace Android.App
                 var lDialog = new AlertDialog(_context, _theme);
                 lDialog.SetTitle(_title);
                 lDialog.SetMessage(_message);
-                lDialog.SetIcon(_icon);
                 lDialog.SetCancelable(_cancelable);
                 for (int i = 0; i < 3; i++)
                     if (_texts[i] != null) lDialog.SetButton((DialogButtonType)(-i - 1), _texts[i], _handlers[i]);

@@ -5,20 +5,16 @@ using Android.Host;
 
 namespace Android.App
 {
-    public enum NotificationImportance { Unspecified = -1000, None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
+    public enum NotificationImportance { Default = 3 }
 
     public partial class NotificationChannel : Java.Lang.Object
     {
         public NotificationChannel(string id, string name, NotificationImportance importance)
         {
             Id = id;
-            Name = name;
-            Importance = importance;
         }
 
         public string Id { get; }
-        public string Name { get; }
-        public NotificationImportance Importance { get; }
     }
 
     public partial class Notification : Java.Lang.Object

@@ -27,7 +27,6 @@ namespace Android.Content
 
         Bundle _extras;
 
-        public Intent() { }
         public Intent(string action) { Action = action; }
         public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
         public Intent(Context packageContext, Type type) { ComponentType = type; }
@@ -52,7 +51,6 @@ namespace Android.Content
 
         public Intent PutExtra(string name, string value) { E.Put(name, value); return this; }
         public Intent PutExtra(string name, int value) { E.Put(name, value); return this; }
-        public Intent PutExtra(string name, bool value) { E.Put(name, value); return this; }
         public Intent PutExtra(string name, double value) { E.Put(name, value); return this; }
         public Intent PutExtra(string name, string[] value) { E.Put(name, value); return this; }
 

@@ -16,7 +16,7 @@ namespace Android.Graphics
         public int Height { get; private set; }
         public bool IsRecycled { get; private set; }
 
-        public enum CompressFormat { Jpeg = 0, Png = 1, Webp = 2 }
+        public enum CompressFormat { Jpeg = 0 }
 
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {

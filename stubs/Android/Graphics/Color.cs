@@ -10,7 +10,6 @@ namespace Android.Graphics
 
         public Color(int argb) { _argb = argb; }
         public Color(int r, int g, int b) : this(255, r, g, b, true) { }
-        public Color(int r, int g, int b, int a) : this(a, r, g, b, true) { }
         Color(int a, int r, int g, int b, bool _ = false)
         {
             _argb = ((a & 0xff) << 24) | ((r & 0xff) << 16) | ((g & 0xff) << 8) | (b & 0xff);
@@ -21,14 +20,7 @@ namespace Android.Graphics
         public byte G => (byte)((_argb >> 8) & 0xff);
         public byte B => (byte)(_argb & 0xff);
 
-        public int ToArgb() => _argb;
-
         public static Color Rgb(int r, int g, int b) => new Color(255, r, g, b, true);
-        public static Color Argb(int a, int r, int g, int b) => new Color(a, r, g, b, true);
-        public static int GetRedComponent(int color) => (color >> 16) & 0xff;
-        public static int GetGreenComponent(int color) => (color >> 8) & 0xff;
-        public static int GetBlueComponent(int color) => color & 0xff;
-        public static int GetAlphaComponent(int color) => (color >> 24) & 0xff;
 
         // "#RRGGBB" or "#AARRGGBB" (and a few names), as Android's Color.parseColor.
         public static Color ParseColor(string colorString)
@@ -64,20 +56,15 @@ namespace Android.Graphics
         public static Color White => Rgb(255, 255, 255);
         public static Color Transparent => new Color(0);
         public static Color Gray => Rgb(136, 136, 136);
-        public static Color DarkGray => Rgb(68, 68, 68);
         public static Color LightGray => Rgb(204, 204, 204);
         public static Color Red => Rgb(255, 0, 0);
         public static Color Green => Rgb(0, 255, 0);
         public static Color Blue => Rgb(0, 0, 255);
-        public static Color Yellow => Rgb(255, 255, 0);
-        public static Color Orange => Rgb(255, 165, 0);
 
         // "#RRGGBB", or "#AARRGGBB" when not opaque.
         public override string ToString() => A == 255 ? $"#{R:X2}{G:X2}{B:X2}" : $"#{A:X2}{R:X2}{G:X2}{B:X2}";
 
         public override bool Equals(object obj) => obj is Color c && c._argb == _argb;
         public override int GetHashCode() => _argb;
-        public static bool operator ==(Color a, Color b) => a._argb == b._argb;
-        public static bool operator !=(Color a, Color b) => a._argb != b._argb;
     }
 }

@@ -8,10 +8,9 @@ namespace Android.Graphics
 
     public partial class Typeface : Java.Lang.Object
     {
-        Typeface(string name, TypefaceStyle style) { Name = name; Style = style; }
+        Typeface(string name, TypefaceStyle style) { Name = name; }
 
         public string Name { get; private set; }
-        public TypefaceStyle Style { get; private set; }
 
         public static Typeface Default { get; } = new Typeface("sans-serif", TypefaceStyle.Normal);
 

@@ -491,10 +491,9 @@ namespace Android.Host
         // they run on the thread pool.
         sealed partial class DeviceTaskScheduler : TaskScheduler
         {
-            readonly Device _device;
             int _busy;
 
-            public DeviceTaskScheduler(Device device) { _device = device; }
+            public DeviceTaskScheduler(Device device) { }
 
             public int Busy => Volatile.Read(ref _busy);
             public void Begin() => Interlocked.Increment(ref _busy);

@@ -9,7 +9,5 @@ namespace DK.Ostebaronen.Droid.ViewPagerIndicator.Interfaces
 
     public partial interface IPageIndicator
     {
-        void SetViewPager(AndroidX.ViewPager.Widget.ViewPager view);
-        void SetCurrentItem(int item);
     }
 }

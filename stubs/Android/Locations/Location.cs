@@ -5,9 +5,8 @@ namespace Android.Locations
 {
     public partial class Location : Java.Lang.Object
     {
-        public Location(string provider) { Provider = provider; }
+        public Location(string provider) { }
 
-        public string Provider { get; set; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
     }

@@ -3,7 +3,7 @@ using System;
 
 namespace Android.Runtime
 {
-    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+    public enum JniHandleOwnership { DoNotTransfer = 0 }
 
     // What the Java-side interfaces (listeners, callbacks) extend.
     public partial interface IJavaObject : IDisposable
@@ -13,8 +13,7 @@ namespace Android.Runtime
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public partial class ResourceDesignerAttribute : Attribute
     {
-        public ResourceDesignerAttribute(string fullName) { FullName = fullName; }
-        public string FullName { get; }
+        public ResourceDesignerAttribute(string fullName) { }
         public bool IsApplication { get; set; }
     }
 

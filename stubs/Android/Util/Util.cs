@@ -5,7 +5,6 @@ namespace Android.Util
 {
     public partial interface IAttributeSet
     {
-        string GetAttributeValue(string namespaceUri, string name);
     }
 
     // The device's screen: 1080 x 1920 pixels at density 2.0 (320 dpi).
@@ -21,7 +20,7 @@ namespace Android.Util
         public float Ydpi { get; set; } = 320f;
     }
 
-    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2 }
+    public enum ComplexUnitType { Dip = 1, Sp = 2 }
 
     public partial class TypedValue : Java.Lang.Object
     {

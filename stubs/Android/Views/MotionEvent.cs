@@ -1,7 +1,7 @@
 // Stand-in for the Android platform (Android.Views): not the real SDK; see README.
 namespace Android.Views
 {
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2 }
 
     public partial class MotionEvent : Java.Lang.Object
     {

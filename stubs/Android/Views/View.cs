@@ -13,8 +13,6 @@ namespace Android.Views
         public const int NoId = -1;
 
         public View(Context context) { Context = context; }
-        public View(Context context, Android.Util.IAttributeSet attrs) : this(context) { }
-        public View(Context context, Android.Util.IAttributeSet attrs, int defStyle) : this(context) { }
 
         public Context Context { get; private set; }
         public virtual int Id { get; set; } = NoId;
@@ -29,12 +27,8 @@ namespace Android.Views
         public Drawable Background { get; set; }
         public int Width { get; protected set; }
         public int Height { get; protected set; }
-        public Android.Views.Animations.Animation Animation { get; private set; }
         public Android.OS.IBinder WindowToken => null;
         public Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Shared;
-
-        // Name of the drawable resource shown as background (for the screen text).
-        internal string BackgroundName { get; set; }
 
         public event EventHandler Click;
         public event EventHandler<TouchEventArgs> Touch;
@@ -75,16 +69,12 @@ namespace Android.Views
         public virtual void SetBackgroundColor(Android.Graphics.Color color)
         {
             Background = new ColorDrawable(color);
-            BackgroundName = null;
         }
 
         public virtual void SetBackgroundResource(int resid)
         {
             Background = resid == 0 ? null : Android.Content.Res.Resources.Shared.GetDrawable(resid);
-            BackgroundName = resid == 0 ? null : Android.Content.Res.Resources.Shared.GetResourceEntryName(resid);
         }
-
-        public void SetBackgroundDrawable(Drawable d) { Background = d; BackgroundName = null; }
 
         // Sizes are accepted and not used: nothing is laid out in pixels here.
         public void SetPadding(int left, int top, int right, int bottom) { }
@@ -96,7 +86,7 @@ namespace Android.Views
         public void SetMinimumWidth(int w) { }
         public void SetMinimumHeight(int h) { }
 
-        public void StartAnimation(Android.Views.Animations.Animation animation) => Animation = animation;
+        public void StartAnimation(Android.Views.Animations.Animation animation) { }
 
         // Runs the action from the UI queue after the delay.
         public bool PostDelayed(Action action, long delayMillis)
@@ -135,9 +125,8 @@ namespace Android.Views
 
         public partial class TouchEventArgs : EventArgs
         {
-            public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; }
+            public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; }
             public bool Handled { get; set; }
-            public MotionEvent Event { get; private set; }
         }
     }
 

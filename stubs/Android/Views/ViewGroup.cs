@@ -11,7 +11,6 @@ namespace Android.Views
 
         public ViewGroup(Context context) : base(context) { }
         public ViewGroup(Context context, Android.Util.IAttributeSet attrs) : base(context) { }
-        public ViewGroup(Context context, Android.Util.IAttributeSet attrs, int defStyle) : base(context) { }
 
         public int ChildCount => _children.Count;
         public View GetChildAt(int index) => index >= 0 && index < _children.Count ? _children[index] : null;

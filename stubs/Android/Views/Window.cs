@@ -3,12 +3,11 @@ using Android.Graphics.Drawables;
 
 namespace Android.Views
 {
-    // The window of an activity or dialog: features, flags and background are only kept.
+    // The window of an activity or dialog: features, flags and background are accepted.
     public partial class Window : Java.Lang.Object
     {
         public bool RequestFeature(WindowFeatures featureId) => true;
-        public void SetBackgroundDrawable(Drawable drawable) => BackgroundDrawable = drawable;
-        public Drawable BackgroundDrawable { get; private set; }
+        public void SetBackgroundDrawable(Drawable drawable) { }
     }
 
     public partial interface IWindowManager

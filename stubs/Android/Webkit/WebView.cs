@@ -12,12 +12,10 @@ namespace Android.Webkit
         public WebView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public string Data { get; private set; }
-        public string MimeType { get; private set; }
 
         public void LoadData(string data, string mimeType, string encoding)
         {
             Data = data;
-            MimeType = mimeType;
         }
 
         protected internal override string RenderText()

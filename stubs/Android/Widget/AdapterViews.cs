@@ -29,26 +29,20 @@ namespace Android.Widget
         {
             public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
             {
-                Parent = parent; View = view; Position = position; Id = id;
+                Position = position;
             }
 
-            public AdapterView Parent { get; private set; }
-            public View View { get; private set; }
             public int Position { get; private set; }
-            public long Id { get; private set; }
         }
 
         public partial class ItemSelectedEventArgs : EventArgs
         {
             public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id)
             {
-                Parent = parent; View = view; Position = position; Id = id;
+                Position = position;
             }
 
-            public AdapterView Parent { get; private set; }
-            public View View { get; private set; }
             public int Position { get; private set; }
-            public long Id { get; private set; }
         }
 
         // Runs an action from the UI queue (as Android's layout pass does after a change).
@@ -63,21 +57,18 @@ namespace Android.Widget
     public partial class ListView : AdapterView
     {
         IListAdapter _adapter;
-        readonly Observer _observer;
         bool _dirty;
         bool _layoutPosted;
 
-        public ListView(Context context) : base(context) { _observer = new Observer(this); }
-        public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { _observer = new Observer(this); }
+        public ListView(Context context) : base(context) { }
+        public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public IListAdapter Adapter
         {
             get => _adapter;
             set
             {
-                _adapter?.UnregisterDataSetObserver(_observer);
                 _adapter = value;
-                _adapter?.RegisterDataSetObserver(_observer);
                 RemoveAllViews();
                 MarkDirty();
             }
@@ -124,19 +115,11 @@ namespace Android.Widget
                 Android.Host.Device.RenderTree(sb, GetChildAt(i), indent + "  ");
             }
         }
-
-        sealed partial class Observer : Android.Database.DataSetObserver
-        {
-            readonly ListView _list;
-            public Observer(ListView list) { _list = list; }
-            public override void OnChanged() => _list.MarkDirty();
-        }
     }
 
     public partial class ExpandableListView : ListView
     {
         public ExpandableListView(Context context) : base(context) { }
-        public ExpandableListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     // Shows its selected item. Setting an adapter selects item 0; ItemSelected is raised later
@@ -166,7 +149,6 @@ namespace Android.Widget
             }
         }
 
-        public int SelectedItemPosition => _selected;
         public Java.Lang.Object SelectedItem => _selected >= 0 && _adapter != null && _selected < _adapter.Count ? _adapter.GetItem(_selected) : null;
         public int Count => _adapter?.Count ?? 0;
 
@@ -175,8 +157,6 @@ namespace Android.Widget
             _selected = position;
             PostSelectionLayout();
         }
-
-        public void SetSelection(int position, bool animate) => SetSelection(position);
 
         void PostSelectionLayout()
         {

@@ -1,15 +1,6 @@
 // Stand-in for the Android platform (Android.Widget): not the real SDK; see README.
 using System;
-using System.Collections.Generic;
 using Android.Views;
-
-namespace Android.Database
-{
-    public partial class DataSetObserver : Java.Lang.Object
-    {
-        public virtual void OnChanged() { }
-    }
-}
 
 namespace Android.Widget
 {
@@ -19,21 +10,14 @@ namespace Android.Widget
         Java.Lang.Object GetItem(int position);
         long GetItemId(int position);
         View GetView(int position, View convertView, ViewGroup parent);
-        void RegisterDataSetObserver(Android.Database.DataSetObserver observer);
-        void UnregisterDataSetObserver(Android.Database.DataSetObserver observer);
     }
 
     public partial interface IListAdapter : IAdapter { }
 
-    public partial interface ISpinnerAdapter : IAdapter
-    {
-        View GetDropDownView(int position, View convertView, ViewGroup parent);
-    }
+    public partial interface ISpinnerAdapter : IAdapter { }
 
     public abstract partial class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
     {
-        readonly List<Android.Database.DataSetObserver> _observers = new List<Android.Database.DataSetObserver>();
-
         protected BaseAdapter() { }
 
         public abstract int Count { get; }
@@ -43,14 +27,6 @@ namespace Android.Widget
 
         public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) =>
             GetView(position, convertView, parent);
-
-        public void RegisterDataSetObserver(Android.Database.DataSetObserver observer) => _observers.Add(observer);
-        public void UnregisterDataSetObserver(Android.Database.DataSetObserver observer) => _observers.Remove(observer);
-
-        public virtual void NotifyDataSetChanged()
-        {
-            foreach (var lObserver in _observers.ToArray()) lObserver.OnChanged();
-        }
     }
 
     public abstract partial class BaseAdapter<T> : BaseAdapter

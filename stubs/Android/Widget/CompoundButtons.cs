@@ -11,7 +11,6 @@ namespace Android.Widget
 
         public CompoundButton(Context context) : base(context) { }
         public CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public CompoundButton(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 
         // A change raises CheckedChange, whether a touch or the code made it.
         public virtual bool Checked
@@ -45,8 +44,7 @@ namespace Android.Widget
 
         public partial class CheckedChangeEventArgs : EventArgs
         {
-            public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; }
-            public bool IsChecked { get; private set; }
+            public CheckedChangeEventArgs(bool isChecked) { }
         }
     }
 
@@ -54,14 +52,11 @@ namespace Android.Widget
     {
         public CheckBox(Context context) : base(context) { }
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public CheckBox(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
     }
 
     public partial class RadioButton : CompoundButton
     {
         public RadioButton(Context context) : base(context) { }
-        public RadioButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public RadioButton(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 
         // A touch checks a radio button; it never unchecks it.
         public override void Toggle()
@@ -111,8 +106,6 @@ namespace Android.Widget
             if (id != NoId) SetCheckedStateForView(id, true);
             SetCheckedId(id);
         }
-
-        public void ClearCheck() => Check(NoId);
 
         internal void ChildCheckedChanged(RadioButton button)
         {

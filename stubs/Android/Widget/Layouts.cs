@@ -10,16 +10,13 @@ namespace Android.Widget
 
     public enum LayoutRules
     {
-        LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignBaseline = 4, AlignLeft = 5, AlignTop = 6,
-        AlignRight = 7, AlignBottom = 8, AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11,
-        AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15
+        CenterInParent = 13
     }
 
     public partial class LinearLayout : ViewGroup
     {
         public LinearLayout(Context context) : base(context) { }
         public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public LinearLayout(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 
         public Orientation Orientation { get; set; } = Orientation.Horizontal;
 
@@ -37,7 +34,6 @@ namespace Android.Widget
     {
         public RelativeLayout(Context context) : base(context) { }
         public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public RelativeLayout(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 
         protected internal override ViewGroup.LayoutParams CreateLayoutParams(int width, int height) => new LayoutParams(width, height);
 
@@ -55,7 +51,6 @@ namespace Android.Widget
     {
         public FrameLayout(Context context) : base(context) { }
         public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public FrameLayout(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 
         protected internal override ViewGroup.LayoutParams CreateLayoutParams(int width, int height) => new LayoutParams(width, height);
 
@@ -69,20 +64,14 @@ namespace Android.Widget
     {
         public ScrollView(Context context) : base(context) { }
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ScrollView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
     }
 
     public partial class HorizontalScrollView : FrameLayout
     {
         public HorizontalScrollView(Context context) : base(context) { }
         public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public HorizontalScrollView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 
         // Scrolling only moves the scroll position; OnScrollChanged is called as on Android.
-
-        public void ScrollTo(int x, int y) => SetScroll(x, y);
-        public void ScrollBy(int x, int y) => SetScroll(ScrollX + x, ScrollY + y);
-        public void SmoothScrollTo(int x, int y) => SetScroll(x, y);
         public void SmoothScrollBy(int dx, int dy) => SetScroll(ScrollX + dx, ScrollY + dy);
     }
 }

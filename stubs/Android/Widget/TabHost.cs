@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using Android.Content;
-using Android.Util;
 using Android.Views;
 
 namespace Android.Widget
@@ -17,7 +16,6 @@ namespace Android.Widget
         int _currentTab = -1;
 
         public TabHost(Context context) : base(context) { }
-        public TabHost(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public TabWidget TabWidget
         {
@@ -36,8 +34,6 @@ namespace Android.Widget
             }
         }
 
-        public void Setup() { var lWidget = TabWidget; }
-
         public TabSpec NewTabSpec(string tag) => new TabSpec(tag);
 
         public void SetOnTabChangedListener(IOnTabChangeListener l) => _listener = l;
@@ -51,7 +47,7 @@ namespace Android.Widget
             lIndicator.Click += (sender, e) => CurrentTab = lIndex;
             TabWidget.AddView(lIndicator);
             _tabs.Add(tabSpec);
-            tabSpec.ContentView = tabSpec.ContentFactory?.CreateTabContent(tabSpec.Tag);
+            tabSpec.ContentFactory?.CreateTabContent(tabSpec.Tag);
             if (_currentTab == -1) CurrentTab = 0;
         }
 
@@ -91,7 +87,6 @@ namespace Android.Widget
             internal string Label;
             internal View IndicatorView;
             internal ITabContentFactory ContentFactory;
-            internal View ContentView;
 
             public TabSpec SetIndicator(string label) { Label = label; IndicatorView = null; return this; }
             public TabSpec SetIndicator(View view) { IndicatorView = view; return this; }
@@ -102,7 +97,6 @@ namespace Android.Widget
     public partial class TabWidget : LinearLayout
     {
         public TabWidget(Context context) : base(context) { }
-        public TabWidget(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public View GetChildTabViewAt(int index) => GetChildAt(index);
     }

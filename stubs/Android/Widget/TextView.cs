@@ -14,7 +14,6 @@ namespace Android.Widget
 
         public TextView(Context context) : base(context) { }
         public TextView(Context context, IAttributeSet attrs) : base(context) { }
-        public TextView(Context context, IAttributeSet attrs, int defStyle) : base(context) { }
 
         // Setting a different text raises TextChanged, as Android's text watchers.
         public virtual string Text
@@ -31,8 +30,6 @@ namespace Android.Widget
         }
 
         public string Hint { get; set; }
-        public Color CurrentTextColor { get; private set; } = Color.Black;
-        public float TextSize { get; set; } = 28f;
         public Typeface Typeface { get; set; }
         public GravityFlags Gravity { get; set; }
         public ImeAction ImeOptions { get; set; }
@@ -40,10 +37,9 @@ namespace Android.Widget
         public event EventHandler<Android.Text.TextChangedEventArgs> TextChanged;
         public event EventHandler<EditorActionEventArgs> EditorAction;
 
-        public void SetTextColor(Color color) => CurrentTextColor = color;
+        public void SetTextColor(Color color) { }
 
-        public void SetTextSize(ComplexUnitType unit, float size) =>
-            TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics);
+        public void SetTextSize(ComplexUnitType unit, float size) { }
 
         public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = Typeface.Create(tf, style);
 
@@ -77,14 +73,12 @@ namespace Android.Widget
     {
         public Button(Context context) : base(context) { }
         public Button(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public Button(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
     }
 
     public partial class EditText : TextView
     {
         public EditText(Context context) : base(context) { }
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public EditText(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 
         protected internal override string RenderText() =>
             Text.Length == 0 && !string.IsNullOrEmpty(Hint) ? "(" + Hint + ")" : Text;

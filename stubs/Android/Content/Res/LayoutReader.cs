@@ -163,7 +163,6 @@ namespace Android.Content.Res
             if (lRef.HasValue && (lRef.Value.type == "drawable" || lRef.Value.type == "mipmap"))
             {
                 view.Background = Resources.LoadDrawable(assembly, lRef.Value.name);
-                view.BackgroundName = lRef.Value.name;
                 return;
             }
             var lColor = Resources.ParseColorValue(assembly, value);
@@ -231,11 +230,7 @@ namespace Android.Content.Res
 
         sealed partial class XmlAttributeSet : Java.Lang.Object, IAttributeSet
         {
-            readonly XElement _element;
-            public XmlAttributeSet(XElement element) { _element = element; }
-
-            public string GetAttributeValue(string namespaceUri, string name) =>
-                (string)_element.Attribute(string.IsNullOrEmpty(namespaceUri) ? (XName)name : XName.Get(name, namespaceUri));
+            public XmlAttributeSet(XElement element) { }
         }
     }
 }

@@ -6,8 +6,6 @@ namespace Android
     {
         public partial class Id
         {
-            public const int TabContent = 16908305;
-            public const int TabHost = 16908306;
             public const int Tabs = 16908307;
         }
 

@@ -34,15 +34,6 @@ namespace Android.Content.Res
             return ResourceTable.IdOf(lType, lName, lPlatform);
         }
 
-        public string GetResourceEntryName(int resid) =>
-            ResourceTable.NameOf(resid) ?? throw new NotFoundException("Unable to find resource ID #0x" + resid.ToString("x"));
-
-        public string GetString(int id)
-        {
-            var lEntry = ResourceTable.Find(id) ?? throw new NotFoundException("String resource ID #0x" + id.ToString("x"));
-            return ResourceTable.FindValue(lEntry.Assembly, "string", lEntry.Name) ?? lEntry.Name;
-        }
-
         public Drawable GetDrawable(int id)
         {
             var lEntry = ResourceTable.Find(id) ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));

@@ -4,6 +4,5 @@ namespace Android.Gms.Common
     // The project imports this namespace and calls nothing in it.
     public partial class ConnectionResult : Java.Lang.Object
     {
-        public const int Success = 0;
     }
 }

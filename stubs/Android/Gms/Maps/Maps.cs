@@ -178,7 +178,6 @@ namespace Android.Gms.Maps
 
         public MapView(Context context) : base(context) { }
         public MapView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public MapView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 
         internal GoogleMap Map => _map;
         internal bool Resumed { get; private set; }

@@ -40,14 +40,10 @@ namespace Android.Gms.Maps.Model
         {
             Target = target;
             Zoom = zoom;
-            Tilt = tilt;
-            Bearing = bearing;
         }
 
         public LatLng Target { get; }
         public float Zoom { get; }
-        public float Tilt { get; }
-        public float Bearing { get; }
     }
 
     public partial class BitmapDescriptor : Java.Lang.Object

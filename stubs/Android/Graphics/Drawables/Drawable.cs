@@ -14,7 +14,6 @@ namespace Android.Graphics.Drawables
 
     public partial class ColorDrawable : Drawable
     {
-        public ColorDrawable() { }
         public ColorDrawable(Color color) { Color = color; }
 
         public Color Color { get; set; }
@@ -22,19 +21,16 @@ namespace Android.Graphics.Drawables
         internal override Color? ShownColor => Color;
     }
 
-    // A <shape> drawable: its solid colour and stroke can be changed.
+    // A <shape> drawable: its solid colour can be changed; stroke and corners are accepted.
     public partial class GradientDrawable : Drawable
     {
         public GradientDrawable() { }
 
         internal Color? SolidColor { get; set; }
-        internal int StrokeWidth { get; private set; }
-        internal Color StrokeColor { get; private set; }
-        internal float CornerRadius { get; private set; }
 
         public void SetColor(int argb) => SolidColor = new Color(argb);
-        public void SetStroke(int width, int color) { StrokeWidth = width; StrokeColor = new Color(color); }
-        public void SetCornerRadius(float radius) => CornerRadius = radius;
+        public void SetStroke(int width, int color) { }
+        public void SetCornerRadius(float radius) { }
 
         internal override Color? ShownColor => SolidColor;
     }
@@ -42,7 +38,6 @@ namespace Android.Graphics.Drawables
     public partial class BitmapDrawable : Drawable
     {
         public BitmapDrawable(Bitmap bitmap) { Bitmap = bitmap; }
-        public BitmapDrawable(Android.Content.Res.Resources res, Bitmap bitmap) { Bitmap = bitmap; }
 
         public Bitmap Bitmap { get; private set; }
 

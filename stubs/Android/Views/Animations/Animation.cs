@@ -3,12 +3,10 @@ using Android.Content;
 
 namespace Android.Views.Animations
 {
-    // Animations are not played; a loaded animation keeps its resource name.
+    // Animations are not played.
     public partial class Animation : Java.Lang.Object
     {
-        public Animation(string name) { Name = name; }
-
-        public string Name { get; private set; }
+        public Animation(string name) { }
     }
 
     public static partial class AnimationUtils

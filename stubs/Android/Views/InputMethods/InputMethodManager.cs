@@ -3,13 +3,13 @@ using System;
 
 namespace Android.Views.InputMethods
 {
-    public enum ImeAction { ImeNull = 0, Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6, Previous = 7 }
+    public enum ImeAction { Unspecified = 0, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6 }
 
     [Flags]
-    public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+    public enum HideSoftInputFlags { }
 
     [Flags]
-    public enum ShowFlags { Implicit = 1, Forced = 2 }
+    public enum ShowFlags { Implicit = 1 }
 
     // The soft keyboard: there is none on this device; showing and hiding are accepted.
     public partial class InputMethodManager : Java.Lang.Object
