@@ -172,7 +172,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Profile_checks_stop_at_the_first_wrong_field()
+        public void Profile_check_refuses_a_sub_zone_left_on_the_placeholder()
         {
             // A sub-zone left on the placeholder is missing, as one never chosen is
             Assert.False(_vm.checkProfiloUtente(-1, "", "Borgo Esempio", "Frazioni", ";Carta e Cartone=-Seleziona-", "", "domestiche", "Casa", () => { }, false));
@@ -180,7 +180,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Save_selects_the_profile_and_delete_keeps_the_last_one()
+        public void Save_selects_the_profile_and_deleting_the_selected_one_selects_another()
         {
             Assert.True(Salva("Borgo Esempio", "Frazioni", ";Carta e Cartone=Giro A", aNome: "Casa"));
             Assert.True(Salva("Valle Esempio", "Tutto il territorio", aNome: "Nonna"));
