@@ -100,26 +100,3 @@ namespace Android.App
         public void Hide() { }
     }
 }
-
-namespace Android
-{
-    // The platform's own resource ids that the project uses.
-    public partial class Resource
-    {
-        public partial class Id
-        {
-            public const int Content = 16908290;
-        }
-
-        public partial class Drawable
-        {
-            public const int IcDialogAlert = 17301543;
-            public const int IcDialogInfo = 17301659;
-        }
-
-        public partial class Style
-        {
-            public const int Theme = 16973829;
-        }
-    }
-}

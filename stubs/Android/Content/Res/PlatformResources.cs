@@ -6,11 +6,19 @@ namespace Android
     {
         public partial class Id
         {
+            public const int Content = 16908290;
             public const int Tabs = 16908307;
+        }
+
+        public partial class Drawable
+        {
+            public const int IcDialogAlert = 17301543;
+            public const int IcDialogInfo = 17301659;
         }
 
         public partial class Style
         {
+            public const int Theme = 16973829;
             public const int TextAppearanceLarge = 16973890;
         }
     }

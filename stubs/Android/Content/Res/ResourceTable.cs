@@ -146,16 +146,22 @@ namespace Android.Content.Res
             return Path.Combine(Path.GetDirectoryName(assembly.Location), "Resources");
         }
 
-        // A resource file: Resources/<folder>*/<name>.<ext> (any qualifier, e.g. drawable-hdpi),
-        // matched without regard to case as Xamarin lower-cases resource file names.
-        public static string FindFile(Assembly assembly, string folder, string name, params string[] extensions)
+        // The assembly's own Resources folder first, then the app's.
+        static List<string> ResourceDirs(Assembly assembly)
         {
             var lDirs = new List<string>();
             var lOwn = ResourcesDir(assembly);
             if (lOwn != null) lDirs.Add(lOwn);
             var lAppDir = ResourcesDir(null);
             if (lAppDir != null && !lDirs.Contains(lAppDir)) lDirs.Add(lAppDir);
-            foreach (var lDir in lDirs)
+            return lDirs;
+        }
+
+        // A resource file: Resources/<folder>*/<name>.<ext> (any qualifier, e.g. drawable-hdpi),
+        // matched without regard to case as Xamarin lower-cases resource file names.
+        public static string FindFile(Assembly assembly, string folder, string name, params string[] extensions)
+        {
+            foreach (var lDir in ResourceDirs(assembly))
             {
                 if (!Directory.Exists(lDir)) continue;
                 foreach (var lSub in Directory.GetDirectories(lDir).OrderBy(d => d.Length))
@@ -178,12 +184,7 @@ namespace Android.Content.Res
         // Resources/values*/*.xml of an assembly's folder (and the app's): the named value.
         public static string FindValue(Assembly assembly, string kind, string name)
         {
-            var lDirs = new List<string>();
-            var lOwn = ResourcesDir(assembly);
-            if (lOwn != null) lDirs.Add(lOwn);
-            var lAppDir = ResourcesDir(null);
-            if (lAppDir != null && !lDirs.Contains(lAppDir)) lDirs.Add(lAppDir);
-            foreach (var lDir in lDirs)
+            foreach (var lDir in ResourceDirs(assembly))
             {
                 string lValues = Path.Combine(lDir, "values");
                 if (!Directory.Exists(lValues)) continue;
