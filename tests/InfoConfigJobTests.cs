@@ -13,7 +13,7 @@ namespace Tests
 {
     /// <summary>
     /// Jobs 10-15 through the device, as a new user drives them: info, configuration, credits,
-    /// news, side menu and analytics; then the news refresh rules and its error path.
+    /// news (its refresh rules, the empty feed and the error path), side menu and analytics.
     /// </summary>
     public class InfoConfigJobTests
     {
@@ -141,7 +141,8 @@ namespace Tests
                 string lManifest = Path.Combine(Path.GetDirectoryName(typeof(TelveVex.Andro.MainActivity).Assembly.Location), "Properties", "AndroidManifest.xml");
                 string lVersione = (string)XDocument.Load(lManifest).Root.Attribute(XName.Get("versionName", "http://schemas.android.com/apk/res/android"));
                 string lScreen = lApp.Touch("tap btnMenu", "tap btnCredits");
-                Assert.Contains("#tvVersion \"Versione App " + lVersione + " - Versione Db " + cWelnofenViewModel.Instance.getDbVersion() + "\"", lScreen);
+                // The version that telvevex.sql writes
+                Assert.Contains("#tvVersion \"Versione App " + lVersione + " - Versione Db 1.0\"", lScreen);
                 Assert.Contains("* intent: android.intent.action.VIEW http://www.wasteservice.example", lApp.Touch("tap btnWebsite"));
             }
         }
@@ -183,22 +184,6 @@ namespace Tests
         }
 
         [Fact]
-        public void News_stores_the_feed_items_and_lists_them_newest_first()
-        {
-            string lFeed = Path.GetTempFileName();
-            ScriviFeed(lFeed, Notizia("Centro di raccolta aperto il sabato", "Tue, 24 Nov 2026"),
-                Notizia("Nuovo calendario della raccolta", "Mon, 07 Dec 2026"));
-            ConFeed(lFeed, () =>
-            {
-                using (AppDevice lApp = NuovoUtente())
-                {
-                    Assert.Equal(new[] { "07 dic Nuovo calendario della raccolta", "24 nov Centro di raccolta aperto il sabato", "01 gen Nuovo calendario di raccolta" },
-                        Notizie(lApp.Touch("tap btnNews")));
-                }
-            });
-        }
-
-        [Fact]
         public void News_second_refresh_adds_only_newer_items_and_a_missing_feed_shows_its_message()
         {
             string lFeed = Path.GetTempFileName();
@@ -211,12 +196,18 @@ namespace Tests
                     // A newer item at the head of the feed, with a quote the insert must carry
                     ScriviFeed(lFeed, Notizia("L'isola ecologica chiude", "Fri, 11 Dec 2026"),
                         Notizia("Nuovo calendario della raccolta", "Mon, 07 Dec 2026"));
-                    Assert.Equal(new[] { "11 dic L'isola ecologica chiude", "07 dic Nuovo calendario della raccolta", "01 gen Nuovo calendario di raccolta" },
-                        Notizie(lApp.Touch("tap btnMenu", "tap btnInfo", "tap btnNews")));
+                    string[] lStored = { "11 dic L'isola ecologica chiude", "07 dic Nuovo calendario della raccolta", "01 gen Nuovo calendario di raccolta" };
+                    Assert.Equal(lStored, Notizie(lApp.Touch("tap btnMenu", "tap btnInfo", "tap btnNews")));
+
+                    // An empty feed: the wait panel closes on the stored news
+                    ScriviFeed(lFeed);
+                    string lScreen = lApp.Touch("tap btnMenu", "tap btnInfo", "tap btnNews");
+                    Assert.DoesNotContain("Aggiornamento Notizie in corso", lScreen);
+                    Assert.Equal(lStored, Notizie(lScreen));
 
                     // No feed: the error message, then nothing left over the screen
                     File.Delete(lFeed);
-                    string lScreen = lApp.Touch("tap btnMenu", "tap btnInfo", "tap btnNews");
+                    lScreen = lApp.Touch("tap btnMenu", "tap btnInfo", "tap btnNews");
                     Assert.Contains("-- dialog: Aggiornamento Notizie", lScreen);
                     Assert.Contains("Si è verificato un errore durante l'aggiornamento delle notizie.", lScreen);
                     Assert.DoesNotContain("-- dialog", lApp.Touch("ok"));

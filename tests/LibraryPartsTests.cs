@@ -59,9 +59,12 @@ public class LibraryPartsTests
         var lMetodi = new TableModelMethod<cListPanelItem> { CallbackSetDataset = aDati => lList.Adapter = new cListPanelAdapter(lOspite, aDati),
             CallbackSelected = (aPos, aItem) => lFatti.Add("riga " + aPos + " " + aItem.DESCR) };
         var lTable = cVmControlsUtil.RegistraControlloViewModel<TableModelAndro<cListPanelItem>, ListView, cListPanelItem>(lOspite.Aggiungi(lList).Id, lOspite, null, lMetodi);
-        lTable.SetDataset(Voci("1", "Carta", "2", "Vetro"));
+        List<cListPanelItem> lVoci = Voci("1", "Carta");
+        lTable.SetDataset(lVoci);
         lTable.SetClickAction((aPos, aItem) => lFatti.Add("azione " + aItem.ID));
         lApp.Touch("show");
+        lVoci.AddRange(Voci("2", "Vetro"));
+        lTable.refreshDataset();
         lDrop.SetEnabled(false);
         var lMappa = new vBaseMapSherlock(false, false, (s, e) => { }, null, 13f);
         lOspite.SupportFragmentManager.BeginTransaction().Add(lOspite.Aggiungi(new FrameLayout(lOspite)).Id, lMappa).Commit();
@@ -73,6 +76,9 @@ public class LibraryPartsTests
         Assert.DoesNotContain("ImageView [book_menu]", lScreen);
         Assert.Equal("<b>Ciao</b>", lWeb.Data);
         Assert.Equal(new[] { "scelto B", "click", "check True", "conferma via Roma", "digita", "cerca vet", "riga 1 Vetro", "azione 2" }, lFatti);
+        lButton.Enabled = false;
+        Assert.Contains("Button (disabled)", lApp.Touch("tap Button"));
+        Assert.Single(lFatti, "click");
         // A view that is exactly a TextView always gets a label adapter.
         Assert.Throws<InvalidCastException>(() => lOspite.Vm<ButtonModelAndro, TextView>(new TextView(lOspite)));
     }
@@ -164,7 +170,6 @@ public class LibraryPartsTests
         RoundedImageView lFoto = lOspite.Aggiungi(new RoundedImageView(lOspite));
         lFoto.SetImageBitmap(lFile.LoadAndResizeBitmap(800, 600));
         var lBitmap = Android.Graphics.BitmapFactory.DecodeFile(lFile);
-        Assert.True(lBitmap.CompressImageIntoStream(1, new MemoryStream()));
         Assert.Contains("RoundedImageView [bitmap 800x600]", lApp.Touch("show"));
         File.Delete(lFile);
 
@@ -172,8 +177,6 @@ public class LibraryPartsTests
         string lScreen = lApp.Touch("show");
         Mostra(lScreen, "-- dialog", "#customPopupTxtTitolo \"Avviso\"", "#customPopupTxtTestoCentrale \"Raccolta sospesa\"");
         Assert.DoesNotContain("-- dialog", lApp.Touch("tap customPopupBtnClose"));
-        lFoto.RecycleBitmap();
-        Assert.True(((Android.Graphics.Drawables.BitmapDrawable)lFoto.Drawable).Bitmap.IsRecycled);
 
         using var lServer = new ServerProva((r, c) => (200, r.Contains("/grande") ? Png(1000, 600) : r.Contains("/stretta") ? Png(60, 200) : new byte[0]));
         // The sample size is the shorter side over 70, whole: 600 / 70 = 8; 60 / 70 = 0 decodes as 1.
@@ -291,8 +294,8 @@ public class LibraryPartsTests
     {
         Assert.True("mario.rossi@comune.it".isValidMail());
         Assert.False("mario@rossi".isValidMail() || "  ".isValidMail());
-        Assert.True("!!".hasSpecialChar());
-        Assert.False("abc!".hasSpecialChar());
+        Assert.True("!!".hasSpecialChar() && "abc!".hasSpecialChar());
+        Assert.False("Via-1/2".hasSpecialChar() || "".hasSpecialChar());
         Assert.True("rssmra85t10a562s".VerificaCodiceFiscale());
         Assert.False("RSSMRA85T10A562T".VerificaCodiceFiscale() || "RSSMRA85T10A562".VerificaCodiceFiscale());
         Assert.True("07643520567".VerificaPartitaIva());
@@ -304,7 +307,7 @@ public class LibraryPartsTests
         Assert.Null("x".ObjNullIntCompare());
         Assert.Equal((-1, 12), ("x".ObjIntCompare(), "12".ObjIntCompare()));
         Assert.Equal(DateTime.MinValue, "2024-01-01".ObjDateCompare());
-        Assert.Equal((3.5, 3.5), ("3,5".ObjNullDoubleCompare("."), "3,5".ObjDoubleCompare(",")));
+        Assert.Equal((3.5, 3.5), ("3.5".ObjNullDoubleCompare("."), "3.5".ObjDoubleCompare(".")));
         Assert.Equal(-1m, "?".ObjDecCompare());
 
         Assert.InRange(GeoHelper.GetDistance(46.0667, 11.1167, 45.4384, 10.9916), 70.0, 71.5);

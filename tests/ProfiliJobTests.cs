@@ -20,10 +20,11 @@ namespace Tests
             return lScreen;
         }
 
-        /// <summary>The name of the profile row marked as selected in vProfili.</summary>
+        /// <summary>The name of the profile row marked as selected in vProfili, the only white row.</summary>
         private static string Selezionato(string aScreen)
         {
             Assert.Single(Regex.Matches(aScreen, "PROFILO SELEZIONATO"));
+            Assert.Equal(3, Regex.Matches(aScreen, "#rowbkgnd\\d bg=#FFFFFF").Count);
             return Regex.Match(aScreen, "#proNome \"([^\"]*)\"\\s+TextView #selectedPro \" PROFILO SELEZIONATO \"").Groups[1].Value;
         }
 
@@ -87,11 +88,12 @@ namespace Tests
                 Assert.Contains("almeno un profilo", lApp.Touch("tap btnModifica:0", "tap btnCancel", "ok"));
                 Assert.Contains("#proNome \"Ufficio\"", lApp.Touch("ok", "back"));
 
-                // Up to 10: eight more stored as the save stores them, the tenth through the screen
+                // Up to 10: eight more stored as the save stores them, the tenth through the screen,
+                // with the name of another: only the new one is marked
                 for (int i = 2; i <= 9; i++)
                     cWelnofenViewModel.Instance.salvaProfiloUtente(-1, "", "Valle Esempio", "Tutto il territorio", "", "", "domestiche", "Profilo " + i, true, false);
                 lApp.Touch("tap btnAddUser");
-                lApp.CreaProfilo("Profilo 10", 3, 0);
+                Assert.Equal("Profilo 9", Selezionato(lApp.CreaProfilo("Profilo 9", 3, 0)));
                 lScreen = lApp.Touch("tap btnAddUser");
                 Assert.StartsWith("== vProfili", lScreen);
                 Assert.Contains("Numero massimo di profili utente raggiunto.", lScreen);

@@ -17,19 +17,35 @@ namespace Tests
             }
         }
 
+        private static int Notizie(string aStorage, string aSql = null, params object[] aArgs)
+        {
+            using (var lConn = new SQLite.SQLiteConnection(Path.Combine(aStorage, cWelnofenViewModel.DbName)))
+            {
+                if (aSql != null)
+                    lConn.Execute(aSql, aArgs);
+                return lConn.ExecuteScalar<int>("select count(*) from notizie");
+            }
+        }
+
         [Fact]
-        public void Bundled_database_is_copied_to_storage_and_over_an_older_stored_copy_on_start()
+        public void Bundled_database_is_copied_to_storage_kept_at_the_same_version_and_replaced_when_older()
         {
             string lStorage;
+            int lBundle;
             using (AppDevice lApp = new AppDevice())
             {
                 lStorage = lApp.Storage;
                 Assert.Equal("1.0", cWelnofenViewModel.Instance.getDbVersion());
-                using (var lConn = new SQLite.SQLiteConnection(Path.Combine(lStorage, cWelnofenViewModel.DbName)))
-                    lConn.Execute("update config set version = ?", "0.9");
+                lBundle = Notizie(lStorage);
+                Notizie(lStorage, "insert into notizie (titolo) values (?)", "Notizia salvata");
             }
             using (AppDevice lApp = new AppDevice(lStorage))
+                Assert.Equal(lBundle + 1, Notizie(lStorage, "update config set version = ?", "0.9"));
+            using (AppDevice lApp = new AppDevice(lStorage))
+            {
                 Assert.Equal("1.0", cWelnofenViewModel.Instance.getDbVersion());
+                Assert.Equal(lBundle, Notizie(lStorage));
+            }
         }
     }
 }

@@ -164,14 +164,5 @@ namespace TelveVex.Andro
                 changeSection(0, true);
             }
         }
-
-        public override void OnBackPressed()
-        {
-            // Back closes the side menu first
-            if (_pnlMenu.Visibility == ViewStates.Visible)
-                _pnlMenu.Visibility = ViewStates.Gone;
-            else
-                base.OnBackPressed();
-        }
     }
 }

@@ -11,7 +11,7 @@ namespace TelveVex.Andro
 {
     /// <summary>
     /// List adapter for the profile screen; each row shows one cUtente and highlights the one that
-    /// matches the selected profile by nomeProfilo.
+    /// matches the selected profile by id.
     /// </summary>
     public class profiliAdapter : BaseAdapter<string>
     {
@@ -121,10 +121,8 @@ namespace TelveVex.Andro
 
             // Every colour, text and badge is set in both branches. A recycled row keeps whatever
             // the previous row set, so a value set in only one branch would leak into other rows.
-            if (cWelnofenViewModel.Instance.ProfiloSelezionato.nomeProfilo == items[position].nomeProfilo)
+            if (cWelnofenViewModel.Instance.ProfiloSelezionato.id == items[position].id)
             {
-                // In the else branch the row backgrounds are never reset, so a recycled row that
-                // was once selected stays white behind black text.
                 var rowbkgnd1 = view.FindViewById<RelativeLayout>(Resource.Id.rowbkgnd1);
                 var rowbkgnd2 = view.FindViewById<RelativeLayout>(Resource.Id.rowbkgnd2);
                 var rowbkgnd3 = view.FindViewById<RelativeLayout>(Resource.Id.rowbkgnd3);
@@ -145,6 +143,9 @@ namespace TelveVex.Andro
             }
             else
             {
+                view.FindViewById<RelativeLayout>(Resource.Id.rowbkgnd1).SetBackgroundColor(Android.Graphics.Color.Transparent);
+                view.FindViewById<RelativeLayout>(Resource.Id.rowbkgnd2).SetBackgroundColor(Android.Graphics.Color.Transparent);
+                view.FindViewById<RelativeLayout>(Resource.Id.rowbkgnd3).SetBackgroundColor(Android.Graphics.Color.Transparent);
                 ((GradientDrawable)lselectedPro.Background).SetColor(Android.Graphics.Color.Rgb(171, 171, 171));
                 lselectedPro.Text = " SELEZIONA PROFILO ";
                 lImgBadge.SetImageResource(context.Resources.GetIdentifier("rowprofiloleft", "drawable", context.PackageName));

@@ -52,7 +52,7 @@ namespace TelveVex.Andro
 
 			String lError = "";
 			// The click lambda captures the variable lError, not its current value. getCalendario
-			// below also writes to lError by ref, so the click shows whatever error was set last.
+			// below also writes to lError (out), so the click shows whatever error was set last.
 			_msgConferimento = cWelnofenViewModel.Instance.getModalita(_rifiutoCode, out lError);
 			btnModalita.Click += (sender, e) =>
 			{

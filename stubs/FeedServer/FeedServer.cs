@@ -1,5 +1,5 @@
 // Stand-in for the news site: the app reads its RSS feed over HTTP, and this machine has no internet.
-// A plain HTTP server on 127.0.0.1 that answers every GET, whatever host or path the request names
+// A plain HTTP server on 127.0.0.1 that answers any request, whatever method, host or path it names
 // (the app reaches it as its HTTP proxy, HTTP_PROXY=http://127.0.0.1:<port>), with the RSS file given.
 using System;
 using System.IO;

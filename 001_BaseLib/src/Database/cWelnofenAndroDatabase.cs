@@ -798,6 +798,7 @@ namespace BaseLib.Database
             List<cProducts> lRifiuti = _currentConnection.Query<cProducts>(lSql);
 
             List<cProducts> retRifiuti = new List<cProducts>();
+            int lNumFullWord = 0;
 
             foreach (cProducts lRobj in lRifiuti)
             {
@@ -810,7 +811,7 @@ namespace BaseLib.Database
                 else if (!String.IsNullOrEmpty(lRobj.loc2_name))
                     lRobj.location2_text = "Da smaltire come " + lRobj.loc2_name;
                 // A null search text throws here. The list is otherwise kept in title order, and
-                // full-word title matches are moved to the front.
+                // full-word title matches are moved to the front, in their title order.
                 aSearchText = aSearchText.ToLower();
                 bool lTrovato = false;
                 bool lFullWord = false;
@@ -913,8 +914,7 @@ namespace BaseLib.Database
                     lRobj.tableDescr = lRobj.tableDescr[0].ToString().ToUpper() + lRobj.tableDescr.Substring(1); // upper first letter
                     if (lFullWord)
                     {
-                        // Insert(0) reverses the title order among full-word matches.
-                        retRifiuti.Insert(0, lRobj);
+                        retRifiuti.Insert(lNumFullWord++, lRobj);
                     }
                     else
                     {

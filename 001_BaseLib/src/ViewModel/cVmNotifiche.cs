@@ -78,9 +78,6 @@ namespace BaseLib.ViewModel
                 if (cWelnofenViewModel.Instance.vmSettings.Contains(_keyOraIndex))
                     lIndex = cWelnofenViewModel.Instance.vmSettings.GetSettingInt(_keyOraIndex);
 
-                if (lIndex < 0 || lIndex >= _lstOre.Length)
-                    lIndex = _oraIndexDefault;
-
                 return lIndex;
             }
             set

@@ -268,7 +268,7 @@ namespace BaseLib.ViewModel
                 if (_database == null)
                     _database = new cWelnofenDatabase();
 
-                _database.OpenDbConnection(DbName, "BaseLib.Andro.Resources.telvevex.sqlite", true, true);
+                _database.OpenDbConnection(DbName, "BaseLib.Andro.Resources.telvevex.sqlite", true, false);
             }
         }
 
@@ -1383,8 +1383,7 @@ namespace BaseLib.ViewModel
                 {
                     string lLastNews = "";
                     // Feed items are inserted in feed order until the title of the stored newest
-                    // item is reached, so only new items at the head of the feed are added. An
-                    // empty feed produces no callback at all.
+                    // item is reached, so only new items at the head of the feed are added.
                     List<cNotizia> lstUnread = _database.getNotizie(true);
                     if (lstUnread.Count > 0)
                         lLastNews = lstUnread[0].titolo;
@@ -1398,9 +1397,9 @@ namespace BaseLib.ViewModel
                         itm.dataNotizia = rssitm.pubDate.ToString("yyyy-MM-dd");
                         _database.setNotizia(itm);
                     }
-                    List<cNotizia> lRes = _database.getNotizie(false);
-                    Dispatcher.Invoke(() => refreshNotizieCompletato(lRes, false, aCallBack));
                 }
+                List<cNotizia> lRes = _database.getNotizie(false);
+                Dispatcher.Invoke(() => refreshNotizieCompletato(lRes, false, aCallBack));
             }
             catch
             {

@@ -19,10 +19,11 @@ namespace UtilityLib.Andro
             this.objView = iButton;
             this._context = iContext;
         }
-        /// <summary>
-        /// This property is stored only here and is not applied to the native button.
-        /// </summary>
-        public bool Enabled { get; set; }
+        public bool Enabled
+        {
+            get { return (this.objView as Button).Enabled; }
+            set { (this.objView as Button).Enabled = value; }
+        }
         public void SetText(string iText)
         {
             (this.objView as Button).Text = iText;

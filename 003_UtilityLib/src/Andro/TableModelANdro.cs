@@ -64,7 +64,7 @@ namespace UtilityLib.Andro
 
         public void refreshDataset()
         {
-
+            SetDataset(_dataset);
         }
 
         #endregion

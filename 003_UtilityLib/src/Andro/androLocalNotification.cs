@@ -32,10 +32,9 @@ namespace UtilityLib.Andro
         {
             Calendar calendar = Calendar.GetInstance(Java.Util.TimeZone.Default);
 
-            // The delay is worked out from the calendar's own instant and added to it, so the
-            // alarm falls on AlarmDate to the millisecond. A date in the past makes the alarm
-            // fire at once.
-            var dateDiff = (aNotification.AlarmDate - DateTimeOffset.FromUnixTimeMilliseconds(calendar.TimeInMillis).LocalDateTime);
+            // The delay is worked out from DateTime.Now and added to Java's current time, so local
+            // time zones cancel out. A date in the past makes the alarm fire at once.
+            var dateDiff = (aNotification.AlarmDate - DateTime.Now);
 
             long timeDiff = (long)dateDiff.TotalMilliseconds;
 

@@ -19,10 +19,6 @@ namespace UtilityLib.Andro
         private const int CONTROLLO_MS = 100;
         private int _lastScrollX = -1;
 
-        public tutorialScrollView(Context context) : base(context)
-        {
-        }
-
         public tutorialScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }

@@ -106,10 +106,9 @@ namespace UtilityLib.General
         {
             try
             {
-                // The iSeparetor argument is ignored; the separator is always a comma, so "3,5"
-                // parses as 3.5.
+                // iSeparetor is the decimal separator, so "3,5" with "," parses as 3.5.
                 NumberFormatInfo lProvider = new NumberFormatInfo();
-                lProvider.NumberDecimalSeparator = ",";
+                lProvider.NumberDecimalSeparator = iSeparetor;
                 return double.Parse(obj.ToString(), lProvider);
             }
             catch
@@ -146,7 +145,7 @@ namespace UtilityLib.General
             try
             {
                 NumberFormatInfo lProvider = new NumberFormatInfo();
-                lProvider.NumberDecimalSeparator = ",";
+                lProvider.NumberDecimalSeparator = iSeparetor;
                 return double.Parse(obj.ToString(), lProvider);
             }
             catch

@@ -63,9 +63,8 @@ namespace UtilityLib.General
 
         public static bool hasSpecialChar(this string iStr)
         {
-            // IsMatch looks for any run of these characters, so this returns true only when none
-            // is present, for example "!!" or "".
-            Regex oReg = new Regex("([A-Za-z0-9\\-\\/]+)");
+            // True when the text holds a character other than these, for example "abc!" or "!!".
+            Regex oReg = new Regex("^([A-Za-z0-9\\-\\/]*)$");
 
             if (!(oReg.IsMatch(iStr)))
                 return true;

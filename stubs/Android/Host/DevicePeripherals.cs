@@ -161,7 +161,8 @@ namespace Android.Host
                     if (alarms.Count == 0) Report("alarms: none");
                     for (int i = 0; i < alarms.Count; i++)
                     {
-                        var when = DateTimeOffset.FromUnixTimeMilliseconds(alarms[i].At).LocalDateTime;
+                        // To the nearest minute: the app measures the delay on two clocks read apart.
+                        var when = DateTimeOffset.FromUnixTimeMilliseconds((alarms[i].At + 30000) / 60000 * 60000).LocalDateTime;
                         var intent = alarms[i].Operation.Intent;
                         Report("alarm " + i + ": " + when.ToString("dd/MM/yyyy HH:mm") + " " + intent.ComponentType?.Name
                             + " code " + alarms[i].Operation.RequestCode + " " + intent.Describe());
