@@ -95,7 +95,7 @@ public class LibraryPartsTests
         string lScreen = lApp.Touch("show");
         Mostra(lScreen, "\"Prima pagina\"", "[btnCentriSelezionato_andro]");
         lScreen = lApp.Touch("tap txtTitolo:1");
-        Mostra(lScreen, "[btnCentriNonSelezionato_andro]", "[btnIsoleSelezionato_andro]", "\"Seconda pagina\"");
+        Mostra(lScreen, "[btnCentriNonSelezionato_andro]", "[btnIsoleSelezionato_andro]", "\"Seconda pagina\"", "#imgLeftBorder [gray_border_layout]");
         Assert.DoesNotContain("Prima pagina", lScreen);
         Assert.Equal(new[] { "due" }, lCambi);
 
@@ -124,6 +124,8 @@ public class LibraryPartsTests
         Assert.DoesNotContain("btnIndietro", lScreen);
         lScreen = lApp.Touch("tap btnAvanti");
         Mostra(lScreen, "\"Profilo\"", "#btnIndietro");
+        Assert.Contains("\"Benvenuto\"", lApp.Touch("tap btnIndietro"));
+        lApp.Touch("tap btnAvanti");
         lScreen = lApp.Touch("tap btnAvanti");
         Mostra(lScreen, "#txtPage \"2 / 2\"", "#txtAvanti \"FINE\"", "\"Calendario\"");
         lScreen = lApp.Touch("tap btnIndietro");
@@ -329,7 +331,7 @@ public class LibraryPartsTests
     static List<cTabItem> Schede() => new List<cTabItem>
     {
         new cTabItem { tabID = "uno", titolo = "Uno", tabFragmentType = typeof(fPrima), imgIcon = Drawable.btnCentriNonSelezionato_andro, imgIconSelected = Drawable.btnCentriSelezionato_andro },
-        new cTabItem { tabID = "due", titolo = "Due", tabFragmentType = typeof(fSeconda), imgIcon = Drawable.btnIsoleNonSelezionato_andro, imgIconSelected = Drawable.btnIsoleSelezionato_andro }
+        new cTabItem { tabID = "due", titolo = "Due", tabFragmentType = typeof(fSeconda), imgIcon = Drawable.btnIsoleNonSelezionato_andro, imgIconSelected = Drawable.btnIsoleSelezionato_andro, imgLeftSelected = Drawable.gray_border_layout }
     };
 
     static List<cTutorialItem> Pagina(params string[] aTitoli) =>

@@ -78,9 +78,8 @@ namespace UtilityLib.ViewModel
 
         public void Indietro()
         {
-            // Backward moves are blocked on page 0 even in non-animated mode, so the first page's
-            // later images cannot be stepped back through.
-            if (IdxCurrentPage == 0) return;
+            // Backward moves stop at page 0 in animated mode, and at image 0 otherwise.
+            if (IdxCurrentPage == 0 && (_animated || IdxCurrentImage == 0)) return;
 
             if (_animated)
             {

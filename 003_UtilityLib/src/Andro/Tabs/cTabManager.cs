@@ -241,8 +241,8 @@ namespace UtilityLib.Andro.Tabs
         }
 
         /// <summary>
-        /// A border resource of 0 or an empty title hides that part with Gone; nothing here makes
-        /// it visible again for a later non-zero value.
+        /// A border resource of 0 or an empty title hides that part with Gone; a later non-zero
+        /// border makes its view visible again.
         /// </summary>
         private View setTabIndicatorView(View aView, int aIcon, int aLeft, int aRight, int aBck, string aTitolo, Color aTitoloColor)
         {
@@ -254,13 +254,19 @@ namespace UtilityLib.Andro.Tabs
             aLinearLayout.SetBackgroundResource(aBck);
             imgMain.SetImageResource(aIcon);
             if (aLeft != 0)
+            {
                 imgSx.SetImageResource(aLeft);
+                imgSx.Visibility = ViewStates.Visible;
+            }
             else
                 imgSx.Visibility = ViewStates.Gone;
 
             imgDx.SetImageResource(aRight);
             if (aRight != 0)
+            {
                 imgDx.SetImageResource(aRight);
+                imgDx.Visibility = ViewStates.Visible;
+            }
             else
                 imgDx.Visibility = ViewStates.Gone;
             if (aTitolo != "")
