@@ -228,8 +228,11 @@ public class LibraryPartsTests
             string lTesto = lPath.StartsWith("/ok") ? (lPath.Contains("a=1&b=2") ? "OK" : "KO")
                 : lPath == "/tabella" ? "[{\"ID\":\"1\",\"DESCR\":\"Carta\"},{\"ID\":\"2\",\"DESCR\":\"Vetro\"}]"
                 : lPath == "/record?id=2" ? "{\"ID\":\"2\",\"DESCR\":\"Vetro\""
+                : lPath == "/record?id=3" ? "{\"ID\":\"3\",\"DESCR\":\"Plastica\"}\n"
+                : lPath == "/record?id=4" ? "[{\"ID\":\"4\",\"DESCR\":\"Umido\"}]"
                 : lPath.StartsWith("/db") ? (lPath.Contains("version=1") ? "NO" : lPath.Contains("op=check") ? "YES" : "NUOVODB")
-                : lPath == "/rss" ? lRss : lPath == "/foto" ? aCorpo : null;
+                : lPath == "/rss" ? lRss : lPath == "/foto" ? aCorpo
+                : lPath == "/pin" ? "<rss><channel><item><Title>Centro</Title><Latitude>45.5</Latitude></item></channel></rss>" : null;
             return (lTesto != null ? 200 : lPath == "/guasto" ? 500 : 404, Encoding.UTF8.GetBytes(lTesto ?? ""));
         });
         Assert.True(cBaseNetwork.callFunctionHTTP(lServer.Url + "/ok", new Dictionary<string, string> { { "a", "1" }, { "b", "2" } }));
@@ -243,6 +246,11 @@ public class LibraryPartsTests
         Assert.True(lGiu);
         Assert.True(cBaseNetwork.getDatiRecordJson(lServer.Url + "/record", "id=2", out cListPanelItem lRecord, out lGiu));
         Assert.Equal("Vetro", lRecord.DESCR);
+        // Valid JSON is read as it is: an object ending in a newline, an array
+        Assert.True(cBaseNetwork.getDatiRecordJson(lServer.Url + "/record", "id=3", out lRecord, out lGiu));
+        Assert.Equal("Plastica", lRecord.DESCR);
+        Assert.True(cBaseNetwork.getDatiRecordJson(lServer.Url + "/record", "id=4", out List<cListPanelItem> lRecords, out lGiu));
+        Assert.Equal("Umido", lRecords.Single().DESCR);
 
         Assert.False(cBaseNetwork.GenericIsDatabaseObsolete(lServer.Url + "/db", "1", "c"));
         Assert.True(cBaseNetwork.GenericIsDatabaseObsolete(lServer.Url + "/db", "2", "c"));
@@ -255,6 +263,9 @@ public class LibraryPartsTests
 
         Assert.Equal("Nuova 02/01/2024", string.Join(",", cBaseNetwork.getCustomRssFeedList<cNotiziaProva>(lServer.Url + "/rss").Select(r => r.title + " " + r.pubDate.ToUniversalTime().ToString("dd/MM/yyyy"))));
         Assert.Null(cBaseNetwork.getCustomRssFeedList<cNotiziaProva>(lServer.Url + "/manca"));
+        // A dot decimal in the feed on a device with comma decimals
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("it-IT");
+        Assert.Equal(45.5, cBaseNetwork.getCustomRssFeedList<cPinItem>(lServer.Url + "/pin").Single().Latitude);
     }
 
     [Fact]

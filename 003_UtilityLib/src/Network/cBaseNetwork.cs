@@ -40,12 +40,13 @@ namespace UtilityLib.Network
             lDictParams.Add("HWID", aDeviceID);
             lDictParams.Add("app_id", aPushwooshAppID);
             string result = "";
-            return callFunctionHTTPWithResult(url, lDictParams, out result).ToString();
+            callFunctionHTTPWithResult(url, lDictParams, out result);
+            return result;
         }
 
         public static async Task<string> sendTokenToPushWoosh(int deviceType, string deviceId, string pushwooshAppId, string token, string url)
         {
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
 
             return await httpClient.GetStringAsync(string.Format("{0}?device_type={1}&HWID={2}&push_token={3}&app_id={4}", url, deviceType, deviceId, token, pushwooshAppId));
         }
@@ -201,6 +202,7 @@ namespace UtilityLib.Network
             try
             {
                 wresp = wr.GetResponse();
+                wresp.Close();
 
                 return true;
             }
@@ -245,14 +247,13 @@ namespace UtilityLib.Network
             aResult = "impossibile contattare il server";
             foreach (string lKey in aParams.Keys)
             {
-                // The first key is prefixed with "?" and later keys with "&". Keys and values are
-                // appended as given, without URL encoding.
+                // The first key is prefixed with "?" and later keys with "&". Values are URL-encoded.
                 if (lStrParams == "") lStrParams = "?"; else lStrParams += "&";
-                lStrParams += lKey + "=" + aParams[lKey];
+                lStrParams += lKey + "=" + Uri.EscapeDataString(aParams[lKey] ?? "");
             }
 
 
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
 
             // Blocks on the async call with .Result, so network failures surface as an
             // AggregateException to the caller.
@@ -348,7 +349,7 @@ namespace UtilityLib.Network
                 request.ContentType = "application/json";
                 try
                 {
-                    HttpWebResponse response = (HttpWebResponse)request.GetResponse() as HttpWebResponse;
+                    using HttpWebResponse response = (HttpWebResponse)request.GetResponse() as HttpWebResponse;
                     if (response.StatusCode == HttpStatusCode.NotFound)
                     {
                         return false;
@@ -358,10 +359,11 @@ namespace UtilityLib.Network
                         using (var sr = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
                         {
                             string lStrJson = sr.ReadToEnd();
-                            // A closing brace is appended when the body does not end with one. An
-                            // empty body makes the index throw, which the outer catch reports as
-                            // service down.
-                            if (lStrJson[lStrJson.Length - 1] != '}') lStrJson = lStrJson + "}";
+                            // A closing brace is appended when an object body (blank space trimmed)
+                            // does not end with one. An empty body makes the index throw, which the
+                            // outer catch reports as service down.
+                            lStrJson = lStrJson.Trim();
+                            if (lStrJson[0] == '{' && lStrJson[lStrJson.Length - 1] != '}') lStrJson = lStrJson + "}";
                             aData = JsonConvert.DeserializeObject<T>(lStrJson);
                         }
                     }
@@ -407,7 +409,7 @@ namespace UtilityLib.Network
             string lParam = string.Format("?version={0}&op={1}&cliente={2}", aDbVersion, aOperator, aCliente);
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(aUrl + lParam);
             request.Method = "GET";
-            Stream str = ((HttpWebResponse)request.GetResponse()).GetResponseStream();
+            using Stream str = ((HttpWebResponse)request.GetResponse()).GetResponseStream();
 
             aNewDb = new MemoryStream();
             str.CopyTo(aNewDb);
@@ -510,9 +512,9 @@ namespace UtilityLib.Network
         {
             try
             {
-                // The address is inserted into the URL unencoded. A missing result element throws
+                // The address is URL-encoded into the query string. A missing result element throws
                 // and gives null.
-                string url = string.Format("https://maps.googleapis.com/maps/api/geocode/xml?language=it&address={0}&key={1}", address, googleApiKey);
+                string url = string.Format("https://maps.googleapis.com/maps/api/geocode/xml?language=it&address={0}&key={1}", Uri.EscapeDataString(address), googleApiKey);
 
                 using (var client = new HttpClient())
                 {
@@ -631,13 +633,13 @@ namespace UtilityLib.Network
                                         string pubDate = item.Element(prop.Name).Value + "";
                                         propType.SetValue(lItemGenerico, Convert.ToDateTime(pubDate, new CultureInfo("en-US")));
                                     }
-                                    else if (propType.PropertyType == typeof(Int32) || propType.PropertyType == typeof(Int32) || propType.PropertyType == typeof(short))
+                                    else if (propType.PropertyType == typeof(Int32) || propType.PropertyType == typeof(Int64) || propType.PropertyType == typeof(short))
                                     {
-                                        propType.SetValue(lItemGenerico, Convert.ChangeType(Convert.ToInt32(item.Element(prop.Name).Value), propType.PropertyType));
+                                        propType.SetValue(lItemGenerico, Convert.ChangeType(Convert.ToInt64(item.Element(prop.Name).Value), propType.PropertyType));
                                     }
                                     else if (propType.PropertyType == typeof(float) || propType.PropertyType == typeof(double))
                                     {
-                                        propType.SetValue(lItemGenerico, Convert.ChangeType(Convert.ToDouble(item.Element(prop.Name).Value), propType.PropertyType));
+                                        propType.SetValue(lItemGenerico, Convert.ChangeType(Convert.ToDouble(item.Element(prop.Name).Value, CultureInfo.InvariantCulture), propType.PropertyType));
                                     }
                                     else
                                     {
