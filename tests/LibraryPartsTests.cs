@@ -289,6 +289,21 @@ public class LibraryPartsTests
         lApp.Touch("wait");
         Assert.Equal(3, lChiamate);
         Assert.True(lMai.forceRefresh);
+
+        // The stored checks read the same under a month-first culture
+        System.Globalization.CultureInfo lCultura = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+        try
+        {
+            Assert.False(lVm.forceRefresh);
+            cWelnofenViewModel.Instance.vmSettings.SetSettingStr("lastDbUpdateCheck", "13-01-2025 08:00:00");
+            Assert.Equal(new DateTime(2025, 1, 13, 8, 0, 0), cWelnofenViewModel.Instance.lastDbRefresh);
+            Assert.True(cWelnofenViewModel.Instance.forceRefresh);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = lCultura;
+        }
     }
 
     [Fact]
@@ -296,6 +311,8 @@ public class LibraryPartsTests
     {
         Assert.True("mario.rossi@comune.it".isValidMail());
         Assert.False("mario@rossi".isValidMail() || "  ".isValidMail());
+        Assert.True("mario.rossi@posta.comune-esempio.info".isValidMail() && "mario@esempio.museum".isValidMail());
+        Assert.False("mario@rossi.".isValidMail());
         Assert.True("!!".hasSpecialChar() && "abc!".hasSpecialChar());
         Assert.False("Via-1/2".hasSpecialChar() || "".hasSpecialChar());
         Assert.True("rssmra85t10a562s".VerificaCodiceFiscale());

@@ -110,6 +110,10 @@ namespace Tests
             // A sub-zone left on the placeholder is missing, as one never chosen is
             Assert.False(_vm.checkProfiloUtente(-1, "", "Borgo Esempio", "Frazioni", ";Carta e Cartone=-Seleziona-", "", "domestiche", "Casa", () => { }, false));
             Assert.Contains("Altre Zone", _app.Touch("show"));
+
+            // An e-mail with a sub-domain and a hyphen is valid; one ending in a bare dot is not
+            Assert.True(_vm.checkProfiloUtente(-1, "", "Borgo Esempio", "Centro", "", "mario.rossi@posta.comune-esempio.info", "domestiche", "Casa", () => { }, false));
+            Assert.False(_vm.checkProfiloUtente(-1, "", "Borgo Esempio", "Centro", "", "mario@rossi.", "domestiche", "Casa", () => { }, false));
         }
 
         [Fact]

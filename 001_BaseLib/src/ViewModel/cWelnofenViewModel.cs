@@ -583,7 +583,7 @@ namespace BaseLib.ViewModel
 
             if (aEMail.Trim() != "")
             {
-                rgex = new Regex("^[\\w_\\.]+@\\w+\\.[\\w]{0,4}$");
+                rgex = new Regex("^[\\w_\\.]+@([\\w\\-]+\\.)+[\\w]{2,}$");
 
                 if (rgex.IsMatch(aEMail) == false || aEMail.IndexOf("@") == -1 || aEMail.IndexOf(".") == -1)
                 {  //controlla se ci sono caratteri speciali
@@ -956,7 +956,6 @@ namespace BaseLib.ViewModel
                         ret.descrizione = titoloVetro;
                     else if (aRifiutoCode.ToLower().Trim() == "vetro settimanale")
                         ret.descrizione = titoloVetroSett;
-                    ret.descrizione = titoloVetro;
                     ret.icoName = "ico_vetro.png";
                     ret.imgName = "rif_vetro.png";
                     ret.colore = coloreVetro;

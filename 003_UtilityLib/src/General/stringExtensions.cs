@@ -49,7 +49,7 @@ namespace UtilityLib.General
             // Trim throws on null, so callers must not pass null.
             if (!string.IsNullOrEmpty(iEmail.Trim()))
             {
-                Regex oReg = new Regex(@"^[\w_\.]+@\w+\.[\w]{0,4}$");
+                Regex oReg = new Regex(@"^[\w_\.]+@([\w\-]+\.)+[\w]{2,}$");
 
                 if (!(oReg.IsMatch(iEmail)) || iEmail.IndexOf("@") == -1 || iEmail.IndexOf(".") == -1)
                     return false;

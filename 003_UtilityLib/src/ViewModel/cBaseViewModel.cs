@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UtilityLib.General;
 using UtilityLib.Database;
 using System.Threading;
@@ -56,9 +57,8 @@ namespace UtilityLib.ViewModel
                 else
                 {
                     string a = vmSettings.GetSettingStr(_lastDbUpdateCheck);
-                    // The stored text is written as "dd-MM-yyyy HH:mm:ss" and read back with the
-                    // current culture's date parsing, so both sides must agree on day/month order.
-                    if ((DateTime.Now - Convert.ToDateTime(a)).TotalDays >= 1)
+                    // The stored text is written and read as "dd-MM-yyyy HH:mm:ss", whatever the culture.
+                    if ((DateTime.Now - DateTime.ParseExact(a, "dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture)).TotalDays >= 1)
                     {
                         _forceRefresh = true;
                     }
@@ -70,7 +70,7 @@ namespace UtilityLib.ViewModel
                 _forceRefresh = value;
                 if (!_forceRefresh)
                 {
-                    vmSettings.SetSettingStr(_lastDbUpdateCheck, DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss"));
+                    vmSettings.SetSettingStr(_lastDbUpdateCheck, DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -86,7 +86,7 @@ namespace UtilityLib.ViewModel
                 {
                     // Returns DateTime.MinValue when no check was ever recorded, so callers can
                     // treat that as "never refreshed".
-                    return Convert.ToDateTime(vmSettings.GetSettingStr(_lastDbUpdateCheck));
+                    return DateTime.ParseExact(vmSettings.GetSettingStr(_lastDbUpdateCheck), "dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
                 }
             }
         }

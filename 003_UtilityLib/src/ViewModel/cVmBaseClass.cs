@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 
 namespace UtilityLib.ViewModel
@@ -71,7 +72,7 @@ namespace UtilityLib.ViewModel
                     string a = _model.vmSettings.GetSettingStr(_guid);
                     // Strictly greater than the wait hours, unlike the one-day check in
                     // cBaseViewModel, which uses at least.
-                    if ((DateTime.Now - Convert.ToDateTime(a)).TotalHours > _oreAttesa)
+                    if ((DateTime.Now - DateTime.ParseExact(a, "dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture)).TotalHours > _oreAttesa)
                     {
                         _forceRefresh = true;
                     }
@@ -83,7 +84,7 @@ namespace UtilityLib.ViewModel
                 _forceRefresh = value;
                 if (!_forceRefresh)
                 {
-                    _model.vmSettings.SetSettingStr(_guid, DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss"));
+                    _model.vmSettings.SetSettingStr(_guid, DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -111,7 +112,15 @@ namespace UtilityLib.ViewModel
 
                     for (int retry = 1; retry <= 3; retry++)
                     {
-                        aGetFunction();
+                        try
+                        {
+                            aGetFunction();
+                        }
+                        catch
+                        {
+                            // A fetch that throws counts as a failed attempt
+                            continue;
+                        }
                         if (checkIfSuccess())
                         {
                             forceRefresh = false;
