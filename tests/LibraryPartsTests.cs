@@ -75,6 +75,8 @@ public class LibraryPartsTests
         Mostra(lScreen, "TextView \"Etichetta\" bg=", "ImageButton [book_menu]", "Spinner \"Due\" (disabled)", "Ecocentro Nord");
         Assert.DoesNotContain("ImageView [book_menu]", lScreen);
         Assert.Equal("<b>Ciao</b>", lWeb.Data);
+        new WebModelAndro(lWeb, lOspite).SetHtml("<b style=\"color:#008000\">Sconto 50%</b>");
+        Assert.Equal("<b style=\"color:#008000\">Sconto 50%</b>", lWeb.Data);
         Assert.Equal(new[] { "scelto B", "click", "check True", "conferma via Roma", "digita", "cerca vet", "riga 1 Vetro", "azione 2" }, lFatti);
         lButton.Enabled = false;
         Assert.Contains("Button (disabled)", lApp.Touch("tap Button"));
@@ -173,6 +175,10 @@ public class LibraryPartsTests
         lFoto.SetImageBitmap(lFile.LoadAndResizeBitmap(800, 600));
         var lBitmap = Android.Graphics.BitmapFactory.DecodeFile(lFile);
         Assert.Contains("RoundedImageView [bitmap 800x600]", lApp.Touch("show"));
+        lFoto.RecycleBitmap();
+        Assert.Null(lFoto.Drawable);
+        lFoto.SetImageDrawable(new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Red));
+        lFoto.RecycleBitmap();
         File.Delete(lFile);
 
         new cCustomDialogPopup("Avviso", "Raccolta sospesa", lBitmap, "00FF00", "000000").Show(lOspite.SupportFragmentManager, "popup");
@@ -204,10 +210,12 @@ public class LibraryPartsTests
 
         int lRiprova = 0;
         lAperta.addNoInternetMessage(null, -1, "Nessuna connessione", () => lRiprova++);
+        lAperta.addNoInternetMessage(null, -1, "Nessuna connessione", () => lRiprova++);
         Assert.Contains("#txtTitolo \"Nessuna connessione\"", lApp.Touch("show"));
         Assert.DoesNotContain("Nessuna connessione", lApp.Touch("tap btnRefresh"));
         Assert.Equal(1, lRiprova);
 
+        lAperta.blockViewController("Aggiorna l'app", "market://details?id=it.esempio");
         lAperta.blockViewController("Aggiorna l'app", "market://details?id=it.esempio");
         Assert.Contains("#txtTitolo \"Aggiorna l'app\"", lApp.Touch("show"));
         Assert.Contains("* intent: android.intent.action.VIEW market://details?id=it.esempio", lApp.Touch("tap btnStore"));

@@ -243,8 +243,9 @@ namespace UtilityLib.Andro
                 };
             }
 
-            // Adding the panel while it is still attached throws, because a view may have only one
-            // parent.
+            // A panel still shown from an earlier call is taken off its parent first, because a
+            // view may have only one parent.
+            (_refreshView.Parent as ViewGroup)?.RemoveView(_refreshView);
             _mainPanel.AddView(_refreshView);
         }
 
@@ -289,9 +290,9 @@ namespace UtilityLib.Andro
             }
 
 
-            // ActionBar refers to the framework action bar and may be null under an AppCompat
-            // toolbar theme.
-            ActionBar.Hide();
+            // The AppCompat action bar: the framework one is null under an AppCompat theme.
+            SupportActionBar.Hide();
+            (_blockView.Parent as ViewGroup)?.RemoveView(_blockView);
             mainPanel.AddView(_blockView);
         }
         #endregion

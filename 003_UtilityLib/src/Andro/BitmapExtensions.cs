@@ -18,10 +18,13 @@ namespace UtilityLib.Andro
                 return;
             }
 
-            var drawable = imageView.Drawable;
+            // Only a bitmap drawable has a bitmap to recycle; the view lets go of it first, so it
+            // never draws a recycled bitmap.
+            var drawable = imageView.Drawable as BitmapDrawable;
             if (drawable != null)
             {
-                ((BitmapDrawable)drawable).Bitmap.Recycle();
+                imageView.SetImageDrawable(null);
+                drawable.Bitmap.Recycle();
             }
         }
         /// <summary>

@@ -44,20 +44,19 @@ namespace UtilityLib.Andro
         }
 
         /// <summary>
-        /// The first decode with InJustDecodeBounds is not given the options, so it decodes the
-        /// full bitmap and its result is discarded.
+        /// The first decode with InJustDecodeBounds reads only the size of the image.
         /// </summary>
         public void SetImageByStream(MemoryStream aFoto, bool aThumb = false)
         {
             BitmapFactory.Options options = new BitmapFactory.Options();
             options.InJustDecodeBounds = true;
-            BitmapFactory.DecodeByteArray(aFoto.ToArray(), 0, (int)aFoto.Length);
+            BitmapFactory.DecodeByteArray(aFoto.ToArray(), 0, (int)aFoto.Length, options);
 
-            // The sample size stays 1 on both paths, so the image is decoded at full resolution
-            // even when a thumbnail is asked for.
+            // A thumbnail is sampled down to about 70 px on its shorter side, as the downloaded
+            // thumbnails are; a factor of 0 decodes like 1.
             int scaleFact = 1;
             if (aThumb)
-                scaleFact = 1;
+                scaleFact = Math.Min(options.OutWidth, options.OutHeight) / 70;
             options = new BitmapFactory.Options();
             options.InSampleSize = scaleFact;
             Bitmap bmpThumbnail = BitmapFactory.DecodeByteArray(aFoto.ToArray(), 0, (int)aFoto.Length, options);

@@ -109,6 +109,9 @@ namespace UtilityLib.Andro
         /// <param name="b">Bottom.</param>
         protected override bool SetFrame(int l, int t, int r, int b)
         {
+            // With no image yet there is nothing to scale.
+            if (Drawable == null)
+                return base.SetFrame(l, t, r, b);
             Matrix matrix = ImageMatrix;
             // Uniform scale from width, e.g. a 540 px view over a 1080 px drawable gives 0.5 on
             // both axes. Needs a drawable with a nonzero intrinsic width.

@@ -49,12 +49,15 @@ namespace UtilityLib.Andro
         }
 
         /// <summary>
-        /// Adds a further ItemClick handler on each call, alongside the constructor's
-        /// CallbackSelected handler; both fire on a click.
+        /// Adds an ItemClick handler on the first call, alongside the constructor's
+        /// CallbackSelected handler; both fire on a click. A later call only swaps the action.
         /// </summary>
         public void SetClickAction(TableRowSelected<T> iClickAction)
         {
+            bool lPrimaVolta = _clickAction == null;
             _clickAction = iClickAction;
+            if (!lPrimaVolta)
+                return;
 
             ((ListView)this.objView).ItemClick += (sender, e) =>
             {

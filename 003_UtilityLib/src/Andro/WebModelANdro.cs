@@ -17,11 +17,11 @@ namespace UtilityLib.Andro
 
         /// <summary>
         /// LoadData passes the HTML as data instead of loading a URL; the charset goes in the MIME
-        /// type.
+        /// type. The HTML goes base64-encoded, so '#' and '%' in it are kept as they are.
         /// </summary>
         public void SetHtml(string iHtml)
         {
-            ((WebView)this.objView).LoadData(iHtml, "text/html; charset=UTF-8", null);
+            ((WebView)this.objView).LoadData(System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(iHtml)), "text/html; charset=UTF-8", "base64");
         }
     }
 }

@@ -63,6 +63,8 @@ namespace UtilityLib.Andro
             {
                 _Width = iWidth;
             }
+            // The style must be set before the dialog is created.
+            SetStyle(StyleNoFrame, global::Android.Resource.Style.Theme);
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -116,7 +118,6 @@ namespace UtilityLib.Andro
             // The transparent window background lets the popup's own colored panel be the only
             // visible frame.
             Dialog.Window.SetBackgroundDrawable(new ColorDrawable(global::Android.Graphics.Color.Transparent));
-            SetStyle(StyleNoFrame, global::Android.Resource.Style.Theme);
             base.OnResume();
         }
     }

@@ -28,7 +28,9 @@ namespace Android.App
         public virtual string Title { get; set; }
         public IWindowManager WindowManager { get; } = new WindowManager();
         public virtual LayoutInflater LayoutInflater => LayoutInflater.From(this);
-        public ActionBar ActionBar { get; } = new ActionBar();
+        // An AppCompat activity (the app's AppCompat theme) has no framework action bar.
+        public ActionBar ActionBar => this is AndroidX.AppCompat.App.AppCompatActivity ? null : _actionBar;
+        readonly ActionBar _actionBar = new ActionBar();
         internal MenuInflater MenuInflater => _menuInflater ??= new MenuInflater();
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }

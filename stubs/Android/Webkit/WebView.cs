@@ -13,9 +13,12 @@ namespace Android.Webkit
 
         public string Data { get; private set; }
 
+        // The data goes in a data: URL: base64 when the encoding says so, else percent-encoded,
+        // where '#' starts the fragment.
         public void LoadData(string data, string mimeType, string encoding)
         {
-            Data = data;
+            Data = encoding == "base64" ? System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(data))
+                : System.Uri.UnescapeDataString(data.Split('#')[0]);
         }
 
         protected internal override string RenderText()
