@@ -46,6 +46,21 @@ namespace Tests
                 Assert.Equal("1.0", cWelnofenViewModel.Instance.getDbVersion());
                 Assert.Equal(lBundle, Notizie(lStorage));
             }
+            using (AppDevice lApp = new AppDevice(lStorage))
+            {
+                // On a device whose culture reads the comma as a group separator
+                Notizie(lStorage, "update config set version = ?", "0.10");
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                Assert.Equal("1.0", cWelnofenViewModel.Instance.databaseWelnofen.GetDBVersion());
+            }
+            using (AppDevice lApp = new AppDevice(lStorage))
+            {
+                var lDatabase = cWelnofenViewModel.Instance.databaseWelnofen;
+                Assert.True(lDatabase.SetNewDb(new MemoryStream(File.ReadAllBytes(Path.Combine(lStorage, cWelnofenViewModel.DbName))), cWelnofenViewModel.DbName));
+                Assert.True(lDatabase.RestoreDb(cWelnofenViewModel.DbName, "BaseLib.Andro.Resources.telvevex.sqlite", true));
+                Assert.Equal("1.0", lDatabase.GetDBVersion());
+                Assert.False(new UtilityLib.Database.cBaseDatabase().OpenDbConnection("altro", "BaseLib.Andro.Resources.altro.sqlite"));
+            }
         }
     }
 }

@@ -25,6 +25,8 @@ namespace UtilityLib.Database
         {
             if (_currentConnection != null)
                 _currentConnection.Close();
+            if (_asyncConnection != null)
+                _asyncConnection.CloseAsync().Wait();
         }
 
         protected void logDbError(Exception ex)
@@ -36,6 +38,7 @@ namespace UtilityLib.Database
         {
             try
             {
+                closeConnection();
                 _dbName = dbName;
                 _dbBundleName = dbBundleName;
 
@@ -43,7 +46,10 @@ namespace UtilityLib.Database
                 string dbPath = "";
                 // Embedded resources are read from the assembly that calls this method, so the
                 // bundled database must be packaged in the caller's assembly, not in this library.
-                _parentAssembly = Assembly.GetCallingAssembly();
+                // A call from within this library (SetNewDb) keeps the assembly taken before.
+                Assembly lCaller = Assembly.GetCallingAssembly();
+                if (lCaller != typeof(cBaseDatabase).Assembly)
+                    _parentAssembly = lCaller;
 
                 //Copy da gestire versione DB
                 dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), dbName);
@@ -61,14 +67,14 @@ namespace UtilityLib.Database
                     string dbVersion;
                     using (var oldConn = new SQLiteConnection(dbPath, true))
                     {
-                        dbVersion = GetDBVersion(oldConn).Replace('.', ',');
+                        dbVersion = GetDBVersion(oldConn);
                     }
 
                     string tempDbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "tempDB.sqlite");
                     string updDbVersion;
                     using (var newConn = new SQLiteConnection(tempDbPath, true))
                     {
-                        updDbVersion = GetDBVersion(newConn).Replace('.', ',');
+                        updDbVersion = GetDBVersion(newConn);
                     }
 
                     //Check se devo copiare db
@@ -80,7 +86,7 @@ namespace UtilityLib.Database
                     {
                         // Only a newer bundled version replaces the local file. An older bundle
                         // never downgrades it, and equal strings skip the copy entirely.
-                        if (Convert.ToDouble(dbVersion) < Convert.ToDouble(updDbVersion))
+                        if (new Version(dbVersion) < new Version(updDbVersion))
                             CopyFromBundleToLocal(dbBundleName, dbName);
                     }
 
@@ -121,6 +127,7 @@ namespace UtilityLib.Database
         {
             try
             {
+                closeConnection();
                 if (aForceRestore)
                 {
                     CopyFromBundleToLocal(aBundleDbName, aDbName);
@@ -129,8 +136,8 @@ namespace UtilityLib.Database
                 string dbPath = "";
                 dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), aDbName);
 
-                // Only the synchronous connection is reopened here, and _asyncConnection is left
-                // as it was.
+                // Only the synchronous connection is reopened here; _asyncConnection, closed above,
+                // opens again on its next use.
                 _currentConnection = new SQLiteConnection(dbPath, true);
                 return true;
             }
@@ -164,13 +171,14 @@ namespace UtilityLib.Database
             {
                 Console.WriteLine("Errore copia db dal bundle: " + ex.Message);
                 // A partly written file is removed, so the next open finds no file and copies
-                // again. The error is not rethrown.
+                // again. The error is rethrown, so the caller reports the failure.
                 if (File.Exists(dbPath))
                     File.Delete(dbPath);
+                throw;
             }
         }
 
-        public virtual void SetNewDb(MemoryStream aNewDb, string aLocalFileName)
+        public virtual bool SetNewDb(MemoryStream aNewDb, string aLocalFileName)
         {
             string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), aLocalFileName);
 
@@ -193,11 +201,12 @@ namespace UtilityLib.Database
                 }
 
                 //lo riapro subito per inserire i dati dell file
-                OpenDbConnection(_dbName, _dbBundleName);
+                return OpenDbConnection(_dbName, _dbBundleName);
             }
             catch (Exception ex)
             {
                 Console.WriteLine("Errore sostituzione db: " + ex.Message);
+                return false;
             }
         }
 
