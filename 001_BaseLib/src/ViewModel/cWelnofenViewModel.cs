@@ -956,6 +956,8 @@ namespace BaseLib.ViewModel
                         ret.descrizione = titoloVetro;
                     else if (aRifiutoCode.ToLower().Trim() == "vetro settimanale")
                         ret.descrizione = titoloVetroSett;
+                    else
+                        ret.descrizione = titoloVetro;
                     ret.icoName = "ico_vetro.png";
                     ret.imgName = "rif_vetro.png";
                     ret.colore = coloreVetro;
