@@ -117,8 +117,8 @@ public class LibraryPartsTests
         vOspite lOspite = Apri(lApp);
         bool lFine = false;
         var lPagine = new List<List<cTutorialItem>> { Pagina("Benvenuto", "Profilo"), Pagina("Calendario") };
-        lOspite.SupportFragmentManager.BeginTransaction().Add(lOspite.Aggiungi(new FrameLayout(lOspite)).Id,
-            new vTutorialFragment(false, lPagine, () => lFine = true, new androDispacher(lOspite))).Commit();
+        var lTutorial = new vTutorialFragment(false, lPagine, () => lFine = true, new androDispacher(lOspite));
+        lOspite.SupportFragmentManager.BeginTransaction().Add(lOspite.Aggiungi(new FrameLayout(lOspite)).Id, lTutorial).Commit();
         string lScreen = lApp.Touch("show");
         Assert.Contains("\"Benvenuto\"", lScreen);
         Assert.DoesNotContain("btnIndietro", lScreen);
@@ -131,8 +131,27 @@ public class LibraryPartsTests
         lScreen = lApp.Touch("tap btnIndietro");
         Mostra(lScreen, "#txtPage \"1 / 2\"", "\"Benvenuto\"");
         Assert.False(lFine);
-        lApp.Touch("tap btnAvanti", "tap btnAvanti", "tap btnAvanti");
+        lApp.Touch("tap btnAvanti");
+        // The view created again (detach, attach): one screen per page, the shown one kept, working buttons.
+        lOspite.SupportFragmentManager.BeginTransaction().Detach(lTutorial).Commit();
+        lOspite.SupportFragmentManager.BeginTransaction().Attach(lTutorial).Commit();
+        lScreen = lApp.Touch("show");
+        Mostra(lScreen, "\"Profilo\"", "#btnIndietro");
+        Assert.DoesNotContain("\"Benvenuto\"", lScreen);
+        lScreen = lApp.Touch("tap btnAvanti");
+        Mostra(lScreen, "#txtPage \"2 / 2\"", "#txtAvanti \"FINE\"");
+        Assert.Equal(2, lScreen.Split("\"Calendario\"").Length);
+        lApp.Touch("tap btnAvanti");
         Assert.True(lFine);
+        // Animated: a move stops the timed images of the page it leaves.
+        var lPassi = new List<string>();
+        var lAnimato = new cVmTutorial((p, v) => lPassi.Add("pagina " + p), (i, f) => lPassi.Add("immagine " + i),
+            new List<List<cTutorialItem>> { Pagina("a", "b"), Pagina("c", "d") }, () => { }, new androDispacher(lOspite), true);
+        lAnimato.SetCurrentImage(0);
+        lAnimato.Avanti();
+        System.Threading.Thread.Sleep(2500);
+        lApp.Touch("show");
+        Assert.Equal(new[] { "immagine 0", "pagina 1", "immagine 3" }, lPassi);
     }
 
     [Fact]

@@ -159,6 +159,20 @@ namespace UtilityLib.Andro
                 Console.WriteLine("Mappa OnStop");
             }
         }
+        /// <summary>
+        /// The map view is created once per fragment (see OnCreateView), so it is destroyed with
+        /// the fragment, not with its view.
+        /// </summary>
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            if (_mapView != null) _mapView.OnDestroy();
+        }
+        public override void OnLowMemory()
+        {
+            base.OnLowMemory();
+            if (_mapView != null) _mapView.OnLowMemory();
+        }
 
         /// <summary>
         /// Stores the lists so that OnCreate and ShowNearestPin can use them even when they are set

@@ -55,10 +55,6 @@ namespace UtilityLib.Andro
         {
             View view = inflater.Inflate(Resource.Layout.lTutorialFragment, container, false);
 
-            // svTutorial is still null only on the first inflate, so listeners and click handlers
-            // are attached once even if the view is created again.
-            var initComponent = svTutorial == null;
-
             svTutorial = view.FindViewById<tutorialScrollView>(Resource.Id.svTutorial);
             pnlTutorial = view.FindViewById<LinearLayout>(Resource.Id.pnlTutorial);
             pnlIndietro = view.FindViewById<RelativeLayout>(Resource.Id.pnlIndietro);
@@ -67,42 +63,40 @@ namespace UtilityLib.Andro
             btnIndietro = view.FindViewById<Button>(Resource.Id.btnIndietro);
             btnAvanti = view.FindViewById<Button>(Resource.Id.btnAvanti);
 
-            if (initComponent)
+            // Every inflate gives new views, so the handlers are attached to them each time.
+            // With swipe on, every touch goes through the gesture detector and the scroll view
+            // never scrolls by finger; otherwise tutorialTouchListener handles touches.
+            if (_swipeEnabled)
             {
-                // With swipe on, every touch goes through the gesture detector and the scroll view
-                // never scrolls by finger; otherwise tutorialTouchListener handles touches.
-                if (_swipeEnabled)
-                {
-                    _gestureDetector = new GestureDetector(Activity, this);
-                    view.SetOnTouchListener(this);
+                _gestureDetector = new GestureDetector(Activity, this);
+                view.SetOnTouchListener(this);
 
-                    svTutorial.SetOnTouchListener(this);
-                }
-                else
-                    svTutorial.SetOnTouchListener(new tutorialTouchListener());
-
-                // After a page scroll finishes, every page panel is cut back to its first child,
-                // so extra views added during the move are dropped.
-                svTutorial.onScrollEnded += delegate
-                {
-                    foreach (FrameLayout fl in _lstPagePanel)
-                        if (fl.ChildCount > 1)
-                            fl.RemoveViews(1, fl.ChildCount - 1);
-
-                    SetTutorialLabel();
-                };
-
-                btnAvanti.Click += delegate
-                {
-                    _tutorial.Avanti(false);
-                };
-                btnIndietro.Click += delegate
-                {
-                    _tutorial.Indietro();
-                };
-
-                pnlIndietro.Visibility = ViewStates.Gone;
+                svTutorial.SetOnTouchListener(this);
             }
+            else
+                svTutorial.SetOnTouchListener(new tutorialTouchListener());
+
+            // After a page scroll finishes, every page panel is cut back to its first child,
+            // so extra views added during the move are dropped.
+            svTutorial.onScrollEnded += delegate
+            {
+                foreach (FrameLayout fl in _lstPagePanel)
+                    if (fl.ChildCount > 1)
+                        fl.RemoveViews(1, fl.ChildCount - 1);
+
+                SetTutorialLabel();
+            };
+
+            btnAvanti.Click += delegate
+            {
+                _tutorial.Avanti(false);
+            };
+            btnIndietro.Click += delegate
+            {
+                _tutorial.Indietro();
+            };
+
+            pnlIndietro.Visibility = ViewStates.Gone;
 
             Android.Views.Display display = ((Activity)Activity).WindowManager.DefaultDisplay;
             Android.Graphics.Point size = new Android.Graphics.Point();
@@ -124,6 +118,10 @@ namespace UtilityLib.Andro
 
             LinearLayout.LayoutParams panelSpacerParams = new LinearLayout.LayoutParams(_imageWidth, LinearLayout.LayoutParams.MatchParent);
 
+            // A view created again gets new panels and screens in place of the old ones.
+            _lstPagePanel.Clear();
+            _lstScreenView.Clear();
+
             int pageIdx = 0;
             foreach (List<cTutorialItem> lstPageImages in _lstImages)
             {
@@ -144,12 +142,13 @@ namespace UtilityLib.Andro
 
                     _lstScreenView.Add(currView);
 
-                    // Only the first image of each page is attached now; the others are swapped in
-                    // later by addDetailImage.
+                    // Only the first image of each page is attached now, in place of any screen an
+                    // earlier view left in the panel; the others are swapped in later by
+                    // addDetailImage.
                     if (firstScreen)
                     {
                         ChildFragmentManager.BeginTransaction()
-                            .Add(pagePanel.Id, currView)
+                            .Replace(pagePanel.Id, currView)
                             .Commit();
                         firstScreen = false;
                     }
@@ -158,6 +157,9 @@ namespace UtilityLib.Andro
                 pageIdx++;
             }
 
+            // The image shown before the view was created again comes back on its page.
+            if (_tutorial.IdxCurrentImage > 0)
+                addDetailImage(_tutorial.IdxCurrentImage, false);
 
             SetTutorialLabel();
 

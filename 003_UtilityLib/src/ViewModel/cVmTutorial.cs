@@ -28,6 +28,7 @@ namespace UtilityLib.ViewModel
         private addDetailImage _addDetailImage;
         private IDispatchOnUIThread _dispacher;
         private List<List<cTutorialItem>> _lstImages;
+        private int _idSequenza = 0;
 
         public cVmTutorial(goToPage aGoToPage, addDetailImage aAddDetailImage, List<List<cTutorialItem>> aLstImages, Action aEndTutorialCallback, IDispatchOnUIThread aDispacher, bool aAnimated)
         {
@@ -148,9 +149,10 @@ namespace UtilityLib.ViewModel
             }
             // Only the top-level call starts the sequence. Each follow-up image is shown 1.5 s
             // apart on the UI thread with aAnimation false, so the steps do not chain new
-            // sequences.
+            // sequences; a later top-level call stops the sequence still running.
             if (aAnimation && _animated)
             {
+                int lIdSequenza = ++_idSequenza;
                 Task.Factory.StartNew(() =>
                 {
                     foreach (var lImageIdx in lLstImmaginiPagina)
@@ -159,7 +161,8 @@ namespace UtilityLib.ViewModel
 
                         _dispacher.Invoke(new Action(() =>
                         {
-                            SetCurrentImage(lImageIdx, false);
+                            if (lIdSequenza == _idSequenza)
+                                SetCurrentImage(lImageIdx, false);
 
                         }));
                     }

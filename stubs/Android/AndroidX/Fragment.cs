@@ -46,6 +46,7 @@ namespace AndroidX.Fragment.App
         public virtual void OnPause() { }
         public virtual void OnStop() { }
         public virtual void OnDestroy() { }
+        public virtual void OnLowMemory() { }
 
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;

@@ -195,6 +195,10 @@ namespace Android.Gms.Maps
         public void OnResume() { Resumed = true; }
         public void OnPause() { Resumed = false; }
         public void OnStop() { }
+        public void OnLowMemory() { }
+
+        // The device no longer holds a destroyed map view.
+        public void OnDestroy() { Device.Current.Maps.Remove(this); }
 
         // The map is handed over later from the UI queue, as on Android.
         public void GetMapAsync(IOnMapReadyCallback callback)
