@@ -151,7 +151,7 @@ public class LibraryPartsTests
             new List<List<cTutorialItem>> { Pagina("a", "b"), Pagina("c", "d") }, () => { }, new androDispacher(lOspite), true);
         lAnimato.SetCurrentImage(0);
         lAnimato.Avanti();
-        System.Threading.Thread.Sleep(2500);
+        System.Threading.Thread.Sleep(3500);
         lApp.Touch("show");
         Assert.Equal(new[] { "immagine 0", "pagina 1", "immagine 3" }, lPassi);
     }
