@@ -52,6 +52,16 @@ namespace Tests
                 Assert.StartsWith("== MainActivity", lScreen);
                 Assert.Contains("tab 0: Calendario", lScreen);
                 Assert.Contains("Carta e Cartone", lScreen);
+
+                // A sub-zone with no choices is left out; the others are still asked
+                using (var lConn = new SQLite.SQLiteConnection(System.IO.Path.Combine(lApp.Storage, "telvevex")))
+                {
+                    lConn.Execute("update ZONE_COMUNI set ZONA2 = ? where ZONA = ?", ",", "Frazioni");
+                    lConn.Execute("insert into ZONE_COMUNI values ('1', 'Borgo Esempio', 'Frazioni', 'Giro C', 'Vetro', 'vetro', 0)");
+                }
+                lScreen = lApp.Touch("tap btnProfili", "tap btnAddUser", "type edtNomeProfilo Nuovo", "pick edtComune 1", "pick edtZona 2", "tap btnPrivacy");
+                Assert.DoesNotContain("exception", lScreen);
+                Assert.StartsWith("== vPrivacy", lApp.Touch("tap btnIndietro", "tap btnSave"));
             }
         }
 
@@ -78,6 +88,15 @@ namespace Tests
                 lScreen = lApp.Touch("type edtNomeProfilo Ufficio", "tap btnSave");
                 Assert.StartsWith("== vProfili", lScreen);
                 Assert.Equal("Ufficio", Selezionato(lScreen));
+
+                // A profile whose town is no longer in the list opens with no town chosen, and a
+                // town can be chosen again
+                string lProfili = cWelnofenViewModel.Instance.vmSettings.GetSettingStr("elencoProfiliSerialized");
+                cWelnofenViewModel.Instance.vmSettings.SetSettingStr("elencoProfiliSerialized", lProfili.Replace("Borgo Esempio", "Paese Sparito"));
+                Assert.DoesNotContain("exception", lApp.Touch("tap btnModifica:1"));
+                Assert.Contains("Spinner #edtZona \"-Seleziona-\"", lApp.Touch("pick edtComune 1"));
+                cWelnofenViewModel.Instance.vmSettings.SetSettingStr("elencoProfiliSerialized", lProfili);
+                lApp.Touch("back");
 
                 // Delete asks first; the last profile stays
                 Assert.Contains("Eliminare il profilo selezionato?", lApp.Touch("tap btnModifica:1", "tap btnCancel"));

@@ -212,15 +212,19 @@ namespace Tests
                 string lDb = Path.Combine(lApp.Storage, "telvevex");
                 string[] lRows = Rows(lApp.Touch("back"));
                 string lRifiuto = Regex.Match(lRows[1], "#descTip \"([^\"]*)\"").Groups[1].Value;
+                string lSenzaModalita = Regex.Match(lRows[2], "#descTip \"([^\"]*)\"").Groups[1].Value;
                 using (var lConn = new SQLite.SQLiteConnection(lDb))
                 {
                     lConn.Execute("delete from CALENDARI_DI_RACCOLTA_DEI_COMUNI where RIFIUTO = ?", lRifiuto);
                     lConn.Execute("delete from MODALITA_DI_CONFERIMENTO where COMUNE = ?", "Valle Esempio");
+                    lConn.Execute("delete from MODALITA_DI_CONFERIMENTO where RIFIUTO = ?", lSenzaModalita);
                 }
 
-                // The calendar detail with no collection left: its button tells so
+                // The calendar detail with no collection left: its button still gives the drop-off rule
                 Assert.Empty(Rows(lApp.Touch("item tabRitiri 1")));
-                Assert.Contains("non è previsto il ritiro porta a porta", lApp.Touch("tap btnModCalendario"));
+                Assert.Contains("Porta a porta", lApp.Touch("tap btnModCalendario"));
+                // A waste with no drop-off rule: its button tells so
+                Assert.Contains("Nessuna Modalità è stata trovata", lApp.Touch("ok", "back", "item tabRitiri 2", "tap btnModCalendario"));
 
                 // A profile in a town with no drop-off rules: the empty label
                 lApp.Touch("ok", "back", "tap btnProfili", "tap btnAddUser", "type edtNomeProfilo Valle", "pick edtComune 3",

@@ -102,10 +102,10 @@ namespace TelveVex.Andro
                 descTip.SetTextColor(Android.Graphics.Color.White);
                 giorno.SetTextColor(new Android.Graphics.Color(Status.colore.r, Status.colore.g, Status.colore.b));
                 coloreRifiutoWhiteLayout.SetBackgroundColor(new Android.Graphics.Color(Status.colore.r, Status.colore.g, Status.colore.b));
-                // The date badge background is cast to GradientDrawable and mutated in place, so
-                // the layout must give dateLay a shape drawable; both branches reset fill and
-                // stroke because recycled rows keep the previous row's colours.
-                GradientDrawable shapes = (GradientDrawable)dateLay.Background;
+                // The date badge background is cast to GradientDrawable and changed on its own copy
+                // (Mutate), so the layout must give dateLay a shape drawable; both branches reset fill
+                // and stroke because recycled rows keep the previous row's colours.
+                GradientDrawable shapes = (GradientDrawable)dateLay.Background.Mutate();
                 shapes.SetColor((int)Android.Graphics.Color.White);
                 shapes.SetStroke(4, Android.Graphics.Color.White);
             }
@@ -118,7 +118,7 @@ namespace TelveVex.Andro
                 descTip.SetTextColor(Android.Graphics.Color.Black);
                 giorno.SetTextColor(Android.Graphics.Color.White);
                 coloreRifiutoWhiteLayout.SetBackgroundColor(new Android.Graphics.Color(230, 230, 230));
-                GradientDrawable shapes = (GradientDrawable)dateLay.Background;
+                GradientDrawable shapes = (GradientDrawable)dateLay.Background.Mutate();
                 shapes.SetColor((int)Android.Graphics.Color.Rgb(193, 193, 193));
                 shapes.SetStroke(4, Android.Graphics.Color.Rgb(193, 193, 193));
             }

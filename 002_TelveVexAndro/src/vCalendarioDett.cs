@@ -51,8 +51,8 @@ namespace TelveVex.Andro
 			btnModalita.SetTypeface(oAppWelnofenAppManager.Instance.fontTitle, TypefaceStyle.Normal);
 
 			String lError = "";
-			// The click lambda captures the variable lError, not its current value. getCalendario
-			// below also writes to lError (out), so the click shows whatever error was set last.
+			// The click lambda captures the variable lError, not its current value; getCalendario
+			// below writes its own variable, so the click shows the drop-off error, if any.
 			_msgConferimento = cWelnofenViewModel.Instance.getModalita(_rifiutoCode, out lError);
 			btnModalita.Click += (sender, e) =>
 			{
@@ -68,7 +68,7 @@ namespace TelveVex.Andro
 				}
 			};
 
-			List<cCalendario> lstCalend = cWelnofenViewModel.Instance.getCalendario(_rifiutoCode, out lError);
+			List<cCalendario> lstCalend = cWelnofenViewModel.Instance.getCalendario(_rifiutoCode, out String lErrorCalendario);
 			lstCalendario.Adapter = new calendarioAdapter(this, lstCalend);
 		}
 

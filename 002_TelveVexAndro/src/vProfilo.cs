@@ -145,9 +145,9 @@ namespace TelveVex.Andro
                             break;
                         }
                     }
-                    // _lstZone is still null here if the stored comune matched no entry, so this
-                    // loop depends on the match above.
-                    for (int i = 0; i < _lstZone.Count; i++)
+                    // _lstZone is still null here if the stored comune matched no entry (or is the
+                    // placeholder); then no zone is selected.
+                    for (int i = 0; _lstZone != null && i < _lstZone.Count; i++)
                     {
                         if (_profilo.zona == _lstZone[i].DESCR)
                         {

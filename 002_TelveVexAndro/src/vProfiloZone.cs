@@ -108,7 +108,8 @@ namespace TelveVex.Andro
                     foreach(var key in _lstEditControls.Keys)
                     {
                         var spin1 = _lstEditControls[key];
-                        _selectedSubzone += ";" + key + "=" + spin1.SelectedItem.ToString();
+                        if (spin1.SelectedItem != null)
+                            _selectedSubzone += ";" + key + "=" + spin1.SelectedItem.ToString();
                     }
                 };
                 layout.AddView(spinControl);
@@ -124,14 +125,14 @@ namespace TelveVex.Andro
 
                 // With more than one choice, a "-Seleziona-" placeholder takes index 0 and a
                 // missing stored value is recorded as "zone=". With a single choice and no stored
-                // value, that choice is recorded directly.
+                // value, that choice is recorded directly; with no choice nothing is recorded.
                 if (itemList.Count>1)
                 {
                     itemList.Insert(0, new cListPanelItem { DESCR = "-Seleziona-" });
                     if (zoneVal2=="")
                         _selectedSubzone += ";" + zoneName + "=";
                 }
-                else if (zoneVal2 == "")
+                else if (zoneVal2 == "" && itemList.Count > 0)
                     _selectedSubzone += ";" + zoneName + "=" + itemList[0].DESCR;
                 
 

@@ -22,7 +22,7 @@ namespace TelveVex.Andro
 		{
 			base.OnCreate(savedInstanceState);
 
-			// Unhandled exceptions are only logged. The handler is removed in Dispose.
+			// Unhandled exceptions are only logged. The handler is removed in OnDestroy.
 			AndroidEnvironment.UnhandledExceptionRaiser += MyApp_UnhandledExceptionHandler;
 
 			RequestWindowFeature(WindowFeatures.NoTitle);
@@ -39,6 +39,11 @@ namespace TelveVex.Andro
 			String StackException = e.Exception.StackTrace;
 			Log.Error("StartTelveVexMsg", UnhandledException);
 			Log.Error("StartTelveVexTrace", StackException);
+		}
+		protected override void OnDestroy()
+		{
+			AndroidEnvironment.UnhandledExceptionRaiser -= MyApp_UnhandledExceptionHandler;
+			base.OnDestroy();
 		}
 		protected override void Dispose(Boolean disposing)
 		{

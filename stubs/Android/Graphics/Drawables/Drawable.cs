@@ -8,6 +8,9 @@ namespace Android.Graphics.Drawables
 
         public virtual int IntrinsicWidth => -1;
 
+        // Each drawable here keeps its own state, so it is already mutable.
+        public virtual Drawable Mutate() => this;
+
         // Colour shown on the screen text for a background, or null.
         internal virtual Color? ShownColor => null;
     }
