@@ -130,7 +130,7 @@ namespace TelveVex.Andro
                 rowbkgnd2.SetBackgroundColor(Android.Graphics.Color.White);
                 rowbkgnd3.SetBackgroundColor(Android.Graphics.Color.White);
 
-                ((GradientDrawable)lselectedPro.Background).SetColor(Android.Graphics.Color.Rgb(75, 75, 75));
+                ((GradientDrawable)lselectedPro.Background.Mutate()).SetColor(Android.Graphics.Color.Rgb(75, 75, 75));
                 lselectedPro.Text = " PROFILO SELEZIONATO ";
                 lImgBadge.SetImageResource(context.Resources.GetIdentifier("rowprofiloselected", "drawable", context.PackageName));
                 lleftline.SetBackgroundColor(cHiGreen);
@@ -146,7 +146,7 @@ namespace TelveVex.Andro
                 view.FindViewById<RelativeLayout>(Resource.Id.rowbkgnd1).SetBackgroundColor(Android.Graphics.Color.Transparent);
                 view.FindViewById<RelativeLayout>(Resource.Id.rowbkgnd2).SetBackgroundColor(Android.Graphics.Color.Transparent);
                 view.FindViewById<RelativeLayout>(Resource.Id.rowbkgnd3).SetBackgroundColor(Android.Graphics.Color.Transparent);
-                ((GradientDrawable)lselectedPro.Background).SetColor(Android.Graphics.Color.Rgb(171, 171, 171));
+                ((GradientDrawable)lselectedPro.Background.Mutate()).SetColor(Android.Graphics.Color.Rgb(171, 171, 171));
                 lselectedPro.Text = " SELEZIONA PROFILO ";
                 lImgBadge.SetImageResource(context.Resources.GetIdentifier("rowprofiloleft", "drawable", context.PackageName));
                 lleftline.SetBackgroundColor(cHiBlue);

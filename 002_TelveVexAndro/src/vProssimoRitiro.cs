@@ -60,8 +60,8 @@ namespace TelveVex.Andro
 
 				bottone.SetImageResource(resID1);
 				// The cast depends on poligono_diletta being a shape drawable. Each badge is
-				// coloured with its waste type's RGB.
-				Android.Graphics.Drawables.GradientDrawable drawbl = (Android.Graphics.Drawables.GradientDrawable)bottone.Background;
+				// coloured with its waste type's RGB, on its own copy of the shape (Mutate).
+				Android.Graphics.Drawables.GradientDrawable drawbl = (Android.Graphics.Drawables.GradientDrawable)bottone.Background.Mutate();
 				drawbl.SetColor(new Android.Graphics.Color(_listaRifiuti[i].colore.r, _listaRifiuti[i].colore.g, _listaRifiuti[i].colore.b));
 				// The white border width is 4 raw pixels and does not scale with density.
 				drawbl.SetStroke(4, Android.Graphics.Color.White);
