@@ -460,8 +460,7 @@ namespace BaseLib.Database
             aSourceConn.Close();
             CopyFromBundleToLocal(aDbBundleName, aDbName);
 
-            string sqliteFilename = "";
-            sqliteFilename = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), aDbName);
+            string sqliteFilename = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), aDbName);
             _currentConnection = new SQLiteConnection(sqliteFilename);
             foreach(cUtente lUt in lUtenti)
             {
@@ -554,22 +553,22 @@ namespace BaseLib.Database
             }
             if (lZones.Count <= 1)
             {
-                cZona LZona;
+                cZona lZonaUnica;
                 if (lZones.Count == 0)
                 {
-                    LZona = new cZona();
-                    lZones.Add(LZona);
+                    lZonaUnica = new cZona();
+                    lZones.Add(lZonaUnica);
                 }
                 else
-                    LZona = lZones[0];
+                    lZonaUnica = lZones[0];
                 // When there is a single zone, its name is replaced but its sub-zones are kept.
-                LZona.ZONA = "Tutto il territorio";
+                lZonaUnica.ZONA = "Tutto il territorio";
             }
             else if (lZones.Count > 1)
             {
-                cZona first = new cZona();
-                first.ZONA = "-Seleziona-";
-                lZones.Insert(0, first);
+                cZona lSeleziona = new cZona();
+                lSeleziona.ZONA = "-Seleziona-";
+                lZones.Insert(0, lSeleziona);
             }
             return lZones;
         }
@@ -607,7 +606,6 @@ namespace BaseLib.Database
         public List<cUfficio> getUffici()
         {
             if (_currentConnection == null) return null;
-            List<cUfficio> lUffici = new List<cUfficio>();
             string lSql = getUfficiSql();
             var queryResults = _currentConnection.Query<cUfficio>(lSql);
             return queryResults;
@@ -617,7 +615,6 @@ namespace BaseLib.Database
         public List<cNotizia> getNotizie(Boolean aLastNews = false)
         {
             if (_currentConnection == null) return null;
-            List<cNotizia> lNotizie = new List<cNotizia>();
             string lSql = getNotizieSql(aLastNews);
             var queryResults = _currentConnection.Query<cNotizia>(lSql);
             return queryResults;
@@ -625,7 +622,6 @@ namespace BaseLib.Database
 
         public cNotizia setNotizia(cNotizia aNotizia)
         {
-            cNotizia lobjRet = null;
             try
             {
                 string lSql = setNotiziaSql(aNotizia);
@@ -635,7 +631,7 @@ namespace BaseLib.Database
             {
                 Console.WriteLine(e.Message);
             }
-            return lobjRet;
+            return null;
         }
 
         public List<cGeoLocation> getGeoLocations(string aType, string aComune, string aZona)
@@ -715,7 +711,7 @@ namespace BaseLib.Database
                 string lSql = getModalitaSql(aUtenza, aRifiuto, aComune, aZona, aZona2);
                 var queryResultsInt = _currentConnection.Query<cModalita>(lSql);
 
-                List<cModalita> retVals = new List<cModalita>();
+                List<cModalita> lDaRimuovere = new List<cModalita>();
                 Dictionary<string, cModalita> lAddedTipo = new Dictionary<string, cModalita>();
                 foreach (cModalita lObj in queryResultsInt)
                 {
@@ -738,7 +734,7 @@ namespace BaseLib.Database
                         // Rows after the first one for a type are marked here and removed from the
                         // result at the end, so the list is not modified while it is being
                         // iterated.
-                        retVals.Add(lObj);
+                        lDaRimuovere.Add(lObj);
                     }
                 }
 
@@ -750,7 +746,7 @@ namespace BaseLib.Database
                         lObj.MODALITA_CONFERIMENTO.Add("Conferimento al Centro di Raccolta.");
                 }
 
-                foreach (cModalita lObj in retVals)
+                foreach (cModalita lObj in lDaRimuovere)
                 {
                     queryResultsInt.Remove(lObj);
                 }

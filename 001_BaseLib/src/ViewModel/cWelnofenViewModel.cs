@@ -191,7 +191,7 @@ namespace BaseLib.ViewModel
         }
         #endregion
 
-        #region Data Refersh
+        #region Data Refresh
 
         /// <summary>
         /// Each flag makes a screen reload on its next visit. The removed keys force the "next
@@ -405,8 +405,7 @@ namespace BaseLib.ViewModel
             // Example: 44.302512 becomes "44302512", so 44 + 30/60 + 25.12/3600 ≈ 44.50698. It
             // assumes a two-digit degree part, and it throws when fewer than six digits remain
             // after the separator is removed.
-            double d = (Convert.ToDouble(sInt) + Convert.ToDouble(sMin) / 60 + Convert.ToDouble(sSec) / 3600);
-            return d;
+            return Convert.ToDouble(sInt) + Convert.ToDouble(sMin) / 60 + Convert.ToDouble(sSec) / 3600;
         }
 
         /// <summary>
@@ -417,20 +416,19 @@ namespace BaseLib.ViewModel
         public List<cCalendario> getCalendario(string aRifiuto, out string aError)
         {
             openDb();
-            DateTime aStartDate;
-            aStartDate = DateTime.Today;
+            DateTime lStartDate = DateTime.Today;
 
-            DateTime aEndDate = DateTime.Today.AddDays(60);
-            List<cCalendario> lst = _database.getCalendario(ProfiloSelezionato.utenza, aRifiuto, ProfiloSelezionato.comune, ProfiloSelezionato.zona, ProfiloSelezionato.zona2, aStartDate, aEndDate);
+            DateTime lEndDate = DateTime.Today.AddDays(60);
+            List<cCalendario> lst = _database.getCalendario(ProfiloSelezionato.utenza, aRifiuto, ProfiloSelezionato.comune, ProfiloSelezionato.zona, ProfiloSelezionato.zona2, lStartDate, lEndDate);
             foreach (var itm in lst)
             {
-                DateTime d = Convert.ToDateTime(itm.DATA_RACCOLTA);
-                sRifiutoInfo r = Instance.getRifiutoInfo(itm.RIFIUTO);
-                // d must be exactly midnight tomorrow, so DATA_RACCOLTA is expected to hold a date
-                // with no time part.
-                if (d == aStartDate.AddDays(1))// Colore del rifiuto per il ritiro di domani
+                DateTime lData = Convert.ToDateTime(itm.DATA_RACCOLTA);
+                sRifiutoInfo lInfo = Instance.getRifiutoInfo(itm.RIFIUTO);
+                // lData must be exactly midnight tomorrow, so DATA_RACCOLTA is expected to hold a
+                // date with no time part.
+                if (lData == lStartDate.AddDays(1))// Colore del rifiuto per il ritiro di domani
                 {
-                    itm.coloreRiga = r.colore.r + ";" + r.colore.g + ";" + r.colore.b;
+                    itm.coloreRiga = lInfo.colore.r + ";" + lInfo.colore.g + ";" + lInfo.colore.b;
                     itm.prossimoRitiro = true;
                 }
                 else // Grigio chiaro per tutte le altre date
@@ -439,7 +437,7 @@ namespace BaseLib.ViewModel
                     itm.prossimoRitiro = false;
                 }
 
-                itm.coloreRifiuto = r.colore.r + ";" + r.colore.g + ";" + r.colore.b;
+                itm.coloreRifiuto = lInfo.colore.r + ";" + lInfo.colore.g + ";" + lInfo.colore.b;
             }
 
             // An empty result is not an error for the caller. aError only carries the text to
@@ -456,8 +454,7 @@ namespace BaseLib.ViewModel
         {
             aError = "";
             openDb();
-            List<string> lstNomeRifiuto;
-            lstNomeRifiuto = getRifiutoSinonimi(aRifiuto);
+            List<string> lstNomeRifiuto = getRifiutoSinonimi(aRifiuto);
             // The query is widened to every synonym of the waste name. If one row's RIFIUTO
             // exactly matches the requested name, ignoring case, that row wins; otherwise the
             // first row is used.
@@ -866,8 +863,7 @@ namespace BaseLib.ViewModel
         /// </summary>
         public sRifiutoInfo getRifiutoInfo(string aRifiutoCode)
         {
-            sRifiutoInfo ret;
-            ret = new sRifiutoInfo();
+            sRifiutoInfo ret = new sRifiutoInfo();
             switch (aRifiutoCode.ToLower().Trim())
             {
                 case "secco":
@@ -999,43 +995,43 @@ namespace BaseLib.ViewModel
 
         private List<cPinGroupItem> getAllPinGroups()
         {
-            List<cPinGroupItem> aGroupDef = new List<cPinGroupItem>();
+            List<cPinGroupItem> lGroupDef = new List<cPinGroupItem>();
             cPinGroupItem itm = new cPinGroupItem();
             itm.Title = "   PRESS CONTAINER   ";
             itm.imgButton = "btnContainerNonSelezionato_andro";
             itm.imgButtonSelected = "btnContainerSelezionato_andro";
             itm.Code = "PressContainer";
             itm.Selected = true;
-            aGroupDef.Add(itm);
+            lGroupDef.Add(itm);
             itm = new cPinGroupItem();
             itm.Title = "   CENTRI DI RACCOLTA   ";
             itm.imgButton = "btnCentriNonSelezionato_andro";
             itm.imgButtonSelected = "btnCentriSelezionato_andro";
             itm.Code = "EcoCentro";
             itm.Selected = true;
-            aGroupDef.Add(itm);
+            lGroupDef.Add(itm);
             itm = new cPinGroupItem();
             itm.Title = "   ISOLE ECOLOGICHE   ";
             itm.imgButton = "btnIsoleNonSelezionato_andro";
             itm.imgButtonSelected = "btnIsoleSelezionato_andro";
             itm.Code = "IsolaEcologica";
             itm.Selected = true;
-            aGroupDef.Add(itm);
+            lGroupDef.Add(itm);
             itm = new cPinGroupItem();
             itm.Title = "   SPORTELLI WELNOFEN   ";
             itm.imgButton = "btnUfficiNonSelezionato_andro";
             itm.imgButtonSelected = "btnUfficiSelezionato_andro";
             itm.Code = "uffici";
             itm.Selected = true;
-            aGroupDef.Add(itm);
+            lGroupDef.Add(itm);
             itm = new cPinGroupItem();
             itm.Title = "   PUNTO DI RACCOLTA VERDE   ";
             itm.imgButton = "btnRaccoltaVerdeNonSelezionato_andro";
             itm.imgButtonSelected = "btnRaccoltaVerdeSelezionato_andro";
             itm.Code = "PuntoRaccoltaVerde";
             itm.Selected = true;
-            aGroupDef.Add(itm);
-            return aGroupDef;
+            lGroupDef.Add(itm);
+            return lGroupDef;
         }
 
 
@@ -1331,11 +1327,11 @@ namespace BaseLib.ViewModel
             openDb();
             try
             {
-                DateTime aStartDate = DateTime.Today;
+                DateTime lStartDate = DateTime.Today;
 
                 // DateTime.MinValue is passed as the end date. This only asks whether the
                 // profile's area has any calendar rows from today on; any error counts as false.
-                if (_database.getCalendario(ProfiloSelezionato.utenza, "", ProfiloSelezionato.comune, ProfiloSelezionato.zona, ProfiloSelezionato.zona2, aStartDate, DateTime.MinValue).Count > 0)
+                if (_database.getCalendario(ProfiloSelezionato.utenza, "", ProfiloSelezionato.comune, ProfiloSelezionato.zona, ProfiloSelezionato.zona2, lStartDate, DateTime.MinValue).Count > 0)
                     return true;
                 else
                     return false;
@@ -1475,10 +1471,10 @@ namespace BaseLib.ViewModel
 
                 if (ut.Value.zona2 != "")
                 {
-                    var l = Instance.CreateSubZoneDictionary(ut.Value.zona2);
-                    foreach (string k in l.Keys)
+                    var lSubZone = Instance.CreateSubZoneDictionary(ut.Value.zona2);
+                    foreach (string lKey in lSubZone.Keys)
                     { 
-                        ut.Value.zoneDescr += "," + l[k][0];
+                        ut.Value.zoneDescr += "," + lSubZone[lKey][0];
                     }
                 }
             
