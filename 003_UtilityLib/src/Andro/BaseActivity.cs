@@ -163,7 +163,6 @@ namespace UtilityLib.Andro
         /// <param name="input"></param>
         public void ShowKeyboard(View input)
         {
-            ViewGroup lRoot = FindViewById<ViewGroup>(Android.Resource.Id.Content);
             InputMethodManager imm = (InputMethodManager)this.GetSystemService(Context.InputMethodService);
             imm.ShowSoftInput(input, ShowFlags.Implicit);
         }

@@ -59,9 +59,7 @@ namespace UtilityLib.Andro
             options.InSampleSize = inSampleSize;
             // Must be cleared, or the second decode would again return only bounds.
             options.InJustDecodeBounds = false;
-            Bitmap resizedBitmap = BitmapFactory.DecodeFile(fileName, options);
-
-            return resizedBitmap;
+            return BitmapFactory.DecodeFile(fileName, options);
         }
 
         /// <summary>

@@ -12,8 +12,6 @@ using Android.Graphics;
 using Android.Preferences;
 using Java.IO;
 
-using IDispatchOnUIthread = UtilityLib.General.IDispatchOnUIThread;
-
 namespace UtilityLib.Andro
 {
     public static class CompatibilityManager

@@ -112,8 +112,7 @@ namespace UtilityLib.Andro
 
         public void SetImageByPath(string iPath, int iWidth, int iheight)
         {
-            Java.IO.File file;
-            file = new Java.IO.File(iPath);
+            Java.IO.File file = new Java.IO.File(iPath);
 
             Bitmap imageBitmap = BitmapExtensions.LoadAndResizeBitmap(file.Path, iWidth, iheight);
             ((ImageView)this.objView).SetImageBitmap(imageBitmap);
@@ -125,8 +124,7 @@ namespace UtilityLib.Andro
         /// </summary>
         public MemoryStream GetStreamByPath(string iPath, int iWidth, int iheight)
         {
-            Java.IO.File file;
-            file = new Java.IO.File(iPath);
+            Java.IO.File file = new Java.IO.File(iPath);
 
             Bitmap imageBitmap = BitmapExtensions.LoadAndResizeBitmap(file.Path, iWidth, iheight);
 

@@ -64,9 +64,7 @@ namespace UtilityLib.Andro
 
         public Visibility GetVisibility()
         {
-            Android.Views.ViewStates v = _map.View.Visibility;
-
-            switch (v)
+            switch (_map.View.Visibility)
             {
                 case Android.Views.ViewStates.Invisible:
                     return Visibility.Invisible;

@@ -23,9 +23,7 @@ namespace UtilityLib.Andro
 
         public static ViewGroup getParent(View view)
         {
-            var parent = (ViewGroup)view.Parent;
-
-            return parent;         
+            return (ViewGroup)view.Parent;
         }
 
         public static void removeView(View view)

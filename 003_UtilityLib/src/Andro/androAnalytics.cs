@@ -86,9 +86,9 @@ namespace UtilityLib.Andro
             {
                 if (AppTracker != null)
                 {
-                    var LAnalyticsEventBuilder = new EventBuilder(category, action).SetLabel(label).SetValue((long)value).Build();
+                    var lEvent = new EventBuilder(category, action).SetLabel(label).SetValue(value).Build();
 
-                    AppTracker.Send(LAnalyticsEventBuilder);
+                    AppTracker.Send(lEvent);
 
                     GoogleAnalytics.GetInstance(_owner).DispatchLocalHits();
                 }

@@ -52,7 +52,7 @@ namespace UtilityLib.Andro
         {
             using (var webClient = new WebClient())
             {
-                var imageBytes = webClient.DownloadDataTaskAsync(aUrl);
+                webClient.DownloadDataTaskAsync(aUrl);
 
                 webClient.DownloadDataCompleted += delegate(object sender, DownloadDataCompletedEventArgs e)
                 {

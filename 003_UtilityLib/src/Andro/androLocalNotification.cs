@@ -60,9 +60,9 @@ namespace UtilityLib.Andro
 
         public void addLocalNotifications(List<localNotification> aNotifications)
         {
-            foreach (localNotification or in aNotifications)
+            foreach (localNotification lNotification in aNotifications)
             {
-                createNotification(or);
+                createNotification(lNotification);
             }
         }
 

@@ -17,13 +17,13 @@ namespace UtilityLib.Andro
         /// </summary>
         public static Object getObjFromParams(Object[] aListParams, Type aType)
         {
-            foreach (object obj in aListParams)
+            foreach (object lParam in aListParams)
             {
-                if (obj.GetType() == aType) return obj;
+                if (lParam.GetType() == aType) return lParam;
             }
-            foreach (object obj in aListParams)
+            foreach (object lParam in aListParams)
             {
-                if (aType.IsAssignableFrom(obj.GetType())) return obj;
+                if (aType.IsAssignableFrom(lParam.GetType())) return lParam;
             }
             return null;
         }
@@ -38,51 +38,51 @@ namespace UtilityLib.Andro
         /// </summary>
         public static T RegistraControlloViewModel<T, U, Z>(int aNativeControl, Activity aActivity, View aFragmentView, params object[] aListParams) where T : class where U : View where Z : class
         {
-            U aView;
+            U lView;
             if (aFragmentView != null)
             {
-                aView = aFragmentView.FindViewById<U>(aNativeControl);
+                lView = aFragmentView.FindViewById<U>(aNativeControl);
             }
             else
             {
-                aView = aActivity.FindViewById<U>(aNativeControl);
+                lView = aActivity.FindViewById<U>(aNativeControl);
             }
             // A view that is exactly a TextView always becomes a LabelModelAndro, whatever T is.
             // The cast to T fails if T is another type.
-            if (aView.GetType() == typeof(global::Android.Widget.TextView))
+            if (lView.GetType() == typeof(global::Android.Widget.TextView))
             {
-                return (T)Convert.ChangeType(new LabelModelAndro(aView as Android.Widget.TextView, aActivity), typeof(T));
+                return (T)Convert.ChangeType(new LabelModelAndro(lView as Android.Widget.TextView, aActivity), typeof(T));
             }
             else
-            if (typeof(T) == typeof(CheckBoxModelAndro)) return (T)Convert.ChangeType(new CheckBoxModelAndro(aView as Android.Widget.CheckBox, aActivity), typeof(T));
-            else if (typeof(T) == typeof(ButtonModelAndro)) return (T)Convert.ChangeType(new ButtonModelAndro(aView as Android.Widget.Button, aActivity), typeof(T));
-            else if (typeof(T) == typeof(LabelModelAndro)) return (T)Convert.ChangeType(new LabelModelAndro(aView as Android.Widget.TextView, aActivity), typeof(T));
+            if (typeof(T) == typeof(CheckBoxModelAndro)) return (T)Convert.ChangeType(new CheckBoxModelAndro(lView as Android.Widget.CheckBox, aActivity), typeof(T));
+            else if (typeof(T) == typeof(ButtonModelAndro)) return (T)Convert.ChangeType(new ButtonModelAndro(lView as Android.Widget.Button, aActivity), typeof(T));
+            else if (typeof(T) == typeof(LabelModelAndro)) return (T)Convert.ChangeType(new LabelModelAndro(lView as Android.Widget.TextView, aActivity), typeof(T));
             else if (typeof(T) == typeof(ImageButtonModelAndro))
             {
                 // The first String parameter is taken as the image name, or null if there is none.
-                String aImageName = (String)getObjFromParams(aListParams, typeof(String));
-                return (T)Convert.ChangeType(new ImageButtonModelAndro(aView as Android.Widget.ImageButton, aActivity, aImageName), typeof(T));
+                String lImageName = (String)getObjFromParams(aListParams, typeof(String));
+                return (T)Convert.ChangeType(new ImageButtonModelAndro(lView as Android.Widget.ImageButton, aActivity, lImageName), typeof(T));
             }
-            else if (typeof(T) == typeof(TextBoxModelAndro)) return (T)Convert.ChangeType(new TextBoxModelAndro(aView as Android.Widget.EditText, aActivity), typeof(T));
-            else if (typeof(T) == typeof(SearchBoxModelAndro)) return (T)Convert.ChangeType(new SearchBoxModelAndro(aView as Android.Widget.EditText, aActivity), typeof(T));
+            else if (typeof(T) == typeof(TextBoxModelAndro)) return (T)Convert.ChangeType(new TextBoxModelAndro(lView as Android.Widget.EditText, aActivity), typeof(T));
+            else if (typeof(T) == typeof(SearchBoxModelAndro)) return (T)Convert.ChangeType(new SearchBoxModelAndro(lView as Android.Widget.EditText, aActivity), typeof(T));
             else if (typeof(T) == typeof(ImageModelAndro))
             {
                 // Both values are optional and become null when absent from the parameters.
-                cBaseViewModel aModel = (cBaseViewModel)getObjFromParams(aListParams, typeof(cBaseViewModel));
-                String aSource = (String)getObjFromParams(aListParams, typeof(String));
-                return (T)Convert.ChangeType(new ImageModelAndro(aView as Android.Widget.ImageView, aActivity, aModel, aSource), typeof(T));
+                cBaseViewModel lModel = (cBaseViewModel)getObjFromParams(aListParams, typeof(cBaseViewModel));
+                String lSource = (String)getObjFromParams(aListParams, typeof(String));
+                return (T)Convert.ChangeType(new ImageModelAndro(lView as Android.Widget.ImageView, aActivity, lModel, lSource), typeof(T));
             }
             else if (typeof(T) == typeof(DropDownModelAndro))
             {
-                return (T)Convert.ChangeType(new DropDownModelAndro(aView as Android.Widget.Spinner, aActivity, null), typeof(T));
+                return (T)Convert.ChangeType(new DropDownModelAndro(lView as Android.Widget.Spinner, aActivity, null), typeof(T));
             }
-            else if (typeof(T) == typeof(WebModelAndro)) return (T)Convert.ChangeType(new WebModelAndro(aView as global::Android.Webkit.WebView, aActivity), typeof(T));
-            else if (aView.GetType() == typeof(ListView) || aView.GetType() == typeof(ExpandableListView))
+            else if (typeof(T) == typeof(WebModelAndro)) return (T)Convert.ChangeType(new WebModelAndro(lView as global::Android.Webkit.WebView, aActivity), typeof(T));
+            else if (lView.GetType() == typeof(ListView) || lView.GetType() == typeof(ExpandableListView))
             {
                 // Lists are matched on the view's exact runtime type, so ListView subclasses other
                 // than ExpandableListView are not handled.
-                TableModelMethod<Z> aSourceObject = (TableModelMethod<Z>)getObjFromParams(aListParams, typeof(TableModelMethod<Z>));
-                return (T)Convert.ChangeType(new TableModelAndro<Z>((ListView)Convert.ChangeType(aView, typeof(U)), aActivity, aSourceObject), typeof(T));
+                TableModelMethod<Z> lSourceObject = (TableModelMethod<Z>)getObjFromParams(aListParams, typeof(TableModelMethod<Z>));
+                return (T)Convert.ChangeType(new TableModelAndro<Z>((ListView)Convert.ChangeType(lView, typeof(U)), aActivity, lSourceObject), typeof(T));
             }
             else throw new Exception("Tipo di controllo non gestito da interfaccia view model!!!");
         }

@@ -90,9 +90,6 @@ namespace UtilityLib.Andro
         /// <param name="input"></param>
         public void ShowKeyboard(Android.Views.View input)
         {
-            // The root view is fetched but not used; only the given input view matters for
-            // ShowSoftInput.
-            ViewGroup lRoot = Activity.FindViewById<ViewGroup>(Android.Resource.Id.Content);
             InputMethodManager imm = (InputMethodManager)Activity.GetSystemService(Context.InputMethodService);
             imm.ShowSoftInput(input, ShowFlags.Implicit);
         }

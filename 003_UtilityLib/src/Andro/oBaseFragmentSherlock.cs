@@ -84,9 +84,6 @@ namespace UtilityLib.Andro
         /// <param name="input"></param>
         public void ShowKeyboard(Android.Views.View input)
         {
-            // Only the input view passed in matters; the root lookup has no effect on
-            // ShowSoftInput.
-            ViewGroup lRoot = Activity.FindViewById<ViewGroup>(Android.Resource.Id.Content);
             InputMethodManager imm = (InputMethodManager)Activity.GetSystemService(Context.InputMethodService);
             imm.ShowSoftInput(input, ShowFlags.Implicit);
         }

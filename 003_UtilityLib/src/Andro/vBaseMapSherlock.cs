@@ -29,7 +29,7 @@ namespace UtilityLib.Andro
         /// Starts as a no-op handler, so a fragment built with the empty constructor is never
         /// handed a null click handler.
         /// </summary>
-        private EventHandler _annotationClicked = new EventHandler((a, b) => { });
+        private EventHandler _annotationClicked = (a, b) => { };
         private bool _showUserLocation;
         private bool _showFilter;
         private vBaseMapObj _baseMap;
@@ -94,8 +94,7 @@ namespace UtilityLib.Andro
 
             // onCreateView on the map runs only the first time. When the view is recreated, the
             // existing MapView is put back into the new layout instead.
-            bool creating = false;
-            if (_mapView == null) creating = true;
+            bool creating = _mapView == null;
             _mapView = ViewGroupUtils.SetOrReplaceView<MapView>(v.FindViewById<MapView>(Resource.Id.mapView), _mapView);
             _btnFiltri = ViewGroupUtils.SetOrReplaceView<ImageButton>(v.FindViewById<ImageButton>(Resource.Id.btnFiltri), _btnFiltri);
             if (creating)

@@ -98,7 +98,7 @@ namespace UtilityLib.Andro
 
             pnlIndietro.Visibility = ViewStates.Gone;
 
-            Android.Views.Display display = ((Activity)Activity).WindowManager.DefaultDisplay;
+            Android.Views.Display display = Activity.WindowManager.DefaultDisplay;
             Android.Graphics.Point size = new Android.Graphics.Point();
 
             // GetSize needs API 11; older devices use the deprecated Width and Height.

@@ -42,8 +42,6 @@ namespace UtilityLib.Database
                 _dbName = dbName;
                 _dbBundleName = dbBundleName;
 
-                // Get file path
-                string dbPath = "";
                 // Embedded resources are read from the assembly that calls this method, so the
                 // bundled database must be packaged in the caller's assembly, not in this library.
                 // A call from within this library (SetNewDb) keeps the assembly taken before.
@@ -52,7 +50,7 @@ namespace UtilityLib.Database
                     _parentAssembly = lCaller;
 
                 //Copy da gestire versione DB
-                dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), dbName);
+                string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), dbName);
                 if ((!File.Exists(dbPath)) || forceUpdate)
                 {
                     CopyFromBundleToLocal(dbBundleName, dbName);
@@ -133,8 +131,7 @@ namespace UtilityLib.Database
                     CopyFromBundleToLocal(aBundleDbName, aDbName);
                 }
 
-                string dbPath = "";
-                dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), aDbName);
+                string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), aDbName);
 
                 // Only the synchronous connection is reopened here; _asyncConnection, closed above,
                 // opens again on its next use.
@@ -320,8 +317,7 @@ namespace UtilityLib.Database
                 if (_currentConnection == null)
                     return null;
 
-                string sql = "";
-                sql = string.Format("PRAGMA table_info('{0}') ", aTableName);
+                string sql = string.Format("PRAGMA table_info('{0}') ", aTableName);
 
                 return _currentConnection.Query<cTableInfo>(sql);
             }

@@ -9,8 +9,7 @@ namespace UtilityLib.General
         /// </summary>
         public static string normalizeHtml(string HTML)
         {
-            string normalized = new Regex("<[^>]*>").Replace(HTML, "");
-            return normalized;
+            return new Regex("<[^>]*>").Replace(HTML, "");
         }
         /// <summary>
         /// Stript HTML Tag From String

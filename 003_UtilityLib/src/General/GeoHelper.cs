@@ -7,13 +7,13 @@ namespace UtilityLib.General
     public static class GeoHelper
     {
 
-        private static double ToRad(this double num)
+        private static double ToRad(this double degrees)
         {
-            return num * Math.PI / 180;
+            return degrees * Math.PI / 180;
         }
-        private static double ToDeg(this double num)
+        private static double ToDeg(this double radians)
         {
-            return num * 180 / Math.PI;
+            return radians * 180 / Math.PI;
         }
 
         /// <summary>
@@ -68,8 +68,8 @@ namespace UtilityLib.General
         public int CompareTo(object obj)
         {
             // Throws if obj is not a Distance.
-            Distance d = (Distance)obj;
-            return this.Km.CompareTo(d.Km);
+            Distance other = (Distance)obj;
+            return this.Km.CompareTo(other.Km);
         }
     }
 }

@@ -33,8 +33,7 @@ namespace UtilityLib.General
             try
             {
                 // Removes anything between < and >, leaving entities and whitespace as they are.
-                String oTextRaw = new Regex("<[^>]*>").Replace(iText, "");
-                return oTextRaw;
+                return new Regex("<[^>]*>").Replace(iText, "");
             }
             catch
             {

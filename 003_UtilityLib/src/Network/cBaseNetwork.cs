@@ -187,9 +187,9 @@ namespace UtilityLib.Network
             byte[] headerbytes = System.Text.Encoding.UTF8.GetBytes(headerTemplate);
             rs.Write(headerbytes, 0, headerbytes.Length);
 
-            byte[] stream = ReadToEnd(file);
+            byte[] fileBytes = ReadToEnd(file);
 
-            rs.Write(stream, 0, stream.Length);
+            rs.Write(fileBytes, 0, fileBytes.Length);
             // The closing boundary carries a trailing "--" to mark the end of the multipart body.
             byte[] trailer = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
             rs.Write(trailer, 0, trailer.Length);
@@ -349,7 +349,7 @@ namespace UtilityLib.Network
                 request.ContentType = "application/json";
                 try
                 {
-                    using HttpWebResponse response = (HttpWebResponse)request.GetResponse() as HttpWebResponse;
+                    using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                     if (response.StatusCode == HttpStatusCode.NotFound)
                     {
                         return false;
@@ -441,18 +441,18 @@ namespace UtilityLib.Network
         public static MemoryStream GenericGetNewDatabase(string aUrl, string aDbVersion, string aCliente, out bool aIsObsolete)
         {
             aIsObsolete = true;
-            MemoryStream aNewDb = null;
+            MemoryStream lNewDb = null;
             try
             {
-                aIsObsolete = GenericUpdateDatabase(aUrl, aDbVersion, "update", aCliente, out aNewDb);
+                aIsObsolete = GenericUpdateDatabase(aUrl, aDbVersion, "update", aCliente, out lNewDb);
             }
             catch
             {
                 aIsObsolete = false;
-                aNewDb = null;
+                lNewDb = null;
             }
 
-            return aNewDb;
+            return lNewDb;
         }
 
         /// <summary>
@@ -460,17 +460,17 @@ namespace UtilityLib.Network
         /// </summary>
         public static bool GenericIsDatabaseObsolete(string aUrl, string aDbVersion, string aCliente)
         {
-            bool aIsObsolete = false;
+            bool lIsObsolete = false;
             try
             {
-                MemoryStream aNewDb = null;
-                aIsObsolete = GenericUpdateDatabase(aUrl, aDbVersion, "check", aCliente, out aNewDb);
+                MemoryStream lNewDb = null;
+                lIsObsolete = GenericUpdateDatabase(aUrl, aDbVersion, "check", aCliente, out lNewDb);
             }
             catch
             {
             }
 
-            return aIsObsolete;
+            return lIsObsolete;
         }
 
         public static async Task<MemoryStream> GetStaticMap(string apyKey, double latitude, double longitude, bool highRes = false, double width = -1, double height = -1)
@@ -600,8 +600,7 @@ namespace UtilityLib.Network
             {
                 // Network or XML errors return null rather than an empty list, so callers must
                 // tell "no feed" apart from "no items".
-                lLstItem = null;
-                return lLstItem;
+                return null;
             }
 
         }
@@ -664,8 +663,7 @@ namespace UtilityLib.Network
             }
             catch (Exception e)
             {
-                lLstItem = null;
-                return lLstItem;
+                return null;
             }
 
         }

@@ -56,9 +56,9 @@ namespace UtilityLib.ViewModel
                 }
                 else
                 {
-                    string a = vmSettings.GetSettingStr(_lastDbUpdateCheck);
+                    string lLastCheck = vmSettings.GetSettingStr(_lastDbUpdateCheck);
                     // The stored text is written and read as "dd-MM-yyyy HH:mm:ss", whatever the culture.
-                    if ((DateTime.Now - DateTime.ParseExact(a, "dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture)).TotalDays >= 1)
+                    if ((DateTime.Now - DateTime.ParseExact(lLastCheck, "dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture)).TotalDays >= 1)
                     {
                         _forceRefresh = true;
                     }

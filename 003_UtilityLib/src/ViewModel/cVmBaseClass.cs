@@ -69,10 +69,10 @@ namespace UtilityLib.ViewModel
                 }
                 else
                 {
-                    string a = _model.vmSettings.GetSettingStr(_guid);
+                    string lLastCheck = _model.vmSettings.GetSettingStr(_guid);
                     // Strictly greater than the wait hours, unlike the one-day check in
                     // cBaseViewModel, which uses at least.
-                    if ((DateTime.Now - DateTime.ParseExact(a, "dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture)).TotalHours > _oreAttesa)
+                    if ((DateTime.Now - DateTime.ParseExact(lLastCheck, "dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture)).TotalHours > _oreAttesa)
                     {
                         _forceRefresh = true;
                     }

@@ -94,10 +94,10 @@ namespace UtilityLib.ViewModel
         public delegate void goToPage(int aPage, int aPrevPage);
         public void SetCurrentPage(int aPageIndex)
         {
-            int newPage = findFirstImageOfPage(aPageIndex);
-            if (IdxCurrentImage != newPage || aPageIndex != IdxCurrentPage)
+            int firstImageIdx = findFirstImageOfPage(aPageIndex);
+            if (IdxCurrentImage != firstImageIdx || aPageIndex != IdxCurrentPage)
             {
-                SetCurrentImage(newPage);
+                SetCurrentImage(firstImageIdx);
             }
         }
 
@@ -110,7 +110,7 @@ namespace UtilityLib.ViewModel
         {
             List<int> lLstImmaginiPagina = new List<int>();
             bool trovato = false;
-            int i = 0;
+            int pageIdx = 0;
             int imageIdx = 0;
             foreach (List<cTutorialItem> page in _lstImages)
             {
@@ -127,17 +127,17 @@ namespace UtilityLib.ViewModel
                     imageIdx++;
                 }
                 if (trovato) break;
-                i++;
+                pageIdx++;
             }
-            int firstImageIdx = findFirstImageOfPage(i);
+            int firstImageIdx = findFirstImageOfPage(pageIdx);
             // On a page change, the current image is reset to the page's first image rather than
             // aImageIndex, and the goToPage callback receives both the new and the previous page.
-            if (IdxCurrentPage != i)
+            if (IdxCurrentPage != pageIdx)
             {
 
                 //cambio pagina
                 int oldIdxPage = IdxCurrentPage;
-                IdxCurrentPage = i;
+                IdxCurrentPage = pageIdx;
                 IdxCurrentImage = firstImageIdx;
                 _goToPage(IdxCurrentPage, oldIdxPage);
             }
@@ -159,12 +159,12 @@ namespace UtilityLib.ViewModel
                     {
                         Thread.Sleep(1500);
 
-                        _dispacher.Invoke(new Action(() =>
+                        _dispacher.Invoke(() =>
                         {
                             if (lIdSequenza == _idSequenza)
                                 SetCurrentImage(lImageIdx, false);
 
-                        }));
+                        });
                     }
                 });
             }
@@ -175,19 +175,19 @@ namespace UtilityLib.ViewModel
         /// </summary>
         private int findFirstImageOfPage(int aIdxPage)
         {
-            int i = 0;
+            int pageIdx = 0;
             int imageIdx = 0;
             foreach (List<cTutorialItem> page in _lstImages)
             {
                 foreach (cTutorialItem detail in page)
                 {
-                    if (i == aIdxPage)
+                    if (pageIdx == aIdxPage)
                     {
                         return imageIdx;
                     }
                     imageIdx++;
                 }
-                i++;
+                pageIdx++;
             }
             return 0;
         }

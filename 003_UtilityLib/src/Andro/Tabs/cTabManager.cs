@@ -76,21 +76,21 @@ namespace UtilityLib.Andro.Tabs
         {
             _tabs.Clear();
             _tabHost.ClearAllTabs();
-            bool foundFirst = true;
+            bool lFirstTab = true;
 
-            foreach(cTabItem obj in _lstTabImages)
+            foreach(cTabItem lTabItem in _lstTabImages)
             {
-                View vv;
-                if (foundFirst)
+                View lIndicatorView;
+                if (lFirstTab)
                 {
-                    vv = getTabIndicatorView(_activity, obj.tabID, obj.imgIconSelected, obj.imgLeftSelected, obj.imgRightSelected, obj.imgBackgroundSelected, obj.titolo, Color.Rgb(0,0,0));
-                    foundFirst = false;
+                    lIndicatorView = getTabIndicatorView(_activity, lTabItem.tabID, lTabItem.imgIconSelected, lTabItem.imgLeftSelected, lTabItem.imgRightSelected, lTabItem.imgBackgroundSelected, lTabItem.titolo, Color.Black);
+                    lFirstTab = false;
                 }else
-                    vv = getTabIndicatorView(_activity, obj.tabID, obj.imgIcon, obj.imgLeft, obj.imgRight, obj.imgBackground, obj.titolo, Color.Rgb(200,200,200));
-                TabHost.TabSpec tspec = _tabHost.NewTabSpec(obj.tabID);
+                    lIndicatorView = getTabIndicatorView(_activity, lTabItem.tabID, lTabItem.imgIcon, lTabItem.imgLeft, lTabItem.imgRight, lTabItem.imgBackground, lTabItem.titolo, Color.Rgb(200,200,200));
+                TabHost.TabSpec tspec = _tabHost.NewTabSpec(lTabItem.tabID);
                 // This text indicator is replaced by the custom view on the next line.
-                tspec.SetIndicator(obj.tabID);
-                AddTab(tspec.SetIndicator(vv), Class.FromType(obj.tabFragmentType), null);
+                tspec.SetIndicator(lTabItem.tabID);
+                AddTab(tspec.SetIndicator(lIndicatorView), Class.FromType(lTabItem.tabFragmentType), null);
             }
         }
 
@@ -188,30 +188,26 @@ namespace UtilityLib.Andro.Tabs
         {
             disableAllTabs();
             int i = 0;
-            cTabItem selTAb = null;
-            foreach (cTabItem obj in _lstTabImages)
+            cTabItem selTab = null;
+            foreach (cTabItem lTabItem in _lstTabImages)
             {
-                if (obj.tabID == tabId)
+                if (lTabItem.tabID == tabId)
                 {
-                    selTAb = obj;
+                    selTab = lTabItem;
                     break;
                 }
                 i++;
             }
-            if (selTAb != null)
+            if (selTab != null)
             {
-                int icon = 0;
-                int left = 0;
-                int right = 0;
-                int bck = 0;
-                icon = selTAb.imgIconSelected;
-                left = selTAb.imgLeftSelected;
-                right = selTAb.imgRightSelected;
-                bck = selTAb.imgBackgroundSelected;
+                int icon = selTab.imgIconSelected;
+                int left = selTab.imgLeftSelected;
+                int right = selTab.imgRightSelected;
+                int bck = selTab.imgBackgroundSelected;
                 // The index i is the position in the item list, which equals the widget child
                 // index because initTabs adds tabs in the same order.
                 var v = _tabHost.TabWidget.GetChildTabViewAt(i);
-                setTabIndicatorView(v, icon, left, right, bck, selTAb.titolo, Color.Rgb(0,0,0));
+                setTabIndicatorView(v, icon, left, right, bck, selTab.titolo, Color.Black);
             }
         }
 
@@ -224,8 +220,8 @@ namespace UtilityLib.Andro.Tabs
                 var v = _tabHost.TabWidget.GetChildTabViewAt(index);
                 if (v != null)
                 {
-                    cTabItem obj = _lstTabImages[index];
-                    setTabIndicatorView(v, obj.imgIcon, obj.imgLeft, obj.imgRight, obj.imgBackground, obj.titolo, Color.Rgb(200,200,200));
+                    cTabItem lTabItem = _lstTabImages[index];
+                    setTabIndicatorView(v, lTabItem.imgIcon, lTabItem.imgLeft, lTabItem.imgRight, lTabItem.imgBackground, lTabItem.titolo, Color.Rgb(200,200,200));
                 }
 
             }
@@ -246,12 +242,12 @@ namespace UtilityLib.Andro.Tabs
         /// </summary>
         private View setTabIndicatorView(View aView, int aIcon, int aLeft, int aRight, int aBck, string aTitolo, Color aTitoloColor)
         {
-            LinearLayout aLinearLayout = (LinearLayout)aView.FindViewById(Resource.Id.bckTab);
+            LinearLayout lLinearLayout = (LinearLayout)aView.FindViewById(Resource.Id.bckTab);
             ImageView imgSx = (ImageView)aView.FindViewById(Resource.Id.imgLeftBorder);
             ImageView imgMain = (ImageView)aView.FindViewById(Resource.Id.imgTab);
             ImageView imgDx = (ImageView)aView.FindViewById(Resource.Id.imgRightBorder);
-            TextView aLbl = (TextView)aView.FindViewById(Resource.Id.txtTitolo);
-            aLinearLayout.SetBackgroundResource(aBck);
+            TextView lLbl = (TextView)aView.FindViewById(Resource.Id.txtTitolo);
+            lLinearLayout.SetBackgroundResource(aBck);
             imgMain.SetImageResource(aIcon);
             if (aLeft != 0)
             {
@@ -271,11 +267,11 @@ namespace UtilityLib.Andro.Tabs
                 imgDx.Visibility = ViewStates.Gone;
             if (aTitolo != "")
             {
-                aLbl.Text = aTitolo;
-                aLbl.SetTextColor(aTitoloColor);
+                lLbl.Text = aTitolo;
+                lLbl.SetTextColor(aTitoloColor);
             }
             else
-                aLbl.Visibility = ViewStates.Gone;
+                lLbl.Visibility = ViewStates.Gone;
             return aView;
         }
 

@@ -79,21 +79,21 @@ namespace UtilityLib.Andro.Tabs
         {
             _tabs.Clear();
             _tabHost.ClearAllTabs();
-            bool cont = true;
-            foreach(cTabItem obj in _lstTabImages)
+            bool lFirstTab = true;
+            foreach(cTabItem lTabItem in _lstTabImages)
             {
-                View vv;
-                if (cont)
+                View lIndicatorView;
+                if (lFirstTab)
                 {
                     // Unlike cTabManager, no title is drawn here; only images and background are
                     // set.
-                    vv = getTabIndicatorView(_context, obj.tabID, obj.imgIconSelected, obj.imgLeftSelected, obj.imgRightSelected, obj.imgBackgroundSelected);
-                    cont = false;
+                    lIndicatorView = getTabIndicatorView(_context, lTabItem.tabID, lTabItem.imgIconSelected, lTabItem.imgLeftSelected, lTabItem.imgRightSelected, lTabItem.imgBackgroundSelected);
+                    lFirstTab = false;
                 }else
-                    vv = getTabIndicatorView(_context, obj.tabID, obj.imgIcon, obj.imgLeft, obj.imgRight, obj.imgBackground);
-                TabHost.TabSpec tspec = _tabHost.NewTabSpec(obj.tabID);
-                tspec.SetIndicator(obj.tabID);
-                AddTab(tspec.SetIndicator(vv), Java.Lang.Class.FromType(obj.tabFragmentType), null);
+                    lIndicatorView = getTabIndicatorView(_context, lTabItem.tabID, lTabItem.imgIcon, lTabItem.imgLeft, lTabItem.imgRight, lTabItem.imgBackground);
+                TabHost.TabSpec tspec = _tabHost.NewTabSpec(lTabItem.tabID);
+                tspec.SetIndicator(lTabItem.tabID);
+                AddTab(tspec.SetIndicator(lIndicatorView), Java.Lang.Class.FromType(lTabItem.tabFragmentType), null);
             }
         }
 
@@ -167,26 +167,22 @@ namespace UtilityLib.Andro.Tabs
         {
             disableAllTabs();
             int i = 0;
-            cTabItem selTAb = null;
-            foreach(cTabItem obj in _lstTabImages)
+            cTabItem selTab = null;
+            foreach(cTabItem lTabItem in _lstTabImages)
             {
-                if (obj.tabID == tabId)
+                if (lTabItem.tabID == tabId)
                 {
-                    selTAb = obj;
+                    selTab = lTabItem;
                     break;
                 }
                 i++;
             }
-            if (selTAb != null)
+            if (selTab != null)
             {
-                int icon = 0;
-                int left = 0;
-                int right = 0;
-                int bck = 0;
-                icon = selTAb.imgIconSelected;
-                left = selTAb.imgLeftSelected;
-                right = selTAb.imgRightSelected;
-                bck = selTAb.imgBackgroundSelected;
+                int icon = selTab.imgIconSelected;
+                int left = selTab.imgLeftSelected;
+                int right = selTab.imgRightSelected;
+                int bck = selTab.imgBackgroundSelected;
                 var v = _tabHost.TabWidget.GetChildTabViewAt(i);
                 setTabIndicatorView(v, icon, left, right, bck);
             }
@@ -199,8 +195,8 @@ namespace UtilityLib.Andro.Tabs
                 var v = _tabHost.TabWidget.GetChildTabViewAt(index);
                 if (v != null)
                 {
-                    cTabItem obj = _lstTabImages[index];
-                    setTabIndicatorView(v, obj.imgIcon, obj.imgLeft, obj.imgRight, obj.imgBackground);
+                    cTabItem lTabItem = _lstTabImages[index];
+                    setTabIndicatorView(v, lTabItem.imgIcon, lTabItem.imgLeft, lTabItem.imgRight, lTabItem.imgBackground);
                 }
 
             }
@@ -218,11 +214,11 @@ namespace UtilityLib.Andro.Tabs
         /// </summary>
         private View setTabIndicatorView(View aView, int aIcon, int aLeft, int aRight, int aBck)
         {
-            LinearLayout aLinearLayout = (LinearLayout)aView.FindViewById(Resource.Id.bckTab);
+            LinearLayout lLinearLayout = (LinearLayout)aView.FindViewById(Resource.Id.bckTab);
             ImageView imgSx = (ImageView)aView.FindViewById(Resource.Id.imgLeftBorder);
             ImageView imgMain = (ImageView)aView.FindViewById(Resource.Id.imgTab);
             ImageView imgDx = (ImageView)aView.FindViewById(Resource.Id.imgRightBorder);
-            aLinearLayout.SetBackgroundResource(aBck);
+            lLinearLayout.SetBackgroundResource(aBck);
             imgSx.SetImageResource(aLeft);
             imgMain.SetImageResource(aIcon);
             imgDx.SetImageResource(aRight);
