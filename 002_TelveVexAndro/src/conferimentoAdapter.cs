@@ -70,9 +70,9 @@ namespace TelveVex.Andro
             // throws.
             if (items[position].RIFIUTO.ToLower().Trim() != lItemInfo.descrizione.ToLower().Trim())
             {
-                string _Rifiuto = items[position].RIFIUTO.ToLower();
-                _Rifiuto = _Rifiuto[0].ToString().ToUpper() + _Rifiuto.Substring(1);
-                lTxtRifiuto.Text = lTxtRifiuto.Text + "\n(" + _Rifiuto + ")";
+                string lRifiuto = items[position].RIFIUTO.ToLower();
+                lRifiuto = lRifiuto[0].ToString().ToUpper() + lRifiuto.Substring(1);
+                lTxtRifiuto.Text = lTxtRifiuto.Text + "\n(" + lRifiuto + ")";
             }
 
             // The icon file name is cut at its first '.', e.g. "vetro.png" becomes "vetro"; a name

@@ -78,16 +78,16 @@ namespace TelveVex.Andro
             dayTv.Text = data.ToString("dd");
             monthTv.Text = data.ToString("MMM");
 
-            sRifiutoInfo Status = cWelnofenViewModel.Instance.getRifiutoInfo(items[position].RIFIUTO);
-            descTip.Text = Status.descrizione;
+            sRifiutoInfo rifiutoInfo = cWelnofenViewModel.Instance.getRifiutoInfo(items[position].RIFIUTO);
+            descTip.Text = rifiutoInfo.descrizione;
             // The resource name is cut from icoName at the index of the first "." in imgName, so
             // both names must share the same stem length; a name without a dot gives IndexOf -1
             // and Substring throws.
-            int resourceForIco = context.Resources.GetIdentifier(Status.icoName.Substring(0, Status.imgName.IndexOf(".")), "drawable", context.PackageName);
+            int resourceForIco = context.Resources.GetIdentifier(rifiutoInfo.icoName.Substring(0, rifiutoInfo.imgName.IndexOf(".")), "drawable", context.PackageName);
             iconTv.SetImageResource(resourceForIco);
 
-            subRowLay.SetBackgroundColor(new Android.Graphics.Color(Status.colore.r, Status.colore.g, Status.colore.b));
-            coloreRifiutoLayout.SetBackgroundColor(new Android.Graphics.Color(Status.colore.r, Status.colore.g, Status.colore.b));
+            subRowLay.SetBackgroundColor(new Android.Graphics.Color(rifiutoInfo.colore.r, rifiutoInfo.colore.g, rifiutoInfo.colore.b));
+            coloreRifiutoLayout.SetBackgroundColor(new Android.Graphics.Color(rifiutoInfo.colore.r, rifiutoInfo.colore.g, rifiutoInfo.colore.b));
 
             // Only tomorrow's collection gets the highlighted white row; the comparison is exact,
             // so DATA_RACCOLTA must carry no time of day or the highlight never shows.
@@ -100,14 +100,14 @@ namespace TelveVex.Andro
                 arrowGrey.Visibility = ViewStates.Visible;
                 statusWhiteImg.Visibility = ViewStates.Visible;
                 descTip.SetTextColor(Android.Graphics.Color.White);
-                giorno.SetTextColor(new Android.Graphics.Color(Status.colore.r, Status.colore.g, Status.colore.b));
-                coloreRifiutoWhiteLayout.SetBackgroundColor(new Android.Graphics.Color(Status.colore.r, Status.colore.g, Status.colore.b));
+                giorno.SetTextColor(new Android.Graphics.Color(rifiutoInfo.colore.r, rifiutoInfo.colore.g, rifiutoInfo.colore.b));
+                coloreRifiutoWhiteLayout.SetBackgroundColor(new Android.Graphics.Color(rifiutoInfo.colore.r, rifiutoInfo.colore.g, rifiutoInfo.colore.b));
                 // The date badge background is cast to GradientDrawable and changed on its own copy
                 // (Mutate), so the layout must give dateLay a shape drawable; both branches reset fill
                 // and stroke because recycled rows keep the previous row's colours.
-                GradientDrawable shapes = (GradientDrawable)dateLay.Background.Mutate();
-                shapes.SetColor((int)Android.Graphics.Color.White);
-                shapes.SetStroke(4, Android.Graphics.Color.White);
+                GradientDrawable dateBadge = (GradientDrawable)dateLay.Background.Mutate();
+                dateBadge.SetColor(Android.Graphics.Color.White);
+                dateBadge.SetStroke(4, Android.Graphics.Color.White);
             }
             else
             {
@@ -118,9 +118,9 @@ namespace TelveVex.Andro
                 descTip.SetTextColor(Android.Graphics.Color.Black);
                 giorno.SetTextColor(Android.Graphics.Color.White);
                 coloreRifiutoWhiteLayout.SetBackgroundColor(new Android.Graphics.Color(230, 230, 230));
-                GradientDrawable shapes = (GradientDrawable)dateLay.Background.Mutate();
-                shapes.SetColor((int)Android.Graphics.Color.Rgb(193, 193, 193));
-                shapes.SetStroke(4, Android.Graphics.Color.Rgb(193, 193, 193));
+                GradientDrawable dateBadge = (GradientDrawable)dateLay.Background.Mutate();
+                dateBadge.SetColor(Android.Graphics.Color.Rgb(193, 193, 193));
+                dateBadge.SetStroke(4, Android.Graphics.Color.Rgb(193, 193, 193));
             }
 
             return view;
@@ -149,7 +149,7 @@ namespace TelveVex.Andro
                 // adapter shows.
                 intent.PutExtra("rifiutoCode", _dataset[e.Position].RIFIUTO);
                 StartActivity(intent);
-                Activity.OverridePendingTransition(2130771996, 2130771997);
+                Activity.OverridePendingTransition(Resource.Animation.slideRightEnter, Resource.Animation.slideRightExit);
             };
 
             return view;
@@ -172,13 +172,13 @@ namespace TelveVex.Andro
             if (Activity == null)
                 return;
 
-            string otaIndisponibili = "";
+            string lError = "";
 
             // A non-null dataset is reloaded only when the "forceRefresh" setting is on; otherwise
             // the cached list stays.
             if (_dataset == null || cWelnofenViewModel.Instance.vmSettings.GetSettingBool("forceRefresh"))
             {
-                _dataset = cWelnofenViewModel.Instance.getCalendario("", out otaIndisponibili);
+                _dataset = cWelnofenViewModel.Instance.getCalendario("", out lError);
             }
         }
     }
@@ -212,13 +212,13 @@ namespace TelveVex.Andro
                 view = context.LayoutInflater.Inflate(Resource.Layout.rows_ricercaRifiuto, null);
 
             view.SetBackgroundColor(Android.Graphics.Color.Rgb(230, 230, 230));
-            TextView Txt = view.FindViewById<TextView>(Resource.Id.titleTv);
-            Txt.SetTypeface(oAppWelnofenAppManager.Instance.fontNormal, Android.Graphics.TypefaceStyle.Normal);
-            Txt.SetTextColor(Android.Graphics.Color.Rgb(108, 108, 108));
+            TextView titleTv = view.FindViewById<TextView>(Resource.Id.titleTv);
+            titleTv.SetTypeface(oAppWelnofenAppManager.Instance.fontNormal, Android.Graphics.TypefaceStyle.Normal);
+            titleTv.SetTextColor(Android.Graphics.Color.Rgb(108, 108, 108));
 
-            Txt.Text = items[position].tableDescr;
-            // Capitalises only the first character; an empty tableDescr makes Txt.Text[0] throw.
-            Txt.Text = Txt.Text[0].ToString().ToUpper() + Txt.Text.Substring(1);
+            titleTv.Text = items[position].tableDescr;
+            // Capitalises only the first character; an empty tableDescr makes titleTv.Text[0] throw.
+            titleTv.Text = titleTv.Text[0].ToString().ToUpper() + titleTv.Text.Substring(1);
 
             return view;
         }
@@ -226,7 +226,7 @@ namespace TelveVex.Andro
     public class vCercaRifiuto : AndroidX.Fragment.App.Fragment
     {
         bool _loading;
-        ListView _Table;
+        ListView _table;
         EditText _search;
 
         List<cProducts> _productList;
@@ -243,7 +243,7 @@ namespace TelveVex.Andro
             _loading = true;
             View view = inflater.Inflate(Resource.Layout.tabRifiuti, container, false);
 
-            _Table = view.FindViewById<ListView>(Resource.Id.table);
+            _table = view.FindViewById<ListView>(Resource.Id.table);
             _search = view.FindViewById<EditText>(Resource.Id.search);
             TextView headTitle = view.FindViewById<TextView>(Resource.Id.headTitle);
 
@@ -272,21 +272,21 @@ namespace TelveVex.Andro
                     return;
 
                 _productList = cWelnofenViewModel.Instance.getRifiuti(_search.Text);
-                _Table.Adapter = new ricercaRifiutoAdapter(Activity, _productList);
+                _table.Adapter = new ricercaRifiutoAdapter(Activity, _productList);
             };
 
-            _Table.ItemClick += (sender, e) =>
+            _table.ItemClick += (sender, e) =>
             {
                 Intent intent = new Intent(Activity, typeof(vRifiuto));
                 // Only the row index is passed, so the detail screen must resolve it against the
                 // same filtered product list shown here.
                 intent.PutExtra("productSelectedIdx", e.Position);
                 StartActivity(intent);
-                Activity.OverridePendingTransition(2130771996, 2130771997);
+                Activity.OverridePendingTransition(Resource.Animation.slideRightEnter, Resource.Animation.slideRightExit);
             };
 
-            _Table.Divider = null;
-            _Table.DividerHeight = 0;
+            _table.Divider = null;
+            _table.DividerHeight = 0;
 
             return view;
         }
@@ -302,10 +302,10 @@ namespace TelveVex.Andro
 
                 // The adapter is rebuilt when the selected profile changed since the last resume
                 // or when none is set yet.
-                if (_oldProfiloId != cWelnofenViewModel.Instance.ProfiloSelezionato.id || _Table.Adapter == null)
+                if (_oldProfiloId != cWelnofenViewModel.Instance.ProfiloSelezionato.id || _table.Adapter == null)
                 {
                     _oldProfiloId = cWelnofenViewModel.Instance.ProfiloSelezionato.id;
-                    _Table.Adapter = new ricercaRifiutoAdapter(Activity, _productList);
+                    _table.Adapter = new ricercaRifiutoAdapter(Activity, _productList);
                 }
             }
             catch
@@ -347,9 +347,9 @@ namespace TelveVex.Andro
         public List<int> listIcon;
 
         AndroidX.Fragment.App.FragmentManager mFragmentManager;
-        public RifiutiTabAdapter(AndroidX.Fragment.App.FragmentManager p0, EventHandler aAnnotationClick) : base(p0)
+        public RifiutiTabAdapter(AndroidX.Fragment.App.FragmentManager aFragmentManager, EventHandler aAnnotationClick) : base(aFragmentManager)
         {
-            mFragmentManager = p0;
+            mFragmentManager = aFragmentManager;
             _annotationClick = aAnnotationClick;
         }
         public int GetIconResId(int index)
@@ -362,11 +362,11 @@ namespace TelveVex.Andro
             get { return listTitle.Count; }
         }
 
-        public override AndroidX.Fragment.App.Fragment GetItem(int p0)
+        public override AndroidX.Fragment.App.Fragment GetItem(int position)
         {
             AndroidX.Fragment.App.Fragment ret = null;
 
-            int idx = p0;
+            int idx = position;
             // With fewer than four icons the first tab is dropped and every position shifts up by
             // one, so position 0 yields the drop-off tab instead of the calendar; listIcon and
             // listTitle must be filled before the pager asks for pages.
@@ -394,10 +394,10 @@ namespace TelveVex.Andro
                     {
                         // The map is given its pins only once, when it is first created; later
                         // updates go through reloadView with index 3.
-                        _mappa = new UtilityLib.Andro.vBaseMapSherlock(true, true, _annotationClick.Invoke, null, 0);
+                        _mappa = new UtilityLib.Andro.vBaseMapSherlock(true, true, _annotationClick, null, 0);
 
-                        cWelnofenViewModel.Instance.getAllPinItems(out List<UtilityLib.General.cPinGroupItem> poliList, out List<UtilityLib.General.cPinItem> pinList);
-                        _mappa.SetPins(poliList, pinList);
+                        cWelnofenViewModel.Instance.getAllPinItems(out List<UtilityLib.General.cPinGroupItem> groupList, out List<UtilityLib.General.cPinItem> pinList);
+                        _mappa.SetPins(groupList, pinList);
                     }
                     ret = _mappa;
                     break;
@@ -432,8 +432,8 @@ namespace TelveVex.Andro
                 case 3:
                     if (_mappa != null)
                     {
-                        cWelnofenViewModel.Instance.getAllPinItems(out List<UtilityLib.General.cPinGroupItem> poliList, out List<UtilityLib.General.cPinItem> pinList);
-                        _mappa.SetPins(poliList, pinList);
+                        cWelnofenViewModel.Instance.getAllPinItems(out List<UtilityLib.General.cPinGroupItem> groupList, out List<UtilityLib.General.cPinItem> pinList);
+                        _mappa.SetPins(groupList, pinList);
                     }
                     break;
             }

@@ -50,17 +50,17 @@ namespace TelveVex.Andro
             {
                 view = context.LayoutInflater.Inflate(Resource.Layout.rowprofilo, null);
 
-                var fLayoutEdit = view.FindViewById<ImageButton>(Resource.Id.btnModifica);
+                var lBtnEdit = view.FindViewById<ImageButton>(Resource.Id.btnModifica);
                 // The button is made non-focusable so the row keeps receiving ListView ItemClick;
                 // a focusable child inside a row would take those clicks.
-                fLayoutEdit.Focusable = false;
-                fLayoutEdit.FocusableInTouchMode = false;
-                fLayoutEdit.Clickable = true;
+                lBtnEdit.Focusable = false;
+                lBtnEdit.FocusableInTouchMode = false;
+                lBtnEdit.Clickable = true;
                 // The context is cast to vProfili, so this adapter works only when it is hosted by
                 // that activity.
-                fLayoutEdit.Click += delegate
+                lBtnEdit.Click += delegate
                 {
-                    ((vProfili)context).openProfilo((int)fLayoutEdit.Tag);
+                    ((vProfili)context).openProfilo((int)lBtnEdit.Tag);
                 };
 
             }
@@ -97,13 +97,12 @@ namespace TelveVex.Andro
             {
                 lZona.Text = "Zone: " + items[position].zona;
                 // Split subzones into list
-                Dictionary<string, List<string>> _subZonesDict;
-                _subZonesDict = cWelnofenViewModel.Instance.CreateSubZoneDictionary(items[position].zona2);
+                Dictionary<string, List<string>> lSubZonesDict = cWelnofenViewModel.Instance.CreateSubZoneDictionary(items[position].zona2);
                 // Each dictionary key adds only the first entry of its list, e.g. two keys give
                 // "Zone: A,x1,y1".
-                foreach (string _key in _subZonesDict.Keys)
+                foreach (string lKey in lSubZonesDict.Keys)
                 {
-                    lZona.Text = lZona.Text + "," + _subZonesDict[_key][0];
+                    lZona.Text = lZona.Text + "," + lSubZonesDict[lKey][0];
                 }
             }
 
@@ -116,8 +115,8 @@ namespace TelveVex.Andro
 
             lselectedPro.SetTextColor(Android.Graphics.Color.White);
 
-            Android.Graphics.Color cHiGreen = Android.Graphics.Color.Rgb(111, 180, 68);
-            Android.Graphics.Color cHiBlue = Android.Graphics.Color.Rgb(106, 194, 217);
+            Android.Graphics.Color lHiGreen = Android.Graphics.Color.Rgb(111, 180, 68);
+            Android.Graphics.Color lHiBlue = Android.Graphics.Color.Rgb(106, 194, 217);
 
             // Every colour, text and badge is set in both branches. A recycled row keeps whatever
             // the previous row set, so a value set in only one branch would leak into other rows.
@@ -133,13 +132,13 @@ namespace TelveVex.Andro
                 ((GradientDrawable)lselectedPro.Background.Mutate()).SetColor(Android.Graphics.Color.Rgb(75, 75, 75));
                 lselectedPro.Text = " PROFILO SELEZIONATO ";
                 lImgBadge.SetImageResource(context.Resources.GetIdentifier("rowprofiloselected", "drawable", context.PackageName));
-                lleftline.SetBackgroundColor(cHiGreen);
-                lrightline.SetBackgroundColor(cHiGreen);
-                lproNome.SetTextColor(new Color(255, 255, 255));
-                lNome.SetTextColor(new Color(255, 255, 255));
-                lComune.SetTextColor(new Color(255, 255, 255));
-                lZona.SetTextColor(new Color(255, 255, 255));
-                lEmail.SetTextColor(new Color(255, 255, 255));
+                lleftline.SetBackgroundColor(lHiGreen);
+                lrightline.SetBackgroundColor(lHiGreen);
+                lproNome.SetTextColor(Color.White);
+                lNome.SetTextColor(Color.White);
+                lComune.SetTextColor(Color.White);
+                lZona.SetTextColor(Color.White);
+                lEmail.SetTextColor(Color.White);
             }
             else
             {
@@ -149,13 +148,13 @@ namespace TelveVex.Andro
                 ((GradientDrawable)lselectedPro.Background.Mutate()).SetColor(Android.Graphics.Color.Rgb(171, 171, 171));
                 lselectedPro.Text = " SELEZIONA PROFILO ";
                 lImgBadge.SetImageResource(context.Resources.GetIdentifier("rowprofiloleft", "drawable", context.PackageName));
-                lleftline.SetBackgroundColor(cHiBlue);
+                lleftline.SetBackgroundColor(lHiBlue);
                 lrightline.SetBackgroundColor(Android.Graphics.Color.Rgb(218, 218, 218));
-                lproNome.SetTextColor(new Color(000, 000, 000));
-                lNome.SetTextColor(new Color(000, 000, 000));
-                lComune.SetTextColor(new Color(000, 000, 000));
-                lZona.SetTextColor(new Color(000, 000, 000));
-                lEmail.SetTextColor(new Color(000, 000, 000));
+                lproNome.SetTextColor(Color.Black);
+                lNome.SetTextColor(Color.Black);
+                lComune.SetTextColor(Color.Black);
+                lZona.SetTextColor(Color.Black);
+                lEmail.SetTextColor(Color.Black);
             }
 
             return view;

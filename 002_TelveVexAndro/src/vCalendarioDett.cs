@@ -75,7 +75,7 @@ namespace TelveVex.Andro
 		public void setTipoRifiuto(String aRifiutoCode)
 		{
 			_rifiutoCode = aRifiutoCode;
-			sRifiutoInfo lInfo = BaseLib.ViewModel.cWelnofenViewModel.Instance.getRifiutoInfo(aRifiutoCode);
+			sRifiutoInfo lInfo = cWelnofenViewModel.Instance.getRifiutoInfo(aRifiutoCode);
 			_rifiutoDescr = lInfo.descrizione;
 			// The icon name must contain a dot. For example, "carta.png" becomes "carta". If there
 			// is no dot, IndexOf returns -1 and Substring throws.

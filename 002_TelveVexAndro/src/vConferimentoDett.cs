@@ -38,7 +38,7 @@ namespace TelveVex.Andro
 			RelativeLayout pnlBtnCentroRaccolta = FindViewById<RelativeLayout>(Resource.Id.pnlBtnCentroRaccolta);
 			Android.Widget.Button btnCentroRaccolta = FindViewById<Android.Widget.Button>(Resource.Id.btnCentroRaccolta);
 			btnCentroRaccolta.SetTypeface(oAppWelnofenAppManager.Instance.fontTitle, TypefaceStyle.Normal);
-			if (CentroDiRaccolta == true)                                                                            //nel caso di un confrimento con mappa
+			if (CentroDiRaccolta)                                                                            //nel caso di un confrimento con mappa
 			{
 				pnlBtnCentroRaccolta.Visibility = ViewStates.Visible;
 				btnCentroRaccolta.Visibility = ViewStates.Visible;
@@ -65,22 +65,22 @@ namespace TelveVex.Andro
 		}
 		public void setData(String aCode, String aModalitaConferimento)
 		{
-			sRifiutoInfo lInfo = BaseLib.ViewModel.cWelnofenViewModel.Instance.getRifiutoInfo(aCode);
+			sRifiutoInfo lInfo = cWelnofenViewModel.Instance.getRifiutoInfo(aCode);
 			
 			RelativeLayout pnlColor = FindViewById<RelativeLayout>(Resource.Id.pnlColor);
 			ImageView imgIcona = FindViewById<ImageView>(Resource.Id.imgConferimentoIcona);
-			TextView lblDescrizioneRigiuto = FindViewById<TextView>(Resource.Id.lblConferimentoDescRif);
+			TextView lblDescrizioneRifiuto = FindViewById<TextView>(Resource.Id.lblConferimentoDescRif);
 			TextView lblModConferimento = FindViewById<TextView>(Resource.Id.lblConferimentoModalita);
 
-			lblDescrizioneRigiuto.SetTypeface(oAppWelnofenAppManager.Instance.fontTitle, TypefaceStyle.Normal);
+			lblDescrizioneRifiuto.SetTypeface(oAppWelnofenAppManager.Instance.fontTitle, TypefaceStyle.Normal);
 			lblModConferimento.SetTypeface(oAppWelnofenAppManager.Instance.fontNormal, TypefaceStyle.Normal);
 
 			GradientDrawable drawbl = (GradientDrawable)pnlColor.Background;
 			drawbl.SetColor(Android.Graphics.Color.Rgb(lInfo.colore.r, lInfo.colore.g, lInfo.colore.b));
 			// The icon file name must contain a dot, otherwise Substring throws.
-			int resID1 = this.Resources.GetIdentifier(lInfo.icoName.Substring(0, lInfo.icoName.IndexOf(".")), "drawable", this.PackageName);
-			imgIcona.SetImageResource(resID1);
-			lblDescrizioneRigiuto.Text = lInfo.descrizione;
+			int resId = this.Resources.GetIdentifier(lInfo.icoName.Substring(0, lInfo.icoName.IndexOf(".")), "drawable", this.PackageName);
+			imgIcona.SetImageResource(resId);
+			lblDescrizioneRifiuto.Text = lInfo.descrizione;
 			lblModConferimento.Text = aModalitaConferimento;
 		}
 		protected override void OnResume()

@@ -30,7 +30,7 @@ namespace TelveVex.Andro
             Button btnWebsite = view.FindViewById<Button>(Resource.Id.btnWebsite);
             btnWebsite.Click += delegate
             {
-                Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(("http://www.wasteservice.example")));
+                Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("http://www.wasteservice.example"));
                 StartActivity(intent);
             };
 

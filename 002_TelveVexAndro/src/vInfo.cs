@@ -29,9 +29,9 @@ namespace TelveVex.Andro
         private AndroidX.Fragment.App.FragmentManager mFragmentManager;
         private AndroidX.Fragment.App.FragmentTransaction mCurTransaction;
 
-        public InfoTabAdapter(AndroidX.Fragment.App.FragmentManager p0, List<string> aTitles, List<int> aListIcon) : base(p0)
+        public InfoTabAdapter(AndroidX.Fragment.App.FragmentManager aFragmentManager, List<string> aTitles, List<int> aListIcon) : base(aFragmentManager)
         {
-            mFragmentManager = p0;
+            mFragmentManager = aFragmentManager;
             _listTitle = aTitles;
             _listIcon = aListIcon;
 
@@ -51,11 +51,11 @@ namespace TelveVex.Andro
             get { return _listTitle.Count; }
         }
 
-        public override AndroidX.Fragment.App.Fragment GetItem(int p0)
+        public override AndroidX.Fragment.App.Fragment GetItem(int position)
         {
             AndroidX.Fragment.App.Fragment lFragment = null;
 
-            switch (p0)
+            switch (position)
             {
                 case 0: // Servizio Clienti
                     if (_servizioClienti == null)
@@ -73,9 +73,9 @@ namespace TelveVex.Andro
             return lFragment;
         }
 
-        public override Java.Lang.ICharSequence GetPageTitleFormatted(int p0)
+        public override Java.Lang.ICharSequence GetPageTitleFormatted(int position)
         {
-            return new Java.Lang.String(_listTitle[p0]);
+            return new Java.Lang.String(_listTitle[position]);
         }
     }
 
@@ -104,8 +104,8 @@ namespace TelveVex.Andro
             _pager = view.FindViewById<AndroidX.ViewPager.Widget.ViewPager>(Resource.Id.pager_info);
             _pager.Adapter = _adapter;
 
-            TabPageIndicator _indicator = view.FindViewById<TabPageIndicator>(Resource.Id.indicator_info);
-            _indicator.SetViewPager(_pager);
+            TabPageIndicator lIndicator = view.FindViewById<TabPageIndicator>(Resource.Id.indicator_info);
+            lIndicator.SetViewPager(_pager);
 
             return view;
         }
@@ -169,26 +169,26 @@ namespace TelveVex.Andro
             ImageButton btnCallHydro = view.FindViewById<ImageButton>(Resource.Id.btnCallHydro);       
             btnCallHydro.Click += delegate
             {
-                UtilityLib.Andro.oAppManager.Instance.callNumber(cWelnofenViewModel.Instance.telIdro);
+                oAppManager.Instance.callNumber(cWelnofenViewModel.Instance.telIdro);
             };
 
             ImageButton btnCallWaste = view.FindViewById<ImageButton>(Resource.Id.btnCallWaste);
             btnCallWaste.Click += delegate
             {
-                UtilityLib.Andro.oAppManager.Instance.callNumber(cWelnofenViewModel.Instance.telRifiuti);
+                oAppManager.Instance.callNumber(cWelnofenViewModel.Instance.telRifiuti);
             };
 
             ImageButton btnCallFaults = view.FindViewById<ImageButton>(Resource.Id.btnCallFaults);
             btnCallFaults.Click += delegate
             {
-                UtilityLib.Andro.oAppManager.Instance.callNumber(cWelnofenViewModel.Instance.telGuasti);
+                oAppManager.Instance.callNumber(cWelnofenViewModel.Instance.telGuasti);
             };
 
             ImageButton btnmail = view.FindViewById<ImageButton>(Resource.Id.btnmail);
             btnmail.Click += delegate
             {
                 // The last argument is passed as false. Its meaning is defined by sendEmail.
-                UtilityLib.Andro.oAppManager.Instance.sendEmail(cWelnofenViewModel.Instance.emailAddress,
+                oAppManager.Instance.sendEmail(cWelnofenViewModel.Instance.emailAddress,
                     cWelnofenViewModel.Instance.emailSubject, cWelnofenViewModel.Instance.emailBody, false);
             };
 
@@ -249,7 +249,7 @@ namespace TelveVex.Andro
                 view = context.LayoutInflater.Inflate(Resource.Layout.sportelliitem, null);
             }
 
-            var tv = view.FindViewById<TextView>(Resource.Id.textLittle);
+            var tvComune = view.FindViewById<TextView>(Resource.Id.textLittle);
             var tvDescrizione = view.FindViewById<TextView>(Resource.Id.textVeryLittle);
             var tvOrari1G = view.FindViewById<TextView>(Resource.Id.tvOrari1G);
             var tvOrari1P = view.FindViewById<TextView>(Resource.Id.tvOrari1P);
@@ -259,9 +259,9 @@ namespace TelveVex.Andro
             var tvOrari2P = view.FindViewById<TextView>(Resource.Id.tvOrari2P);
             var tvOrari2GP = view.FindViewById<TextView>(Resource.Id.tvOrari2GP);
 
-            tv.SetTypeface(oAppWelnofenAppManager.Instance.fontNormal, Android.Graphics.TypefaceStyle.Normal);
+            tvComune.SetTypeface(oAppWelnofenAppManager.Instance.fontNormal, Android.Graphics.TypefaceStyle.Normal);
             tvDescrizione.SetTypeface(oAppWelnofenAppManager.Instance.fontNormal, Android.Graphics.TypefaceStyle.Normal);
-            tv.Text = items[position].comune;
+            tvComune.Text = items[position].comune;
             tvDescrizione.Text = items[position].indirizzo;
 
             // Only the first two entries of lstOrari are shown. Any further entries are ignored.

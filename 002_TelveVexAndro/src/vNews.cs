@@ -74,7 +74,7 @@ namespace TelveVex.Andro
     {
         private List<cNotizia> _lstNews;
 
-        private ListView lstSportelli;
+        private ListView listViewNews;
 
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -89,7 +89,7 @@ namespace TelveVex.Andro
         {
             View view = inflater.Inflate(Resource.Layout.news, container, false);
 
-            lstSportelli = view.FindViewById<ListView>(Resource.Id.listViewNews);
+            listViewNews = view.FindViewById<ListView>(Resource.Id.listViewNews);
 
             //Scarico le news
             if (_lstNews == null)
@@ -97,7 +97,7 @@ namespace TelveVex.Andro
             else
             {
                 _lstNews = cWelnofenViewModel.Instance.getNotizie();
-                lstSportelli.Adapter = new newsAdapter(Activity, _lstNews);
+                listViewNews.Adapter = new newsAdapter(Activity, _lstNews);
             }
 
             return view;
@@ -113,7 +113,7 @@ namespace TelveVex.Andro
             if (!aErrore)
             {
                 _lstNews = cWelnofenViewModel.Instance.getNotizie();
-                lstSportelli.Adapter = new newsAdapter(Activity, _lstNews);
+                listViewNews.Adapter = new newsAdapter(Activity, _lstNews);
             }
         }
 

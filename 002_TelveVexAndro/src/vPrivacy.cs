@@ -51,17 +51,17 @@ namespace TelveVex.Andro
                 }
                 var intent = new Intent(this, typeof(vProfilo));
 
-                string check1="0";
+                string checkPrivacy="0";
                 if (_chkPrivacy.Checked)
-                    check1 = "1";
-                string check2 = "0";
+                    checkPrivacy = "1";
+                string checkMarketing = "0";
                 if (_chkMarketing.Checked)
-                    check2 = "1";
+                    checkMarketing = "1";
                 // savePrivacy "1" asks the caller to store the flags. All three values travel as
                 // "0"/"1" strings.
                 intent.PutExtra("savePrivacy", "1");
-                intent.PutExtra("checkPrivacy", check1);
-                intent.PutExtra("checkMarketing", check2);
+                intent.PutExtra("checkPrivacy", checkPrivacy);
+                intent.PutExtra("checkMarketing", checkMarketing);
 
                 this.SetResult(Result.Ok, intent);
                 Finish();

@@ -57,11 +57,11 @@ namespace TelveVex.Andro
 
             Button btnSave = FindViewById<Button>(Resource.Id.btnSave);
             Button btnCancel = FindViewById<Button>(Resource.Id.btnCancel);
-            Button btnPrivacy = FindViewById<Button>(Resource.Id.btnPrivacy);
+            Button btnAltreZone = FindViewById<Button>(Resource.Id.btnPrivacy);
 
             btnCancel.SetTypeface(oAppWelnofenAppManager.Instance.fontTitle, TypefaceStyle.Normal);
             btnSave.SetTypeface(oAppWelnofenAppManager.Instance.fontTitle, TypefaceStyle.Normal);
-            btnPrivacy.SetTypeface(oAppWelnofenAppManager.Instance.fontTitle, TypefaceStyle.Normal);
+            btnAltreZone.SetTypeface(oAppWelnofenAppManager.Instance.fontTitle, TypefaceStyle.Normal);
 
             ((GradientDrawable)FindViewById<RelativeLayout>(Resource.Id.pnlContentWhite).Background).SetColor(Color.White);
 
@@ -109,7 +109,7 @@ namespace TelveVex.Andro
                 showEliminaMessage();
             };
 
-            btnPrivacy.Click += delegate
+            btnAltreZone.Click += delegate
             {
                 Intent loPage = new Intent(this, typeof(vProfiloZone));
                 loPage.PutExtra("selectedSubzone", _selectedZona2);
@@ -167,9 +167,9 @@ namespace TelveVex.Andro
             else
             {
                 // Nuovo
-                float _width = 300 * this.Resources.DisplayMetrics.Density;
-                float _height = 50 * this.Resources.DisplayMetrics.Density;
-                var layoutParams = new RelativeLayout.LayoutParams((int)_width, (int)_height);
+                float lWidth = 300 * this.Resources.DisplayMetrics.Density;
+                float lHeight = 50 * this.Resources.DisplayMetrics.Density;
+                var layoutParams = new RelativeLayout.LayoutParams((int)lWidth, (int)lHeight);
                 layoutParams.AddRule(LayoutRules.CenterInParent);
                 btnSave.LayoutParameters = layoutParams;
                 _pnlZona2.Visibility = ViewStates.Gone;

@@ -16,7 +16,7 @@ namespace TelveVex.Andro
     /// the dynamic rows keep their fixed height.
     /// </summary>
     [Activity(Label = "Profilo Zone",
-              WindowSoftInputMode = (SoftInput)(SoftInput.AdjustPan),
+              WindowSoftInputMode = SoftInput.AdjustPan,
               ScreenOrientation = ScreenOrientation.Portrait, Exported = true)]
     public class vProfiloZone : BaseActivity
     {
@@ -68,9 +68,8 @@ namespace TelveVex.Andro
 
             foreach (var zoneName in _subZoneDef.Keys)
             {
-                var zones = _subZoneDef[zoneName];
-                // An empty zoneVal2 is treated below as "no stored value for this zone".
-                var zoneVal2 = cWelnofenViewModel.Instance.FindZonaValue(zoneVal, zoneName);
+                // An empty zoneStoredVal is treated below as "no stored value for this zone".
+                var zoneStoredVal = cWelnofenViewModel.Instance.FindZonaValue(zoneVal, zoneName);
 
                 LinearLayout layout = new LinearLayout(this);
 
@@ -93,12 +92,12 @@ namespace TelveVex.Andro
 
                 Spinner spinControl = new Spinner(this);
                 
-                LinearLayout.LayoutParams layoutParams2 = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
-                layoutParams2.BottomMargin = (int)(1 * Resources.DisplayMetrics.Density); //bottom margin    
-                layoutParams2.TopMargin = (int)(1 * Resources.DisplayMetrics.Density); //top margin  
-                layoutParams2.RightMargin = (int)(1 * Resources.DisplayMetrics.Density);
-                layoutParams2.LeftMargin = (int)(1 * Resources.DisplayMetrics.Density);
-                spinControl.LayoutParameters = layoutParams2;
+                LinearLayout.LayoutParams spinParams = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
+                spinParams.BottomMargin = (int)(1 * Resources.DisplayMetrics.Density); //bottom margin    
+                spinParams.TopMargin = (int)(1 * Resources.DisplayMetrics.Density); //top margin  
+                spinParams.RightMargin = (int)(1 * Resources.DisplayMetrics.Density);
+                spinParams.LeftMargin = (int)(1 * Resources.DisplayMetrics.Density);
+                spinControl.LayoutParameters = spinParams;
                 spinControl.SetBackgroundResource(Resource.Drawable.gray_border_layout);
                 // Every change rebuilds the whole string from all registered spinners, replacing
                 // whatever the loop seeded. Entries follow the key order of _lstEditControls.
@@ -107,9 +106,9 @@ namespace TelveVex.Andro
                     _selectedSubzone = "";
                     foreach(var key in _lstEditControls.Keys)
                     {
-                        var spin1 = _lstEditControls[key];
-                        if (spin1.SelectedItem != null)
-                            _selectedSubzone += ";" + key + "=" + spin1.SelectedItem.ToString();
+                        var spin = _lstEditControls[key];
+                        if (spin.SelectedItem != null)
+                            _selectedSubzone += ";" + key + "=" + spin.SelectedItem.ToString();
                     }
                 };
                 layout.AddView(spinControl);
@@ -129,10 +128,10 @@ namespace TelveVex.Andro
                 if (itemList.Count>1)
                 {
                     itemList.Insert(0, new cListPanelItem { DESCR = "-Seleziona-" });
-                    if (zoneVal2=="")
+                    if (zoneStoredVal=="")
                         _selectedSubzone += ";" + zoneName + "=";
                 }
-                else if (zoneVal2 == "" && itemList.Count > 0)
+                else if (zoneStoredVal == "" && itemList.Count > 0)
                     _selectedSubzone += ";" + zoneName + "=" + itemList[0].DESCR;
                 
 
@@ -144,10 +143,10 @@ namespace TelveVex.Andro
                 // With no stored value, index 0 is selected (the placeholder or the only item).
                 // Otherwise the stored value's position is used, falling back to 0 when it is
                 // absent.
-                if (zoneVal2=="" && itemList.Count>0)
+                if (zoneStoredVal=="" && itemList.Count>0)
                     spinControl.SetSelection(0);
                 else
-                    spinControl.SetSelection(getZoneSelectionIdx(zoneVal2, itemList));
+                    spinControl.SetSelection(getZoneSelectionIdx(zoneStoredVal, itemList));
             }
         }
 

@@ -35,7 +35,7 @@ namespace TelveVex.Andro
 
 			TextView lblData = FindViewById<TextView>(Resource.Id.lblProssimoRitiroData);
 			TextView lblRifiuti = FindViewById<TextView>(Resource.Id.lblProssimoRitiroRifiuti);
-			TextView lblMessagio = FindViewById<TextView>(Resource.Id.lblProssimoRitiroMessage);
+			TextView lblMessaggio = FindViewById<TextView>(Resource.Id.lblProssimoRitiroMessage);
 			LinearLayout pnlRifiuti = FindViewById<LinearLayout>(Resource.Id.pnlRifiuti);
 
 			// All four values are filled in by reference. _listaRifiuti must come back non-null
@@ -44,7 +44,7 @@ namespace TelveVex.Andro
 
 			lblData.Text = _data;
 			lblRifiuti.Text = _rifiuti;
-			lblMessagio.Text = _messaggio;
+			lblMessaggio.Text = _messaggio;
 
 			for (int i = 0; i < _listaRifiuti.Count; i++)
 			{
@@ -56,9 +56,9 @@ namespace TelveVex.Andro
 				bottone.SetBackgroundResource(Resource.Drawable.poligono_diletta);
 				bottone.LayoutParameters = new Android.Views.ViewGroup.LayoutParams(size, size);
 				bottone.SetScaleType(ImageView.ScaleType.CenterInside);
-				int resID1 = this.Resources.GetIdentifier(_listaRifiuti[i].icoName.Substring(0, _listaRifiuti[i].icoName.IndexOf(".")), "drawable", this.PackageName);
+				int resId = this.Resources.GetIdentifier(_listaRifiuti[i].icoName.Substring(0, _listaRifiuti[i].icoName.IndexOf(".")), "drawable", this.PackageName);
 
-				bottone.SetImageResource(resID1);
+				bottone.SetImageResource(resId);
 				// The cast depends on poligono_diletta being a shape drawable. Each badge is
 				// coloured with its waste type's RGB, on its own copy of the shape (Mutate).
 				Android.Graphics.Drawables.GradientDrawable drawbl = (Android.Graphics.Drawables.GradientDrawable)bottone.Background.Mutate();

@@ -207,7 +207,7 @@ namespace TelveVex.Andro
         #endregion
 
 
-        #region CLick
+        #region Click
         /// <summary>
         /// Click su un pin della mappa
         /// </summary>

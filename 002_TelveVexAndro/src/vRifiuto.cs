@@ -37,9 +37,7 @@ namespace TelveVex.Andro
 			// If the extra is missing, the index falls back to 0, which is the first item of
 			// lstRifiuti.
 			_index = this.Intent.GetIntExtra("productSelectedIdx", 0);
-			cProducts p = cWelnofenViewModel.Instance.lstRifiuti[_index];
-
-			setRifiutoData(p);
+			setRifiutoData(cWelnofenViewModel.Instance.lstRifiuti[_index]);
 		}
 
 		void setRifiutoData(cProducts rifiuto)
@@ -140,8 +138,8 @@ namespace TelveVex.Andro
 				lblRifiutoNomeLoc1Single.Text = rifiuto.location1_text;
 				// The extension is stripped to get the drawable name. For example, "vetro.png"
 				// becomes "vetro". If no such drawable exists, GetIdentifier returns 0.
-				int resID2 = this.Resources.GetIdentifier(rifiuto.loc1_image.Substring(0, rifiuto.loc1_image.IndexOf(".")), "drawable", this.PackageName);
-				imgLoc1Single.SetImageResource(resID2);
+				int resIdLoc1Single = this.Resources.GetIdentifier(rifiuto.loc1_image.Substring(0, rifiuto.loc1_image.IndexOf(".")), "drawable", this.PackageName);
+				imgLoc1Single.SetImageResource(resIdLoc1Single);
 				layoutLoc1.Visibility = ViewStates.Visible;
 			}
 			else
@@ -171,8 +169,8 @@ namespace TelveVex.Andro
 					}
 				}
 				lblRifiutoNomeLoc2.Text = rifiuto.location1_text;
-				int resID = this.Resources.GetIdentifier(rifiuto.loc1_image.Substring(0, rifiuto.loc1_image.IndexOf(".")), "drawable", this.PackageName);
-				imgLoc1.SetImageResource(resID);
+				int resIdLoc1 = this.Resources.GetIdentifier(rifiuto.loc1_image.Substring(0, rifiuto.loc1_image.IndexOf(".")), "drawable", this.PackageName);
+				imgLoc1.SetImageResource(resIdLoc1);
 				// The second location goes through the same unknown-code check, but on its own, so
 				// one side can be grey while the other is coloured.
 				sRifiutoInfo infoLoc2 = cWelnofenViewModel.Instance.getRifiutoInfo(rifiuto.loc2_name);
@@ -200,8 +198,8 @@ namespace TelveVex.Andro
 					}
 				}
 				lblRifiutoNomeLoc1a.Text = rifiuto.location2_text;
-				int resID1 = this.Resources.GetIdentifier(rifiuto.loc2_image.Substring(0, rifiuto.loc2_image.IndexOf(".")), "drawable", this.PackageName);
-				imgLoc2.SetImageResource(resID1);
+				int resIdLoc2 = this.Resources.GetIdentifier(rifiuto.loc2_image.Substring(0, rifiuto.loc2_image.IndexOf(".")), "drawable", this.PackageName);
+				imgLoc2.SetImageResource(resIdLoc2);
 				layoutLoc2.Visibility = ViewStates.Visible;
 			}
 		}
