@@ -1,7 +1,7 @@
 -- Database bundled with the app (embedded as BaseLib.Andro.Resources.telvevex.sqlite).
 -- Remake it with:
---   rm -f 001_BaseLib/Resources/telvevex.sqlite
---   sqlite3 001_BaseLib/Resources/telvevex.sqlite < 001_BaseLib/Resources/telvevex.sql
+--   rm -f BaseLib/Resources/telvevex.sqlite
+--   sqlite3 BaseLib/Resources/telvevex.sqlite < BaseLib/Resources/telvevex.sql
 -- Towns: Borgo Esempio (zones Centro, Periferia, Frazioni; Frazioni has the sub-zones
 -- Giro A and Giro B for paper), Valle Esempio (one zone) and Monte Esempio (one zone, no
 -- door-to-door collection).
